@@ -1,0 +1,16 @@
+using System.Windows.Forms;
+using OPaC.Themed.Drawing;
+
+namespace LorroDor.CustomControl
+{
+	/// <summary>
+	/// TabControl override needed to ensure tabs are not given focus using the tab character
+	/// </summary>
+	public class CTabControl : TabControl
+	{
+		public CTabControl()
+		{
+			TabStop = false;
+		}
+	}
+}

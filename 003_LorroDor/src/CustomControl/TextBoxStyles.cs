@@ -1,0 +1,12 @@
+using System.Windows.Forms;
+
+namespace LorroDor.CustomControl {
+	public enum TextBoxStyles {
+		Normal,
+		NumericOnly,
+		SearchField,
+		UpperCaseFirstLetter,
+		UpperCaseFirstAllWords,
+		OnlyFirstLetterUppercase
+	}
+}

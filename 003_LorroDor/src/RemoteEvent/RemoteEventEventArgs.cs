@@ -1,0 +1,26 @@
+using System;
+
+using log4net;
+
+using LorroDor.BusinessObjects;
+
+namespace LorroDor.RemoteEvent
+{
+	/// <summary>
+	/// Summary description for RemoteEventEventArgs.
+	/// </summary>
+	[Serializable]
+	public class RemoteEventEventArgs
+	{
+		public object data;
+
+		public RemoteEventEventArgs()
+		{
+		}
+
+		public RemoteEventEventArgs(object data)
+		{
+			this.data = data;
+		}
+	}
+}
