@@ -19,8 +19,8 @@ namespace LorroDor {
 		public static string DateTimeTemplate = "[boknings-datum-tid]";
 		public const string DateTemplateEndText = ". ";
 		
-		private static string key = "BASE64_3DES_KEY_PLACEHOLDER";
-		private static string IV = "BASE64_3DES_IV_PLACEHOLDER";
+		private static string key = "Mc4ZtiQKLG1bdSG4AhJZnuxZmfCyxUrO";
+		private static string IV = "86aLqFDeIvE=";
 
         private Util() {}
 

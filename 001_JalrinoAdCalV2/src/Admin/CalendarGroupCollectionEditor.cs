@@ -224,7 +224,7 @@ namespace Jalrino.AdCalV2.Admin
 
 		private void RaiseDeleteCalGrpRemoteEvent(CalendarGroupRow row)
 		{
-			RemoteEventUtil.RaiseCalGrpRemoteEvent(row.CalGrpId, CalGrpRemoteEventData.CalGrpEventType.Deleted);
+			RemoteEventUtil.RaiseCalGrpRemoteEvent(row.CalGrpId, CalGrpRemoteEventData.CalGrpEventType.GrpDeleted);
 		}
 
 		/// <summary>

@@ -146,12 +146,12 @@ namespace Jalrino.AdCalV2.Admin
 
 		private void RaiseCalGrpAddedRemoteEvent(CalendarGroupRow row)
 		{
-			RemoteEventUtil.RaiseCalGrpRemoteEvent(row.CalGrpId, CalGrpRemoteEventData.CalGrpEventType.Added);
+			RemoteEventUtil.RaiseCalGrpRemoteEvent(row.CalGrpId, CalGrpRemoteEventData.CalGrpEventType.GrpAdded);
 		}
 
 		private void RaiseCalGrpModifiedRemoteEvent(CalendarGroupRow row)
 		{
-			RemoteEventUtil.RaiseCalGrpRemoteEvent(row.CalGrpId, CalGrpRemoteEventData.CalGrpEventType.Modified);
+			RemoteEventUtil.RaiseCalGrpRemoteEvent(row.CalGrpId, CalGrpRemoteEventData.CalGrpEventType.GrpModified);
 		}
 
 		/// <summary>

@@ -268,7 +268,7 @@ namespace Jalrino.AdCalV2.Admin
 
                         // Tells other clients about the deletion after it has succeeded, using the
                         // row's ids captured before removal.
-                        RemoteEventUtil.RaiseResourceRemoteEvent(eventRow.CalGrpId, eventRow.ResId, ResourceRemoteEventData.ResourceEventType.DeleteEntity);
+                        RemoteEventUtil.RaiseResourceRemoteEvent(eventRow.CalGrpId, eventRow.ResId, ResourceRemoteEventData.ResourceEventType.ResourceDeleted);
  
                     }
                     return true;

@@ -751,7 +751,7 @@ namespace Jalrino.AdCalV2.Appointment
 					MessageBox.Show(this, "Bokningen har tagits bort eller flyttats av en annan användare. En ny bokning skapas för aktuell tid.",
 						"Borttagen bokning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					mediator.AddAppointment(CurrAppt);
-					mediator.RaiseAppointmentRemoteEvent(CurrAppt.AppId, ApptRemoteEventData.ApptEventType.AddAppointment);
+					mediator.RaiseAppointmentRemoteEvent(CurrAppt.AppId, ApptRemoteEventData.ApptEventType.AppointmentAdded);
 				}
 
 				return true;

@@ -1369,13 +1369,13 @@ namespace Jalrino.AdCalV2.DayCal
 		public void HandleResourceRemoteEvent(ResourceRemoteEventData resData){
 			try{
 				using(AdCalDb db = new AdCalDb()){
-					if(resData.eventType.Equals(ResourceRemoteEventData.ResourceEventType.Added)){
+					if(resData.eventType.Equals(ResourceRemoteEventData.ResourceEventType.ResourceAdded)){
 						ResourceRow row = db.ResourceCollection.GetByPrimaryKey(resData.resId);
 						this.mediator.RaiseResourcesChangedEvent();
 						if(row.ShowInCalBool && IsCurrentCalGrp(row.CalGrpId)){
 							this.InvokeLoadCurrentDay();
 						}
-                    }else if(resData.eventType.Equals(ResourceRemoteEventData.ResourceEventType.Changed)){
+                    }else if(resData.eventType.Equals(ResourceRemoteEventData.ResourceEventType.ResourceModified)){
 						ResourceRow row = db.ResourceCollection.GetByPrimaryKey(resData.resId);
 						this.mediator.RaiseResourceChangedEvent(row);
 						if(row.ShowInCalBool && IsCurrentCalGrp(row.CalGrpId)){
@@ -1390,7 +1390,7 @@ namespace Jalrino.AdCalV2.DayCal
 						}else{
                             this.resourceModel.InvokeRemoveResourceFromCalendar(resData.resId,this.mediator.CurrentCalGroup,this);
 						}
-					}else if(resData.eventType.Equals(ResourceRemoteEventData.ResourceEventType.Removed)){
+					}else if(resData.eventType.Equals(ResourceRemoteEventData.ResourceEventType.ResourceDeleted)){
 						this.mediator.RaiseResourcesChangedEvent();
 						this.resourceModel.InvokeRemoveResourceFromCalendar(resData.resId,this.mediator.CurrentCalGroup,this);
 					}

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using OPaC.Themed.Drawing;
 
 namespace LorroDor.CustomControl
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 
-using LorroDor.Persistence.Business;
 
 namespace LorroDor.RemoteEvent
 {

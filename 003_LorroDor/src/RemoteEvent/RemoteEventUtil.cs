@@ -2,7 +2,6 @@ using System;
 
 using log4net;
 
-using LorroDor.BusinessObjects;
 
 namespace LorroDor.RemoteEvent
 {

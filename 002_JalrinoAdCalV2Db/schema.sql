@@ -1,0 +1,1 @@
+-- Schema of the calendar database (Firebird 3, dialect 3)

@@ -1,0 +1,87 @@
+#!/usr/bin/env bash
+# One entry point for this machine: ./adcal.sh setup | test
+#   setup  installs Debian's packages, starts Firebird, creates the database from the shipped schema and
+#          writes the registry settings of the server machine (Mono keeps the registry under MONO_REGISTRY_PATH)
+#   test   builds every part that compiles and runs the tests on their own database and registry
+set -euo pipefail
+cd "$(dirname "$0")"
+ROOT=$PWD
+export MONO_IOMAP=all
+CONFIG=Debug
+BIN=bin/$CONFIG/net48
+SCHEMA=$ROOT/002_JalrinoAdCalV2Db/schema.sql
+FB_DATA=/var/lib/firebird/3.0/data
+
+packages() {
+  if ! command -v mono >/dev/null || ! command -v isql-fb >/dev/null || ! command -v Xvfb >/dev/null; then
+    apt-get update -qq
+    DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-complete xvfb firebird3.0-server imagemagick xdotool >/dev/null
+  fi
+}
+
+sysdba_password() { (. /etc/firebird/3.0/SYSDBA.password; echo "$ISC_PASSWORD"); }
+
+start_firebird() {
+  if ! (exec 3<>/dev/tcp/127.0.0.1/3050) 2>/dev/null; then
+    (/usr/sbin/firebird >/dev/null 2>&1 &)
+    for _ in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/3050) 2>/dev/null && break; sleep 0.2; done
+  fi
+}
+
+# create_database FILE: a new database from the shipped schema (an old one of that name is dropped)
+create_database() {
+  local db=$1 pw; pw=$(sysdba_password)
+  rm -f "$db"
+  echo "CREATE DATABASE 'localhost:$db' USER 'SYSDBA' PASSWORD '$pw' DEFAULT CHARACTER SET ISO8859_1;" | isql-fb -q
+  isql-fb -q -user SYSDBA -password "$pw" "localhost:$db" -i "$SCHEMA"
+  chown firebird:firebird "$db" 2>/dev/null || true
+}
+
+# write_settings DBFILE LOGDIR: the registry values of a server machine that also runs a calendar
+write_settings() {
+  local db=$1 logdir=$2 pw; pw=$(sysdba_password)
+  local c='Software\Jalrino\Calendar' s='Software\Jalrino\RemoteEventServer'
+  MONO_PATH=$ROOT/003_LorroDor/$BIN csharp -r:LorroDor.dll -e "
+    System.Action<string, string, string> Set = (p, k, v) => LorroDor.Settings.setValue(new LorroDor.RegSetting(p, k, \"\", true, \"LocalMachine\"), v);
+    Set(@\"$s\App\", \"logFile\", \"$logdir/remoteeventserver.log\");
+    Set(@\"$s\Network\", \"bindPort\", \"11337\");
+    Set(@\"$c\App\", \"logFile\", \"$logdir/adcal.log\");
+    Set(@\"$c\App\", \"setupLogFile\", \"$logdir/calendar-setup.log\");
+    Set(@\"$c\RemoteEvent\", \"serverHostName\", \"localhost\");
+    Set(@\"$c\RemoteEvent\", \"serverPort\", \"11337\");
+    Set(@\"$c\RemoteEvent\", \"isServer\", \"true\");
+    Set(@\"$c\Db\", \"fbServer\", \"localhost\");
+    Set(@\"$c\Db\", \"fbDatabase\", \"$db\");
+    Set(@\"$c\Db\", \"fbUser\", \"SYSDBA\");
+    Set(@\"$c\Db\", \"fbPassword\", LorroDor.Util.GetEncryptedValue(\"$pw\"));
+  "
+}
+
+build() { dotnet build AdCal.slnx -c $CONFIG -v q -nologo "$@"; }
+
+case "${1:-}" in
+  setup)
+    packages
+    start_firebird
+    build
+    mkdir -p /var/log/jalrino
+    create_database $FB_DATA/adcal.fdb
+    write_settings $FB_DATA/adcal.fdb /var/log/jalrino
+    ;;
+  test)
+    build
+    start_firebird
+    TESTROOT=$(mktemp -d /tmp/adcal-test.XXXXXX)
+    export MONO_REGISTRY_PATH=$TESTROOT/registry
+    create_database $FB_DATA/adcal-test.fdb
+    write_settings $FB_DATA/adcal-test.fdb "$TESTROOT"
+    export ADCAL_TEST_ROOT=$TESTROOT
+    set +e
+    mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe tests/$BIN/AdCal.Tests.dll -noshadow -parallel none | tee "$TESTROOT/xunit.log"
+    rc=${PIPESTATUS[0]}
+    awk '/Total:/ { gsub(",", ""); for (i = 1; i <= NF; i++) { if ($i == "Total:") t += $(i+1); if ($i == "Failed:") f += $(i+1); if ($i == "Errors:") e += $(i+1); if ($i == "Skipped:") s += $(i+1) } }
+         END { printf "%d passed, %d failed, %d skipped\n", t - f - s, f + e, s }' "$TESTROOT/xunit.log"
+    exit $rc
+    ;;
+  *) echo "usage: $0 setup|test" >&2; exit 2 ;;
+esac
