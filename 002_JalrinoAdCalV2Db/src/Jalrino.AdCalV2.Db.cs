@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.Collections;
-using Jalrino.ConsoleApp;
 using System.Data;
 
 namespace Jalrino.AdCalV2.Db

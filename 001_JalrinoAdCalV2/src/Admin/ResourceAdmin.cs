@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Resources;
 using Jalrino.AdCalV2.Util;
 using Jalrino.AdCalV2.Editor;
-using Jalrino.AdCalV2.ControlUtil;
 
 namespace Jalrino.AdCalV2.Admin
 {

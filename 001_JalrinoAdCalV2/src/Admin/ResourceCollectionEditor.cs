@@ -5,8 +5,6 @@ using LorroDor.RemoteEvent;
 using Jalrino.AdCalV2.Db;
 using Jalrino.AdCalV2.Util;
 using Jalrino.AdCalV2.Editor;
-using DateTimeInputControl;
-using Jalrino.AMS.Controls.TextBoxControl;
 using log4net;
 
 

@@ -5,8 +5,6 @@ using System.Resources;
 using Jalrino.AdCalV2.Db;
 using Jalrino.AdCalV2.Util;
 using Jalrino.AdCalV2.Editor;
-using Jalrino.AMS.Controls.Calendar;
-using Jalrino.AdCalV2.ControlUtil;
 
 namespace Jalrino.AdCalV2.Admin
 {

@@ -11,7 +11,6 @@ using Jalrino.AdCalV2.Util;
 using Jalrino.AdCalV2.Editor;
 using Jalrino.AdCalV2.Customer;
 using Jalrino.AdCalV2.MainGui;
-using Jalrino.AdCalV2.Interface;
 
 namespace Jalrino.AdCalV2.DayCal
 {
@@ -21,13 +20,6 @@ namespace Jalrino.AdCalV2.DayCal
     public delegate void DayChangeHandler(object sender, DayInfoEventArgs dayInfo);
 
     public delegate void CalGrpChangeHandler(object calGrp, CalGrpInfoEventArgs calGrpInfo);
-
-    /// <summary>
-    /// Same name as the Editor delegate; code importing both namespaces must qualify it.
-    /// </summary>
-    public delegate void RowSelectedHandler(object sender, Jalrino.AdCalV2.Editor.RowEventArgs rce);
-
-    public delegate void RowUnSelectedHandler(object sender, System.EventArgs rce);
 
     public delegate void ResourceChangedHandler(object sender, Jalrino.AdCalV2.Editor.RowEventArgs rce);
 

@@ -9,9 +9,6 @@ namespace Jalrino.AdCalV2.Editor
 	/// </summary>
     public delegate void RowSelectedHandler(object sender, RowEventArgs rce);
 
-    /// <summary>
-    /// Duplicates the DayCal delegate name in another namespace; qualify where both are imported.
-    /// </summary>
     public delegate void RowUnSelectedHandler(object sender, System.EventArgs rce);
 
     public delegate void SaveRowHandler(object sender, System.EventArgs rce);

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using LorroDor.CustomControl;
-using Jalrino.Security;
 using Jalrino.AdCalV2.Db;
 using Jalrino.AdCalV2.MainGui;
 using log4net;

@@ -7,12 +7,6 @@ using Jalrino.AdCalV2.MainGui;
 namespace Jalrino.AdCalV2.Editor
 {
 	
-	#region delegates
-	public delegate void RowSelectedHandler(object sender, RowEventArgs rce);
-	public delegate void RowUnSelectedHandler(object sender, EventArgs ea);
-	public delegate void RowModifiedHandler(object sender, RowEventArgs rce);
-	#endregion
-
 	#region helper class RowEventArgs
 	public class RowEventArgs
 	{

@@ -8,14 +8,11 @@ using LorroDor.CustomControl;
 
 using System.Threading;
 
-using Jalrino.AdCalV2.Printing;
 using Jalrino.AdCalV2.Util;
 using Jalrino.AdCalV2.Db;
 using Jalrino.AdCalV2.DayCal;
 using Jalrino.AdCalV2.Customer;
 using Jalrino.AdCalV2.Forms;
-using Jalrino.AdCalV2.Filter;
-using Jalrino.AdCalV2.ResourceSchedule;
 using Jalrino.AdCalV2.Admin;
 
 using LorroDor.RemoteEvent;
@@ -28,7 +25,6 @@ using log4net;
 using log4net.Config;
 using log4net.Layout;
 using log4net.Appender;
-using Jalrino.AdCalV2.DatabaseBackup;
 using Jalrino.AdCalV2.Backup;
 
 namespace Jalrino.AdCalV2.MainGui {

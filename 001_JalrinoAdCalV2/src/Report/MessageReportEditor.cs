@@ -9,7 +9,6 @@ using log4net;
 using LorroDor.CustomControl;
 using LorroDor;
 
-using Jalrino.AdCalV2.Db.Generation;
 using Jalrino.AdCalV2.Db.MessageReport;
 using Jalrino.AdCalV2.Db;
 using Jalrino.AdCalV2.Util;

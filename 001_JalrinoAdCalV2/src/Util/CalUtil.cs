@@ -1,9 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing.Printing;
-using Jalrino.AdCalV2.Cache;
 using Jalrino.AdCalV2.Db;
-using Jalrino.AdCalV2.Model;
 using log4net;
 using LorroDor;
 using System.Globalization;
