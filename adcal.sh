@@ -73,8 +73,10 @@ case "${1:-}" in
     start_firebird
     TESTROOT=$(mktemp -d /tmp/adcal-test.XXXXXX)
     export MONO_REGISTRY_PATH=$TESTROOT/registry
-    create_database $FB_DATA/adcal-test.fdb
-    write_settings $FB_DATA/adcal-test.fdb "$TESTROOT"
+    TESTDB=$FB_DATA/adcal-test-${TESTROOT##*.}.fdb   # one database per run: runs may overlap
+    trap 'rm -f "$TESTDB"' EXIT
+    create_database "$TESTDB"
+    write_settings "$TESTDB" "$TESTROOT"
     export ADCAL_TEST_ROOT=$TESTROOT
     set +e
     mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe tests/$BIN/AdCal.Tests.dll -noshadow -parallel none | tee "$TESTROOT/xunit.log"
