@@ -5,13 +5,14 @@ namespace Jalrino.AdCalV2.Util
     /// <summary>
     /// Appointment status
     /// </summary>
-    public enum AppStatus
+    public enum AppStatusType
     {
         /// <summary>
-        /// Explicit values start at 1, so a default zero is not a defined status.
+        /// The ids of the AppStatus table start at 1, so zero stands for no status.
         /// </summary>
-        StatusBooked = 1,
-        StatusArrived = 2,
-        StatusMissed = 3,
+        Unknown = 0,
+        Booked = 1,
+        Arrived = 2,
+        Missed = 3,
     }	
 }
