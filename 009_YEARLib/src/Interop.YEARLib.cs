@@ -14,6 +14,58 @@ namespace YEARLib {
     [Guid("8D2028E4-5F38-11D5-A85E-0080C8DFC881")]
     public interface _DYear {
 
+        // The properties the AxctYear wrapper reads and writes, with its DispIds; colours are OLE_COLOR.
+        [DispId(-501)] uint BackColor { get; set; }
+        [DispId(-513)] uint ForeColor { get; set; }
+        [DispId(-512)] stdole.StdFont Font { get; set; }
+        [DispId(-514)] bool Enabled { get; set; }
+        [DispId(-504)] short BorderStyle { get; set; }
+        [DispId(-515)] int hWnd { get; set; }
+        [DispId(1)] short Day { get; set; }
+        [DispId(2)] short Month { get; set; }
+        [DispId(3)] short Year { get; set; }
+        [DispId(4)] short StartMonth { get; set; }
+        [DispId(5)] short StartYear { get; set; }
+        [DispId(6)] uint BorderColor { get; set; }
+        [DispId(7)] enumFirstDay FirstDay { get; set; }
+        [DispId(8)] string DayHeader { get; set; }
+        [DispId(9)] enumAlign TitleAlign { get; set; }
+        [DispId(10)] string MonthNames { get; set; }
+        [DispId(11)] uint WeekendColor { get; set; }
+        [DispId(12)] enumDisplay DisplayType { get; set; }
+        [DispId(13)] uint TitleColor { get; set; }
+        [DispId(14)] enumBorder BorderType { get; set; }
+        [DispId(15)] int Date { get; set; }
+        [DispId(16)] stdole.StdFont TitleFont { get; set; }
+        [DispId(17)] bool ReverseDisplay { get; set; }
+        [DispId(18)] short DateXSize { get; set; }
+        [DispId(19)] short DateYSize { get; set; }
+        [DispId(20)] enumDateBorder DateBorder { get; set; }
+        [DispId(21)] stdole.StdFont DayFont1 { get; set; }
+        [DispId(22)] stdole.StdFont DayFont2 { get; set; }
+        [DispId(23)] short DateOffset { get; set; }
+        [DispId(24)] short InsetWidth { get; set; }
+        [DispId(25)] bool DisplayInset { get; set; }
+        [DispId(26)] uint InsetBackColor { get; set; }
+        [DispId(27)] enumBorder InsetBorder { get; set; }
+        [DispId(28)] enumLevel LevelDepth { get; set; }
+        [DispId(29)] short LevelOffset { get; set; }
+        [DispId(30)] uint LevelColor { get; set; }
+        [DispId(31)] bool MultiSelect { get; set; }
+        [DispId(32)] uint SelectBackColor { get; set; }
+        [DispId(33)] uint SelectForeColor { get; set; }
+        [DispId(34)] enumSelect SelectType { get; set; }
+        [DispId(35)] enumBorder LevelBorder { get; set; }
+        [DispId(36)] string PrintTitle { get; set; }
+        [DispId(37)] string PrintSubTitle { get; set; }
+        [DispId(38)] enumAlign PrintTitleAlign { get; set; }
+        [DispId(39)] short PageXOffset { get; set; }
+        [DispId(40)] short PageYOffset { get; set; }
+        [DispId(41)] stdole.StdFont PrintFont { get; set; }
+        [DispId(42)] uint PrintBackColor { get; set; }
+        [DispId(43)] short PrintXSize { get; set; }
+        [DispId(44)] short PrintYSize { get; set; }
+
         /// <summary>
         /// The DispIds 45 to 57 form one consecutive block. Each must equal the one on the matching
         /// extern in ctYearClass.
@@ -75,6 +127,14 @@ namespace YEARLib {
         /// day. C# cannot declare a property with arguments, so the accessors appear as SpecialName
         /// methods. Changing one DispId in a pair splits the property.
         /// </summary>
+        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall), SpecialName]
+        [DispId(58)]
+        [return: ComAliasName("stdole.OLE_COLOR")]
+        uint get_DayTextColor(short nMonth, short nDay);
+        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall), SpecialName]
+        [DispId(58)]
+        void set_DayTextColor(short nMonth, short nDay, [ComAliasName("stdole.OLE_COLOR")] uint p2);
+
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall), SpecialName]
         [DispId(59), TypeLibFunc(((short)(0x40)))]
         [return: ComAliasName("stdole.OLE_COLOR")]
@@ -202,52 +262,67 @@ namespace YEARLib {
 
     /// <summary>
     /// These delegates must keep the exact parameter lists, including the by-ref ones, of the
-    /// matching _DYearEvents methods. Otherwise the event cannot be bound. TypeLibType 0x10 marks
-    /// them hidden, and ComVisible(false) keeps them out of any exported type library.
+    /// matching _DYearEvents methods. Otherwise the event cannot be bound. ComVisible(false) keeps
+    /// them out of any exported type library.
     /// </summary>
-    [TypeLibType(((short)(0x0010)))]
     [ComVisible(false)]
     public delegate void _DYearEvents_ClickEventHandler();
 
-    [TypeLibType(((short)(0x0010)))]
     [ComVisible(false)]
     public delegate void _DYearEvents_DateChangeEventHandler(short nDOW, short nDay, short nMonth, short nYear);
 
-    [TypeLibType(((short)(0x0010)))]
     [ComVisible(false)]
     public delegate void _DYearEvents_DateSelectEventHandler();
 
-    [TypeLibType(((short)(0x0010)))]
     [ComVisible(false)]
     public delegate void _DYearEvents_DblClickEventHandler();
 
     [ComVisible(false)]
-    [TypeLibType(((short)(0x0010)))]
     public delegate void _DYearEvents_KeyDownEventHandler(ref short KeyCode, short Shift);
 
-    [TypeLibType(((short)(0x0010)))]
     [ComVisible(false)]
     public delegate void _DYearEvents_KeyPressEventHandler(ref short KeyAscii);
 
-    [TypeLibType(((short)(0x0010)))]
     [ComVisible(false)]
     public delegate void _DYearEvents_KeyUpEventHandler(ref short KeyCode, short Shift);
 
     [ComVisible(false)]
-    [TypeLibType(((short)(0x0010)))]
     public delegate void _DYearEvents_MouseDownEventHandler(short Button, short Shift, [ComAliasName("stdole.OLE_XPOS_PIXELS")] int x, [ComAliasName("stdole.OLE_YPOS_PIXELS")] int y);
 
-    [TypeLibType(((short)(0x0010)))]
     [ComVisible(false)]
     public delegate void _DYearEvents_MouseMoveEventHandler(short Button, short Shift, [ComAliasName("stdole.OLE_XPOS_PIXELS")] int x, [ComAliasName("stdole.OLE_YPOS_PIXELS")] int y);
 
-    [TypeLibType(((short)(0x0010)))]
     [ComVisible(false)]
     public delegate void _DYearEvents_MouseUpEventHandler(short Button, short Shift, [ComAliasName("stdole.OLE_XPOS_PIXELS")] int x, [ComAliasName("stdole.OLE_YPOS_PIXELS")] int y);
 
-    [TypeLibType(((short)(0x0010)))]
     [ComVisible(false)]
     public delegate void _DYearEvents_PrePrintEventHandler(short nPaperSize, short nOrientation);
+
+    /// <summary>
+    /// The coclass's default interface, and the events interface whose add and remove the event
+    /// provider implements through connection-point sinks.
+    /// </summary>
+    [ComImport()]
+    [Guid("8D2028E4-5F38-11D5-A85E-0080C8DFC881")]
+    [CoClass(typeof(ctYearClass))]
+    public interface ctYear : _DYear, _DYearEvents_Event {
+    }
+
+    [ComEventInterface(typeof(_DYearEvents), typeof(_DYearEvents_EventProvider))]
+    [ComVisible(false)]
+    public interface _DYearEvents_Event {
+        event _DYearEvents_ClickEventHandler Click;
+        event _DYearEvents_DblClickEventHandler DblClick;
+        event _DYearEvents_MouseDownEventHandler MouseDown;
+        event _DYearEvents_MouseMoveEventHandler MouseMove;
+        event _DYearEvents_MouseUpEventHandler MouseUp;
+        event _DYearEvents_KeyDownEventHandler KeyDown;
+        event _DYearEvents_KeyPressEventHandler KeyPress;
+        event _DYearEvents_KeyUpEventHandler KeyUp;
+        event _DYearEvents_DateChangeEventHandler DateChange;
+        event _DYearEvents_PrePrintEventHandler PrePrint;
+        event _DYearEvents_DateSelectEventHandler DateSelect;
+    }
 
     /// <summary>
     /// Creatable coclass wrapper. Instances are created from this Guid, and method calls are
@@ -261,6 +336,67 @@ namespace YEARLib {
     [ComSourceInterfaces("YEARLib._DYearEvents\0\0")]
     public class ctYearClass : _DYear, ctYear, _DYearEvents_Event
     {
+        [DispId(-501)] public virtual extern uint BackColor { get; set; }
+        [DispId(-513)] public virtual extern uint ForeColor { get; set; }
+        [DispId(-512)] public virtual extern stdole.StdFont Font { get; set; }
+        [DispId(-514)] public virtual extern bool Enabled { get; set; }
+        [DispId(-504)] public virtual extern short BorderStyle { get; set; }
+        [DispId(-515)] public virtual extern int hWnd { get; set; }
+        [DispId(1)] public virtual extern short Day { get; set; }
+        [DispId(2)] public virtual extern short Month { get; set; }
+        [DispId(3)] public virtual extern short Year { get; set; }
+        [DispId(4)] public virtual extern short StartMonth { get; set; }
+        [DispId(5)] public virtual extern short StartYear { get; set; }
+        [DispId(6)] public virtual extern uint BorderColor { get; set; }
+        [DispId(7)] public virtual extern enumFirstDay FirstDay { get; set; }
+        [DispId(8)] public virtual extern string DayHeader { get; set; }
+        [DispId(9)] public virtual extern enumAlign TitleAlign { get; set; }
+        [DispId(10)] public virtual extern string MonthNames { get; set; }
+        [DispId(11)] public virtual extern uint WeekendColor { get; set; }
+        [DispId(12)] public virtual extern enumDisplay DisplayType { get; set; }
+        [DispId(13)] public virtual extern uint TitleColor { get; set; }
+        [DispId(14)] public virtual extern enumBorder BorderType { get; set; }
+        [DispId(15)] public virtual extern int Date { get; set; }
+        [DispId(16)] public virtual extern stdole.StdFont TitleFont { get; set; }
+        [DispId(17)] public virtual extern bool ReverseDisplay { get; set; }
+        [DispId(18)] public virtual extern short DateXSize { get; set; }
+        [DispId(19)] public virtual extern short DateYSize { get; set; }
+        [DispId(20)] public virtual extern enumDateBorder DateBorder { get; set; }
+        [DispId(21)] public virtual extern stdole.StdFont DayFont1 { get; set; }
+        [DispId(22)] public virtual extern stdole.StdFont DayFont2 { get; set; }
+        [DispId(23)] public virtual extern short DateOffset { get; set; }
+        [DispId(24)] public virtual extern short InsetWidth { get; set; }
+        [DispId(25)] public virtual extern bool DisplayInset { get; set; }
+        [DispId(26)] public virtual extern uint InsetBackColor { get; set; }
+        [DispId(27)] public virtual extern enumBorder InsetBorder { get; set; }
+        [DispId(28)] public virtual extern enumLevel LevelDepth { get; set; }
+        [DispId(29)] public virtual extern short LevelOffset { get; set; }
+        [DispId(30)] public virtual extern uint LevelColor { get; set; }
+        [DispId(31)] public virtual extern bool MultiSelect { get; set; }
+        [DispId(32)] public virtual extern uint SelectBackColor { get; set; }
+        [DispId(33)] public virtual extern uint SelectForeColor { get; set; }
+        [DispId(34)] public virtual extern enumSelect SelectType { get; set; }
+        [DispId(35)] public virtual extern enumBorder LevelBorder { get; set; }
+        [DispId(36)] public virtual extern string PrintTitle { get; set; }
+        [DispId(37)] public virtual extern string PrintSubTitle { get; set; }
+        [DispId(38)] public virtual extern enumAlign PrintTitleAlign { get; set; }
+        [DispId(39)] public virtual extern short PageXOffset { get; set; }
+        [DispId(40)] public virtual extern short PageYOffset { get; set; }
+        [DispId(41)] public virtual extern stdole.StdFont PrintFont { get; set; }
+        [DispId(42)] public virtual extern uint PrintBackColor { get; set; }
+        [DispId(43)] public virtual extern short PrintXSize { get; set; }
+        [DispId(44)] public virtual extern short PrintYSize { get; set; }
+        public virtual extern event _DYearEvents_ClickEventHandler Click;
+        public virtual extern event _DYearEvents_DblClickEventHandler DblClick;
+        public virtual extern event _DYearEvents_MouseDownEventHandler MouseDown;
+        public virtual extern event _DYearEvents_MouseMoveEventHandler MouseMove;
+        public virtual extern event _DYearEvents_MouseUpEventHandler MouseUp;
+        public virtual extern event _DYearEvents_KeyDownEventHandler KeyDown;
+        public virtual extern event _DYearEvents_KeyPressEventHandler KeyPress;
+        public virtual extern event _DYearEvents_KeyUpEventHandler KeyUp;
+        public virtual extern event _DYearEvents_DateChangeEventHandler DateChange;
+        public virtual extern event _DYearEvents_PrePrintEventHandler PrePrint;
+        public virtual extern event _DYearEvents_DateSelectEventHandler DateSelect;
 
         /// <summary>
         /// Each extern here must carry the same DispId and signature as its _DYear counterpart. The
@@ -317,6 +453,14 @@ namespace YEARLib {
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
         [DispId(57)]
         public virtual extern void AbortPrint();
+
+        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall), SpecialName]
+        [DispId(58)]
+        [return: ComAliasName("stdole.OLE_COLOR")]
+        public virtual extern uint get_DayTextColor(short nMonth, short nDay);
+        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall), SpecialName]
+        [DispId(58)]
+        public virtual extern void set_DayTextColor(short nMonth, short nDay, [ComAliasName("stdole.OLE_COLOR")] uint p2);
 
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall), SpecialName]
         [DispId(59), TypeLibFunc(((short)(0x40)))]
@@ -380,6 +524,8 @@ namespace YEARLib {
         AlignRight,
 
         AlignCenter,
+
+        enumLeftAlign = AlignLeft,
     }
 
     public enum enumBorder {
@@ -395,6 +541,8 @@ namespace YEARLib {
         BorderRaisedThin,
 
         BorderLoweredThin,
+
+        enumFlat = BorderRegular,
     }
 
     public enum enumDateBorder {
@@ -427,6 +575,8 @@ namespace YEARLib {
         Display_1x4,
 
         Display_1x3,
+
+        enumDisplayStyle = Display_1x3,
     }
 
     /// <summary>
@@ -457,6 +607,8 @@ namespace YEARLib {
         LevelTitle,
 
         LevelHeader,
+
+        enumLevelStyle = LevelTitle,
     }
 
     public enum enumSelect {

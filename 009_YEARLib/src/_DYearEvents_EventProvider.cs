@@ -584,7 +584,7 @@ namespace YEARLib
         {
             // Runs the finalizer's teardown now. SuppressFinalize then keeps the garbage collector
             // from running it a second time.
-            this.Finalize();
+            this.Teardown();
             GC.SuppressFinalize(this);
         }
     }

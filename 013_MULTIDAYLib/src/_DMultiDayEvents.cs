@@ -172,6 +172,10 @@ namespace MULTIDAYLib {
         AlignRight = 1,
         
         AlignCenter = 2,
+        
+        Left = AlignLeft,
+        
+        Right = AlignRight,
     }
 
     public enum enumAppType {
@@ -179,6 +183,8 @@ namespace MULTIDAYLib {
         AppDate = 0,
         
         AppCode = 1,
+        
+        Column = AppCode,
     }
 
     public enum enumBorder {
@@ -190,6 +196,8 @@ namespace MULTIDAYLib {
         BorderRaised = 2,
         
         BorderLowered = 3,
+        
+        none = BorderNone,
     }
 
     public enum enumEnterKey {
@@ -197,6 +205,8 @@ namespace MULTIDAYLib {
         EnterSoft = 0,
         
         EnterHard = 1,
+        
+        NoEvent = 2,
     }
 
     public enum enumFillType {
@@ -244,6 +254,8 @@ namespace MULTIDAYLib {
         MoveStandard = 0,
         
         MoveAdvanced = 1,
+        
+        Desk = 2,
     }
 
     public enum enumPicAlign {
@@ -265,6 +277,8 @@ namespace MULTIDAYLib {
         TimeFull = 0,
         
         TimeSplit = 1,
+        
+        TimeHours = 2,
     }
 
     public enum enumTitlePosn {
@@ -289,6 +303,13 @@ namespace MULTIDAYLib {
         Minutes_30 = 3,
         
         Minutes_60 = 4,
+        
+        Minutes30 = Minutes_30,
+    }
+
+    public enum enumTextChangeKey {
+        
+        knkNoKey = 0,
     }
 
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
