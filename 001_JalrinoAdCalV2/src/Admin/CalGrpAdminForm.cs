@@ -29,7 +29,7 @@ namespace Jalrino.AdCalV2.Admin
 			this.InitializeComponent();
 			this.Text = formCaption;
 
-			this.NewBtnIcon = IconList.Calendar;
+			this.NewBtnIcon = (int)NewButtonIcons.CalendarGroups;
 
 			// The editor has to know its admin form before the selection handlers are attached and
 			// the UI state is set.

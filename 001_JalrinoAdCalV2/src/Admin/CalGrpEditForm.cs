@@ -9,7 +9,7 @@ namespace Jalrino.AdCalV2.Admin
 	/// <summary>
 	/// Summary description for CalGrpEditForm.
 	/// </summary>
-	public class CalGrpEditForm : Jalrino.AdCalV2.Editor.EditForm
+	public class CalGrpEditForm : EditForm
 	{
 		#region Member Variables
 

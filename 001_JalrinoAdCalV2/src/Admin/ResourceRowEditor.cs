@@ -125,7 +125,8 @@ namespace Jalrino.AdCalV2.Admin
 
 		#region yearlist
 
-		private static object[] years;
+		// This year and the next, as January 1 of each: the list shows their Year.
+		private static object[] years = { new DateTime(DateTime.Now.Year, 1, 1), new DateTime(DateTime.Now.Year + 1, 1, 1) };
 		#endregion
 
 		#region Constants
@@ -214,7 +215,8 @@ namespace Jalrino.AdCalV2.Admin
 		private CCheckBox chbUseDefaultApptLengt;
 		private CComboBox cbDefaultApptLength;
 		private CLabel lblMinutes;
-		private static object[] DefaultApptTimes;
+		// The default appointment lengths in minutes; [1] is shown when a resource has none.
+		private static object[] DefaultApptTimes = { 15, 30, 45, 60, 90, 120 };
 		private CGroupBox gbSchedule;
 		private CDataGrid workSchedGrid;
 		private CGroupBox gbFilter;

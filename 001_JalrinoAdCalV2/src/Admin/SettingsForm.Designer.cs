@@ -7,6 +7,7 @@ namespace Jalrino.AdCalV2.Admin
         private System.Windows.Forms.Panel pnlBotton;
         private LorroDor.CustomControl.CButton btnActivateSecurity;
         private LorroDor.CustomControl.CButton btnChangeAdminPw;
+        private LorroDor.CustomControl.CButton btnChangePowerUserPw;
         private LorroDor.CustomControl.CLabel lblAdminSignatureInfo;
         private LorroDor.CustomControl.CLabel lblSecurityActiveInfo;
         private LorroDor.CustomControl.CLabel lblActive;
@@ -36,6 +37,7 @@ namespace Jalrino.AdCalV2.Admin
             this.gbSecurity.Text = ResUtil.GetResourceString("gbSecurity", oResMgr);
             this.btnClose.Text = ResUtil.GetResourceString("btnClose", oResMgr);
             this.btnChangeAdminPw.Text = ResUtil.GetResourceString("btnChangeAdminPw", oResMgr);
+            this.btnChangePowerUserPw.Text = ResUtil.GetResourceString("btnChangePowerUserPw", oResMgr);
             this.lblAdminSignatureInfo.Text = ResUtil.GetResourceString("lblAdminSignatureInfo", oResMgr);
             this.lblSecurityActiveInfo.Text = ResUtil.GetResourceString("lblSecurityActiveInfo", oResMgr);
             this.Text = ResUtil.GetResourceString("SettingsFormCaption", oResMgr);
@@ -72,6 +74,7 @@ namespace Jalrino.AdCalV2.Admin
             this.gbChangeAdminSignature = new LorroDor.CustomControl.CGroupBox();
             this.lblAdminSignatureInfo = new LorroDor.CustomControl.CLabel();
             this.btnChangeAdminPw = new LorroDor.CustomControl.CButton();
+            this.btnChangePowerUserPw = new LorroDor.CustomControl.CButton();
             this.gbSecurity = new LorroDor.CustomControl.CGroupBox();
             this.lblActive = new LorroDor.CustomControl.CLabel();
             this.lblSecurityActiveInfo = new LorroDor.CustomControl.CLabel();
@@ -104,6 +107,7 @@ namespace Jalrino.AdCalV2.Admin
             // 
             this.gbChangeAdminSignature.Controls.Add(this.lblAdminSignatureInfo);
             this.gbChangeAdminSignature.Controls.Add(this.btnChangeAdminPw);
+            this.gbChangeAdminSignature.Controls.Add(this.btnChangePowerUserPw);
             this.gbChangeAdminSignature.Location = new System.Drawing.Point(8, 8);
             this.gbChangeAdminSignature.Name = "gbChangeAdminSignature";
             this.gbChangeAdminSignature.Size = new System.Drawing.Size(320, 112);
@@ -130,6 +134,14 @@ namespace Jalrino.AdCalV2.Admin
             this.btnChangeAdminPw.TabIndex = 0;
             this.btnChangeAdminPw.Text = "Administratör...";
             this.btnChangeAdminPw.Click += new System.EventHandler(this.btnChangeAdminPw_Click);
+            // 
+            // btnChangePowerUserPw
+            // 
+            this.btnChangePowerUserPw.Location = new System.Drawing.Point(16, 72);
+            this.btnChangePowerUserPw.Name = "btnChangePowerUserPw";
+            this.btnChangePowerUserPw.Size = new System.Drawing.Size(136, 24);
+            this.btnChangePowerUserPw.TabIndex = 1;
+            this.btnChangePowerUserPw.Click += new System.EventHandler(this.btnChangePowerUserPw_Click);
             // 
             // gbSecurity
             // 

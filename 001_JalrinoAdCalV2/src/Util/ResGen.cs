@@ -8,8 +8,9 @@ namespace Jalrino.AdCalV2.Util
 {
 	public class ResGen
 	{
-		static string filePath = "C:/Projects/source/AdCal/Jalrino/AdCalV2/Resx/Holidays.txt";
-		static string resourcePath = "C:/Projects/source/AdCal/Jalrino/AdCalV2/Resx/Holidays.resx";
+		// Relative to the project folder 001_JalrinoAdCalV2, where it is run.
+		static string filePath = "Resx/Holidays.txt";
+		static string resourcePath = "Resx/Holidays.resx";
 
 		static private StreamReader GetFileStream()
 		{
@@ -18,6 +19,8 @@ namespace Jalrino.AdCalV2.Util
 
 		public static void Main() 
 		{
+			// A writable copy of the current culture: Mono's own is read-only.
+			System.Threading.Thread.CurrentThread.CurrentCulture = (CultureInfo)CultureInfo.CurrentCulture.Clone();
 			// Set date time format
 			DateTimeFormatInfo dtf = CultureInfo.CurrentCulture.DateTimeFormat; 
 			// The current culture's date format is changed so that ToShortDateString below gives
