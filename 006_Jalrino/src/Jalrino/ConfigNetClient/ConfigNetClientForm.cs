@@ -285,18 +285,22 @@ namespace Jalrino.ConfigNetClient
 			if (logToDebug)
 			{
 				ConsoleAppender consAppender = new ConsoleAppender (fileLayout_);
-				consAppender.Threshold = log4net.Priority.DEBUG;
-				consAppender.ImmediateFlush = true;
+				consAppender.Threshold = log4net.Core.Level.Debug;
 				BasicConfigurator.Configure (consAppender);
 			}
 
-			RollingFileAppender rollingFileAppender = new RollingFileAppender(fileLayout_, logFile, true);
+			RollingFileAppender rollingFileAppender = new RollingFileAppender();
+			rollingFileAppender.Layout = fileLayout_;
+			rollingFileAppender.File = logFile;
 			rollingFileAppender.RollingStyle = RollingFileAppender.RollingMode.Composite;
-			rollingFileAppender.Threshold = log4net.Priority.Parse(level, log4net.Priority.WARN);
+			rollingFileAppender.Threshold = LogManager.GetRepository().LevelMap[level];
+			if (rollingFileAppender.Threshold == null)
+				rollingFileAppender.Threshold = log4net.Core.Level.Warn;
 			rollingFileAppender.AppendToFile = true;
 			rollingFileAppender.MaximumFileSize = "1MB";
 			rollingFileAppender.MaxSizeRollBackups = 20;
 			rollingFileAppender.StaticLogFileName = true;
+			rollingFileAppender.ActivateOptions();
 
 
 			BasicConfigurator.Configure (rollingFileAppender);
