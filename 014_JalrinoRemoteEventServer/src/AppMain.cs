@@ -76,13 +76,19 @@ namespace Jalrino.RemoteEventServer {
 			// Create the layout
 			PatternLayout layout = new PatternLayout("%d [%t] %-5p %c [%x] <%X{auth}> - %m%n");
 			// Create the appender
-			RollingFileAppender appender1 = new RollingFileAppender(layout, logFile, true);
+			RollingFileAppender appender1 = new RollingFileAppender();
+			appender1.Layout = layout;
+			appender1.File = logFile;
 			appender1.RollingStyle = RollingFileAppender.RollingMode.Composite;
-			appender1.Threshold = log4net.Priority.Parse(treshold, log4net.Priority.WARN);
+			appender1.Threshold = LogManager.GetRepository().LevelMap[treshold];
+			if(appender1.Threshold == null) {
+				appender1.Threshold = log4net.Core.Level.Warn;
+			}
 			appender1.AppendToFile = true;
 			appender1.MaximumFileSize = "1MB";
 			appender1.MaxSizeRollBackups = 20;
 			appender1.StaticLogFileName = true;
+			appender1.ActivateOptions();
 			// Configure log4net
 			BasicConfigurator.Configure(appender1);
             
