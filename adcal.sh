@@ -1,8 +1,9 @@
 #!/usr/bin/env bash
-# One entry point for this machine: ./adcal.sh setup | test
+# One entry point for this machine: ./adcal.sh setup | test | server
 #   setup  installs Debian's packages, starts Firebird, creates the database from the shipped schema and
 #          writes the registry settings of the server machine (Mono keeps the registry under MONO_REGISTRY_PATH)
 #   test   builds every part that compiles and runs the tests on their own database and registry
+#   server starts the remote event server (014) under mono-service in the background, unless it runs
 set -euo pipefail
 cd "$(dirname "$0")"
 ROOT=$PWD
@@ -37,9 +38,9 @@ create_database() {
   chown firebird:firebird "$db" 2>/dev/null || true
 }
 
-# write_settings DBFILE LOGDIR: the registry values of a server machine that also runs a calendar
+# write_settings DBFILE LOGDIR BACKUPDIR: the registry values of a server machine that also runs a calendar
 write_settings() {
-  local db=$1 logdir=$2 pw; pw=$(sysdba_password)
+  local db=$1 logdir=$2 backupdir=$3 pw; pw=$(sysdba_password)
   local c='Software\Jalrino\Calendar' s='Software\Jalrino\RemoteEventServer'
   MONO_PATH=$ROOT/003_LorroDor/$BIN csharp -r:LorroDor.dll -e "
     System.Action<string, string, string> Set = (p, k, v) => LorroDor.Settings.setValue(new LorroDor.RegSetting(p, k, \"\", true, \"LocalMachine\"), v);
@@ -54,6 +55,8 @@ write_settings() {
     Set(@\"$c\Db\", \"fbDatabase\", \"$db\");
     Set(@\"$c\Db\", \"fbUser\", \"SYSDBA\");
     Set(@\"$c\Db\", \"fbPassword\", LorroDor.Util.GetEncryptedValue(\"$pw\"));
+    Set(@\"$c\Db\", \"fbBackupExe\", \"/usr/bin/gbak\");
+    Set(@\"$c\Db\", \"fbBackupOutDir\", \"$backupdir\");
   "
 }
 
@@ -66,7 +69,7 @@ case "${1:-}" in
     build
     mkdir -p /var/log/jalrino
     create_database $FB_DATA/adcal.fdb
-    write_settings $FB_DATA/adcal.fdb /var/log/jalrino
+    write_settings $FB_DATA/adcal.fdb /var/log/jalrino /var/backups/jalrino
     ;;
   test)
     build
@@ -76,7 +79,7 @@ case "${1:-}" in
     TESTDB=$FB_DATA/adcal-test-${TESTROOT##*.}.fdb   # one database per run: runs may overlap
     trap 'rm -f "$TESTDB"' EXIT
     create_database "$TESTDB"
-    write_settings "$TESTDB" "$TESTROOT"
+    write_settings "$TESTDB" "$TESTROOT" "$TESTROOT/backup"
     export ADCAL_TEST_ROOT=$TESTROOT
     set +e
     mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe tests/$BIN/AdCal.Tests.dll -noshadow -parallel none | tee "$TESTROOT/xunit.log"
@@ -85,5 +88,14 @@ case "${1:-}" in
          END { printf "%d passed, %d failed, %d skipped\n", t - f - s, f + e, s }' "$TESTROOT/xunit.log"
     exit $rc
     ;;
-  *) echo "usage: $0 setup|test" >&2; exit 2 ;;
+  server)
+    RUN=/run/jalrino SERVER=014_JalrinoRemoteEventServer/$BIN
+    [ -f $SERVER/JalrinoRemoteEventServer.exe ] || build
+    mkdir -p $RUN
+    if [ -s $RUN/remoteeventserver.pid ] && kill -0 "$(cat $RUN/remoteeventserver.pid)" 2>/dev/null; then
+      echo "the remote event server runs already (pid $(cat $RUN/remoteeventserver.pid))"; exit 0
+    fi
+    mono-service -l:$RUN/remoteeventserver.pid -d:$ROOT/$SERVER JalrinoRemoteEventServer.exe
+    ;;
+  *) echo "usage: $0 setup|test|server" >&2; exit 2 ;;
 esac
