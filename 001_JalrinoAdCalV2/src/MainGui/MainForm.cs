@@ -685,15 +685,20 @@ namespace Jalrino.AdCalV2.MainGui {
             // The console appender always logs from DEBUG, whatever threshold the file uses.
             if (logToConsole) {
                 ConsoleAppender cAppender = new ConsoleAppender(logPatternLayout);
-                cAppender.Threshold = log4net.Priority.DEBUG;
+                cAppender.Threshold = log4net.Core.Level.Debug;
                 cAppender.ImmediateFlush = true;
                 BasicConfigurator.Configure(cAppender);
             }
 
-            RollingFileAppender rfAppender = new RollingFileAppender(logPatternLayout, logFile, true);
+            RollingFileAppender rfAppender = new RollingFileAppender();
+            rfAppender.Layout = logPatternLayout;
+            rfAppender.File = logFile;
             rfAppender.RollingStyle = RollingFileAppender.RollingMode.Composite;
             // An unparsable threshold setting falls back to WARN.
-            rfAppender.Threshold = log4net.Priority.Parse(logThreshold, log4net.Priority.WARN);
+            rfAppender.Threshold = LogManager.GetRepository().LevelMap[logThreshold];
+            if (rfAppender.Threshold == null) {
+                rfAppender.Threshold = log4net.Core.Level.Warn;
+            }
             rfAppender.AppendToFile = true;
             // Files roll at 1MB, and 20 backups are kept. That gives roughly 21MB of log at most:
             // the live file plus the backups.
@@ -701,6 +706,7 @@ namespace Jalrino.AdCalV2.MainGui {
             rfAppender.MaxSizeRollBackups = 20;
             rfAppender.StaticLogFileName = true;
             rfAppender.ImmediateFlush = true;
+            rfAppender.ActivateOptions();
 
             BasicConfigurator.Configure(rfAppender);
 
