@@ -1,9 +1,10 @@
 #!/usr/bin/env bash
-# One entry point for this machine: ./adcal.sh setup | test | server
+# One entry point for this machine: ./adcal.sh setup | test | server | start
 #   setup  installs Debian's packages, starts Firebird, creates the database from the shipped schema and
 #          writes the registry settings of the server machine (Mono keeps the registry under MONO_REGISTRY_PATH)
 #   test   builds every part that compiles and runs the tests on their own database and registry
 #   server starts the remote event server (014) under mono-service in the background, unless it runs
+#   start  starts Firebird and the remote event server where they aren't running, then the calendar on $DISPLAY
 set -euo pipefail
 cd "$(dirname "$0")"
 ROOT=$PWD
@@ -41,6 +42,7 @@ create_database() {
 # write_settings DBFILE LOGDIR BACKUPDIR: the registry values of a server machine that also runs a calendar
 write_settings() {
   local db=$1 logdir=$2 backupdir=$3 pw; pw=$(sysdba_password)
+  ROOT_SIGNATURE=$(tr -dc a-z0-9 </dev/urandom | head -c 8 || true)   # the calendar's root user signature
   local c='Software\Jalrino\Calendar' s='Software\Jalrino\RemoteEventServer'
   MONO_PATH=$ROOT/003_LorroDor/$BIN csharp -r:LorroDor.dll -e "
     System.Action<string, string, string> Set = (p, k, v) => LorroDor.Settings.setValue(new LorroDor.RegSetting(p, k, \"\", true, \"LocalMachine\"), v);
@@ -57,6 +59,7 @@ write_settings() {
     Set(@\"$c\Db\", \"fbPassword\", LorroDor.Util.GetEncryptedValue(\"$pw\"));
     Set(@\"$c\Db\", \"fbBackupExe\", \"/usr/bin/gbak\");
     Set(@\"$c\Db\", \"fbBackupOutDir\", \"$backupdir\");
+    Set(@\"$c\Security\", \"rootSignature\", \"$ROOT_SIGNATURE\");
   "
 }
 
@@ -70,6 +73,7 @@ case "${1:-}" in
     mkdir -p /var/log/jalrino
     create_database $FB_DATA/adcal.fdb
     write_settings $FB_DATA/adcal.fdb /var/log/jalrino /var/backups/jalrino
+    echo "root user signature of the calendar: $ROOT_SIGNATURE"
     ;;
   test)
     build
@@ -97,5 +101,12 @@ case "${1:-}" in
     fi
     mono-service -l:$RUN/remoteeventserver.pid -d:$ROOT/$SERVER JalrinoRemoteEventServer.exe
     ;;
-  *) echo "usage: $0 setup|test|server" >&2; exit 2 ;;
+  start)
+    : "${DISPLAY:?set DISPLAY to the X display the calendar is shown on}"
+    [ -f 001_JalrinoAdCalV2/$BIN/AdCal.exe ] || build
+    start_firebird
+    "$ROOT/adcal.sh" server
+    cd 001_JalrinoAdCalV2/$BIN && exec mono AdCal.exe
+    ;;
+  *) echo "usage: $0 setup|test|server|start" >&2; exit 2 ;;
 esac
