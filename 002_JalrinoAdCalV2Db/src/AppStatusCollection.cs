@@ -1,5 +1,5 @@
 using System.Collections;
-using FirebirdSql.Data.Firebird;  // Firebird Data Provider for .NET
+using FirebirdSql.Data.FirebirdClient;  // Firebird Data Provider for .NET
 using LorroDor;
 using System.Text;
 

@@ -49,8 +49,8 @@ namespace Jalrino.AdCalV2.Db
             }
             string whereStmt = GetSearchWhereStmt(searchStr);
             IDbCommand cmd = CreateGetRecordCountCommand(whereStmt);
-            // The cast assumes the provider returns count(*) boxed as an Int32.
-            return (int)cmd.ExecuteScalar();
+            // Firebird returns count(*) as a BIGINT, boxed as an Int64.
+            return (int)(long)cmd.ExecuteScalar();
         }
 
          /// <summary>

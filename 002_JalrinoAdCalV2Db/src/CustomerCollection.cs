@@ -3,7 +3,7 @@ using System.Text;
 using System.Data;
 using System.Data.OleDb;
 
-using FirebirdSql.Data.Firebird;
+using FirebirdSql.Data.FirebirdClient;
 
 using LorroDor;
 
@@ -144,7 +144,7 @@ namespace Jalrino.AdCalV2.Db {
 
 		private int GetCustRowCount(string whereStmt){
 			DataTable table = Database.CustomerCollection.GetAsDataTable("count(*) as customercount", whereStmt, null);
-			if (table.Rows.Count==1) return (int)table.Rows[0].ItemArray.GetValue(0);
+			if (table.Rows.Count==1) return (int)(long)table.Rows[0].ItemArray.GetValue(0);
 			else return 0;
 		}
 

@@ -1,6 +1,6 @@
 using System;
 using System.Text;
-using FirebirdSql.Data.Firebird;
+using FirebirdSql.Data.FirebirdClient;
 namespace Jalrino.AdCalV2.Db {
 /// <summary>
 /// Field-per-column row for a staff member; nullable columns pair a value with an Is...Null flag.

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Data;
-using FirebirdSql.Data.Firebird;
+using FirebirdSql.Data.FirebirdClient;
 namespace Jalrino.AdCalV2.Db {
 	/// <summary>
 	/// Queries on the link between staff members and the treatments they offer.

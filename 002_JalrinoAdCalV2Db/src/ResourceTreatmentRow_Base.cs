@@ -1,5 +1,5 @@
 using System.Text;
-using FirebirdSql.Data.Firebird;
+using FirebirdSql.Data.FirebirdClient;
 namespace Jalrino.AdCalV2.Db {
 /// <summary>
 /// Link row keyed by ResId and TrtId, holding the member's own price and duration for the

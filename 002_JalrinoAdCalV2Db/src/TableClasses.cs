@@ -1,5 +1,5 @@
 using System;
-using FirebirdSql.Data.Firebird;
+using FirebirdSql.Data.FirebirdClient;
 
 
 namespace Jalrino.AdCalV2.Db {

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Data;
 using System.Text;
-using FirebirdSql.Data.Firebird;
+using FirebirdSql.Data.FirebirdClient;
 using LorroDor;
 using System.Collections.Generic;
 
@@ -105,9 +105,8 @@ namespace Jalrino.AdCalV2.Db
                     "ResId=" + resId + " AND " + Util.GetYearWhereStmt(StartTimeColumnName, year), null);
             if (table.Rows.Count == 1)
             {
-                // The count is cast straight to int; a different numeric type from the provider
-                // makes the cast throw.
-                return ((int)table.Rows[0].ItemArray.GetValue(0) > 0);
+                // Firebird returns count(*) as a BIGINT, boxed as an Int64.
+                return ((int)(long)table.Rows[0].ItemArray.GetValue(0) > 0);
             }
 
             throw new NullReferenceException("WorkScheduleCollection.IsScheduleCreated() Query returned unexpected result.");

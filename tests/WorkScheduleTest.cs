@@ -1,0 +1,46 @@
+using System;
+using Jalrino.AdCalV2.Db;
+using Xunit;
+
+namespace AdCal.Tests
+{
+	public class WorkScheduleTest
+	{
+		private static readonly TimeSpan Start = TimeSpan.FromHours(8), End = TimeSpan.FromHours(17), BreakStart = TimeSpan.FromHours(12), BreakEnd = TimeSpan.FromHours(13);
+
+		[Fact]
+		public void AResourcesWorkScheduleForAYearIsCreatedAndRead()
+		{
+			ResourceRow res = DbData.NewResource(0);
+			DateTime first = new DateTime(2031, 1, 1), last = new DateTime(2031, 12, 31);
+			using (AdCalDb db = new AdCalDb())
+			{
+				Assert.False(db.WorkScheduleCollection.IsScheduleCreated(res.ResId, first));
+				WorkScheduleRow[] rows = db.WorkScheduleCollection.GetDefaultResourceSchedule(first, last, res.ResId, Start, End, BreakStart, BreakEnd);
+				Assert.Equal(365, rows.Length);
+				foreach (WorkScheduleRow row in rows)
+				{
+					row.IsWorking = row.StartTime.DayOfWeek != DayOfWeek.Sunday;
+					row.HasBreakBool = true;
+				}
+				db.WorkScheduleCollection.SaveRows(rows, res.ResId);
+			}
+			using (AdCalDb db = new AdCalDb())
+			{
+				Assert.True(db.WorkScheduleCollection.IsScheduleCreated(res.ResId, first));
+				WorkScheduleRow[] rows = db.WorkScheduleCollection.GetResourceSchedule(first, last, res.ResId, Start, End, BreakStart, BreakEnd);
+				Assert.Equal(365, rows.Length);
+				Assert.Equal(313, Array.FindAll(rows, r => r.IsWorking).Length);
+				WorkScheduleRow monday = rows[5];
+				Assert.True(monday.IsWorking && monday.IsStoredInDB() && monday.HasBreakBool);
+				Assert.Equal(new DateTime(2031, 1, 6, 12, 0, 0), monday.BreakStart);
+				Assert.False(rows[4].IsWorking);
+
+				monday.IsWorking = false;
+				db.WorkScheduleCollection.SaveRows(new WorkScheduleRow[] { monday }, res.ResId);
+				Assert.Empty(db.WorkScheduleCollection.GetResourceDaySchedule(res.ResId, monday.Day));
+				Assert.Single(db.WorkScheduleCollection.GetResourceDaySchedule(res.ResId, monday.Day.AddDays(1)));
+			}
+		}
+	}
+}
