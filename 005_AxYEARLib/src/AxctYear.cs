@@ -12,7 +12,7 @@ namespace AxYEARLib {
     [System.ComponentModel.DefaultEventAttribute("DateChange")]
     [System.ComponentModel.DesignTimeVisibleAttribute(true)]
     [System.Windows.Forms.AxHost.ClsidAttribute("{8d2028e6-5f38-11d5-a85e-0080c8dfc881}")]
-    public class AxctYear : System.Windows.Forms.AxHost {
+    public class AxctYear : AxHost {
         /// <summary>
         /// This is null until AxHost calls AttachInterfaces, and it stays null if that call fails.
         /// Every member below checks it first, so members used before the control is created either
@@ -30,7 +30,7 @@ namespace AxYEARLib {
         /// This stays unassigned if CreateSink fails before the connection is made. DetachSink
         /// relies on its own catch to cope with that case.
         /// </summary>
-        private System.Windows.Forms.AxHost.ConnectionPointCookie cookie;
+        private AxHost.ConnectionPointCookie cookie;
 
         /// <summary>
         /// One backing delegate exists per public event. Each is null while the event has no
