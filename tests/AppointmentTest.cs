@@ -29,7 +29,7 @@ namespace AdCal.Tests
 			using (AdCalDb db = new AdCalDb())
 			{
 				AppointmentRow[] rows = db.AppointmentCollection.GetByDay(day, grp);
-				AppointmentRow read = Assert.Single(rows);
+				AppointmentRow read = Assert.Single(rows, r => r.ResId == res.ResId || r.ResId == hidden.ResId);
 				Assert.Equal(appt.AppId, read.AppId);
 				Assert.Equal(day.AddHours(9.5), read.StartTime);
 				Assert.Equal(day.AddHours(10), read.EndTime);

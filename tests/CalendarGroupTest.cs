@@ -17,8 +17,13 @@ namespace AdCal.Tests
 			{
 				db.ResourceCollection.Save(hidden);
 				CalendarGroupRow row = db.CalendarGroupCollection.GetByPrimaryKey(grp);
-				Assert.Equal(2, db.ResourceCollection.GetByCalGrpId(grp).Length);
-				Assert.Equal(shown.ResId, Assert.Single(db.ResourceCollection.GetActiveCalResources(grp)).ResId);
+				// The first group ever saved also takes every resource there is, so other tests' may be here.
+				ResourceRow[] inGroup = db.ResourceCollection.GetByCalGrpId(grp);
+				Assert.Contains(inGroup, r => r.ResId == shown.ResId);
+				Assert.Contains(inGroup, r => r.ResId == hidden.ResId);
+				ResourceRow[] inCalendar = db.ResourceCollection.GetActiveCalResources(grp);
+				Assert.Contains(inCalendar, r => r.ResId == shown.ResId);
+				Assert.DoesNotContain(inCalendar, r => r.ResId == hidden.ResId);
 				Assert.Contains(db.CalendarGroupCollection.GetAllWithDefault("All", "None"), g => g.CalGrpId == grp);
 
 				CalendarGroupRow same = new CalendarGroupRow();
