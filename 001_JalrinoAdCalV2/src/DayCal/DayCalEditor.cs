@@ -302,7 +302,6 @@ namespace Jalrino.AdCalV2.DayCal
 			// 
 			this.mDayCal.Location = new System.Drawing.Point(48, 64);
 			this.mDayCal.Name = "mDayCal";
-			this.mDayCal.OcxState = ((System.Windows.Forms.AxHost.State)(resources.GetObject("mDayCal.OcxState")));
 			this.mDayCal.Size = new System.Drawing.Size(416, 416);
 			this.mDayCal.TabIndex = 0;
 			// 

@@ -100,7 +100,7 @@ namespace Jalrino.AdCalV2.DayCal
 			//month names are currently set in AdCal.policy and then jalrino.adcal.resources.dll.config
 			//so this can come from framework instead. negates need for policy.
 			System.Text.StringBuilder result = new System.Text.StringBuilder();
-			string[] months = Common.Util.GetLocalizedMonthNames();
+			string[] months = LorroDor.Util.GetLocalizedMonthNames();
 
 			string seperator = "";
 			foreach (string m in months)
@@ -157,7 +157,6 @@ namespace Jalrino.AdCalV2.DayCal
 			// 
 			this.axYear.Location = new System.Drawing.Point(24, 32);
 			this.axYear.Name = "axYear";
-			this.axYear.OcxState = ((System.Windows.Forms.AxHost.State)(resources.GetObject("axYear.OcxState")));
 			this.axYear.Size = new System.Drawing.Size(152, 424);
 			this.axYear.TabIndex = 0;
 
