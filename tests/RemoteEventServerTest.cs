@@ -45,8 +45,13 @@ namespace AdCal.Tests
 				Assert.False(service.HasExited, "mono-service ended at start");
 				try
 				{
-					using (TcpClient probe = new TcpClient("127.0.0.1", Port))
-						return;
+					// ready once its config listener (connected just after the relay listens) answers
+					using (Peer peer = new Peer(Port))
+					{
+						peer.Send(new DbSettingsRemoteEventData(true));
+						if (RemoteEventServerTest.WaitForDbSettings(peer, 500) != null)
+							return;
+					}
 				}
 				catch (SocketException)
 				{
@@ -54,7 +59,7 @@ namespace AdCal.Tests
 				}
 			}
 			Dispose();
-			throw new TimeoutException("the remote event server did not listen on port " + Port);
+			throw new TimeoutException("the remote event server did not start on port " + Port);
 		}
 
 		/// <summary>
@@ -185,6 +190,18 @@ namespace AdCal.Tests
 			}
 		}
 
+		internal static DbSettingsRemoteEventData WaitForDbSettings(Peer peer, int timeoutMs)
+		{
+			for (int waited = 0; waited <= timeoutMs; waited += 50)
+			{
+				foreach (object o in peer.Received.ToArray())
+					if (o is DbSettingsRemoteEventData && !((DbSettingsRemoteEventData)o).isRequest)
+						return (DbSettingsRemoteEventData)o;
+				Thread.Sleep(50);
+			}
+			return null;
+		}
+
 		private static int CountOf(ArrayList received, Type type)
 		{
 			int n = 0;
@@ -199,19 +216,8 @@ namespace AdCal.Tests
 		{
 			using (Peer peer = new Peer(server.Port))
 			{
-				DbSettingsRemoteEventData answer = null;
-				// the server's config listener connects just after the relay listens: ask until it answers
-				for (int i = 0; i < 15 && answer == null; i++)
-				{
-					peer.Send(new DbSettingsRemoteEventData(true));
-					for (int waited = 0; waited < 1000 && answer == null; waited += 50)
-					{
-						foreach (object o in peer.Received.ToArray())
-							if (o is DbSettingsRemoteEventData && !((DbSettingsRemoteEventData)o).isRequest)
-								answer = (DbSettingsRemoteEventData)o;
-						Thread.Sleep(50);
-					}
-				}
+				peer.Send(new DbSettingsRemoteEventData(true));
+				DbSettingsRemoteEventData answer = WaitForDbSettings(peer, 10000);
 				Assert.NotNull(answer);
 				Assert.Equal(13, answer.dbSettings.Count);
 				Hashtable byKey = new Hashtable();

@@ -17,11 +17,25 @@ namespace ConfigNetClient
 		private RemoteEventClient client; 
 		private string host;
 		private int port;
+		private bool configDone = false;
 
 		public override void Install(System.Collections.IDictionary stateSaver)
 		{
 			base.Install(stateSaver);
 			SendSettingsRequest();
+			// wait for the server's answer, then let go of the server as ConfigNetClientForm does
+			for(int i=0; i<10 && !configDone; i++)
+			{
+				Thread.Sleep(1000);
+			}
+			client.Connected -= new ConnectedEventHandler(client_Connected);
+			client.Disconnected -= new DisconnectedEventHandler(client_Disconnected);
+			client.RemoteEvent -= new RemoteEventHandler(remote_ConfigRequest);
+			client.Disconnect();
+			if (!configDone)
+			{
+				throw new Exception("Net client configuration failed, no settings from Jalrino Calendar Server.");
+			}
 		}
 		
 		public ServiceConfigInstaller()
@@ -87,6 +101,7 @@ namespace ConfigNetClient
 						EventLog.WriteEntry(ServiceName, "Set " + rsDbSetting.key + " value", EventLogEntryType.Information);			
 						Settings.setRegSetting(rsDbSetting);
 					}
+					configDone = true;
 				}
 			}
 
