@@ -67,14 +67,17 @@ namespace AdCal.Tests
 		/// </summary>
 		public void Dispose()
 		{
+			Jalrino.RemoteEventServer.Settings.setValue(ServerSettings.NETWORK_BIND_PORT, oldBindPort);
+			LorroDor.Settings.setValue(CalendarSettings.REMOTE_EVENT_SERVER_PORT, oldServerPort);
 			if (!service.HasExited)
 			{
 				Process.Start("kill", "-TERM " + service.Id).WaitForExit();
 				if (!service.WaitForExit(20000))
+				{
 					service.Kill();
+					throw new TimeoutException("the remote event server did not stop on SIGTERM");
+				}
 			}
-			Jalrino.RemoteEventServer.Settings.setValue(ServerSettings.NETWORK_BIND_PORT, oldBindPort);
-			LorroDor.Settings.setValue(CalendarSettings.REMOTE_EVENT_SERVER_PORT, oldServerPort);
 		}
 	}
 
