@@ -36,7 +36,7 @@ namespace AdCal.Tests
 				Assert.Equal("first visit", read.Comments);
 				Assert.Equal(1, read.AppStatId);
 				Assert.Equal(cust.CustId, read.BookedCustomer.CustId);
-				Assert.Equal(cust.Name, read.BookedCustomer.NameProperCase);
+				Assert.Equal(cust.NameProperCase, read.BookedCustomer.NameProperCase);
 				Assert.Equal(res.ShortName, read.Resource.ShortName);
 			}
 		}

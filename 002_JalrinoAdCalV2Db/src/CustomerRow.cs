@@ -12,13 +12,13 @@ namespace Jalrino.AdCalV2.Db
 		}
 
 		/// <summary>
-		/// The name with the first letter of each word upper case, the rest lower case; setting it
-		/// stores the name that way.
+		/// The name with the first letter of each word upper case, the rest lower case; the name is
+		/// stored in lower case, as the customer search (lower case, "name starts with") finds it.
 		/// </summary>
 		public string NameProperCase
 		{
 			get { return LorroDor.Util.UpperCaseFirstLetterOfAllWords(Name); }
-			set { Name = LorroDor.Util.UpperCaseFirstLetterOfAllWords(value); }
+			set { Name = (value == null) ? null : value.ToLower(); }
 		}
 
 		public bool NoAdvertisingBool
