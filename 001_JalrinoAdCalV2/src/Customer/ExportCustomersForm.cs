@@ -367,8 +367,9 @@ namespace Jalrino.AdCalV2.Customer
 					{
 						Cursor.Current = Cursors.WaitCursor;
 
-						// Short date in the current culture becomes part of the file name.
-						string date = DateTime.Now.ToShortDateString();
+						// Short date in the current culture becomes part of the file name; a '/'
+						// in it would name folders, so it becomes '-'.
+						string date = DateTime.Now.ToShortDateString().Replace('/', '-');
 
 						string path = fileDialog.SelectedPath;
 						string customerForResource = "";
