@@ -55,6 +55,10 @@ write_settings() {
     Set(@\"$c\RemoteEvent\", \"isServer\", \"true\");
     Set(@\"$c\Db\", \"fbServer\", \"localhost\");
     Set(@\"$c\Db\", \"fbDatabase\", \"$db\");
+    Set(@\"$c\App\", \"apptReportXslt\", \"$ROOT/001_JalrinoAdCalV2/$BIN/Report/appointmentreport.xsl\");
+    Set(@\"$c\App\", \"apptReportXslt_sv\", \"$ROOT/001_JalrinoAdCalV2/$BIN/Report/appointmentreport_sv.xsl\");
+    Set(@\"$c\App\", \"messageReportXslt\", \"$ROOT/001_JalrinoAdCalV2/$BIN/Report/messagereport.xsl\");
+    Set(@\"$c\App\", \"messageReportXslt_sv\", \"$ROOT/001_JalrinoAdCalV2/$BIN/Report/messagereport_sv.xsl\");
     Set(@\"$c\Db\", \"fbUser\", \"SYSDBA\");
     Set(@\"$c\Db\", \"fbPassword\", LorroDor.Util.GetEncryptedValue(\"$pw\"));
     Set(@\"$c\Db\", \"fbBackupExe\", \"/usr/bin/gbak\");

@@ -70,7 +70,7 @@ namespace Jalrino.AdCalV2.Report
 			InitYearList();
 			InitMonthList();
 			DateTime currDateTime = DateTime.Now;
-			cbYear.SelectedItem = currDateTime.Year.ToString();
+			cbYear.SelectedItem = years[0];
 			// Months are zero-based in the list. March (3) selects index 2.
 			cbMonth.SelectedIndex = currDateTime.Month - 1;
 			// Until this point the SelectedIndexChanged handlers skip reloading, so selections
@@ -173,7 +173,7 @@ namespace Jalrino.AdCalV2.Report
 		
 		private void InitMonthList()
 		{
-			cbMonth.Items.AddRange(Common.Util.GetLocalizedMonthNames());
+			cbMonth.Items.AddRange(LorroDor.Util.GetLocalizedMonthNames());
 			cbMonth.SelectedIndexChanged += new EventHandler(cbMonth_SelectedIndexChanged);
 		}
 
@@ -329,7 +329,7 @@ namespace Jalrino.AdCalV2.Report
 				IList appointments;
 				using (AdCalDb calendarDB = new AdCalDb()) 
 				{
-					string query = Common.Util.GetMonthWhereStmt("StartTime", GetSelectedMonth() ) +
+					string query = LorroDor.Util.GetMonthWhereStmt("StartTime", GetSelectedMonth() ) +
 							" AND IsTextNote=0 AND ResId=" + CurrResource.ResId;
 					AppointmentRow[] rows = calendarDB.AppointmentCollection.GetAsArray(query, "StartTime ASC");
 					total = rows.Length;

@@ -71,7 +71,7 @@ namespace Jalrino.AdCalV2.Report
 			InitMonthList();
 			DateTime now = DateTime.Now;
 			
-			cbYear.SelectedItem = now.Year.ToString();
+			cbYear.SelectedItem = years[0];
 			cbMonth.SelectedIndex = now.Month -1;
 			loadingForm = false;
 			LoadReport();

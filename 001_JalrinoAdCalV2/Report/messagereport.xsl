@@ -1,0 +1,23 @@
+<?xml version="1.0" encoding="UTF-8"?>
+<xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform">
+  <xsl:output method="html"/>
+  <xsl:template match="/messagereport">
+    <html>
+      <head><title>SMS report</title></head>
+      <body>
+        <h2>SMS report, <xsl:value-of select="@month"/><xsl:text> </xsl:text><xsl:value-of select="@year"/></h2>
+        <p>Messages sent: <xsl:value-of select="@total"/></p>
+        <table border="1" cellspacing="0" cellpadding="3">
+          <tr><th>Resource</th><th>Messages</th><th>Share</th></tr>
+          <xsl:for-each select="resource">
+            <tr>
+              <td><xsl:value-of select="@name"/></td>
+              <td><xsl:value-of select="@smscount"/></td>
+              <td><xsl:value-of select="format-number(translate(@percentoftot, ',', '.') * 100, '0')"/> %</td>
+            </tr>
+          </xsl:for-each>
+        </table>
+      </body>
+    </html>
+  </xsl:template>
+</xsl:stylesheet>

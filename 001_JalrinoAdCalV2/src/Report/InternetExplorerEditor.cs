@@ -1,0 +1,89 @@
+using System;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
+using System.Text.RegularExpressions;
+using System.Web;
+using System.Windows.Forms;
+
+namespace Jalrino.AdCalV2.Report
+{
+	/// <summary>
+	/// Shows a report page in a web browser control and prints it to the default printer.
+	/// </summary>
+	public class InternetExplorerEditor : UserControl
+	{
+		private WebBrowser webBrowser1;
+		private string url;
+		private string[] printLines;
+		private int printLine;
+
+		public InternetExplorerEditor()
+		{
+			this.webBrowser1 = new WebBrowser();
+			this.webBrowser1.Dock = DockStyle.Fill;
+			this.webBrowser1.Name = "webBrowser1";
+			this.Controls.Add(this.webBrowser1);
+		}
+
+		public void Navigate(string url)
+		{
+			this.url = url;
+			webBrowser1.Navigate(url);
+		}
+
+		public void PrintPage()
+		{
+			try
+			{
+				webBrowser1.Print();
+			}
+			catch (NotImplementedException)
+			{
+				// Mono's WebBrowser has no engine to print with: the page's text is printed.
+				PrintText();
+			}
+		}
+
+		/// <summary>
+		/// Prints the text of the page: a line for each heading, paragraph and table row, with the
+		/// table cells at tab stops.
+		/// </summary>
+		private void PrintText()
+		{
+			string html = File.ReadAllText(new Uri(url).LocalPath);
+			html = Regex.Replace(html, "<head>.*?</head>", "", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+			html = Regex.Replace(html, "</(tr|p|h[1-6])>", "\n", RegexOptions.IgnoreCase);
+			html = Regex.Replace(html, "</t[dh]>", "\t", RegexOptions.IgnoreCase);
+			html = HttpUtility.HtmlDecode(Regex.Replace(html, "<[^>]*>", ""));
+			printLines = html.Split('\n');
+			printLine = 0;
+
+			using (PrintDocument doc = new PrintDocument())
+			{
+				doc.DocumentName = url;
+				doc.PrintPage += new PrintPageEventHandler(doc_PrintPage);
+				doc.Print();
+			}
+		}
+
+		private void doc_PrintPage(object sender, PrintPageEventArgs e)
+		{
+			using (Font font = new Font("Arial", 9))
+			using (StringFormat format = new StringFormat())
+			{
+				format.SetTabStops(0, new float[] { 110 });
+				float lineHeight = font.GetHeight(e.Graphics);
+				float y = e.MarginBounds.Top;
+				while (printLine < printLines.Length && y + lineHeight <= e.MarginBounds.Bottom)
+				{
+					e.Graphics.DrawString(printLines[printLine].Trim('\r', ' '), font, Brushes.Black,
+						new RectangleF(e.MarginBounds.Left, y, e.MarginBounds.Width, lineHeight), format);
+					y += lineHeight;
+					printLine++;
+				}
+				e.HasMorePages = printLine < printLines.Length;
+			}
+		}
+	}
+}
