@@ -104,6 +104,7 @@ case "${1:-}" in
       echo "the remote event server runs already (pid $(cat $RUN/remoteeventserver.pid))"; exit 0
     fi
     mono-service -l:$RUN/remoteeventserver.pid -d:$ROOT/$SERVER JalrinoRemoteEventServer.exe
+    for _ in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/11337) 2>/dev/null && break; sleep 0.2; done   # listening
     ;;
   start)
     : "${DISPLAY:?set DISPLAY to the X display the calendar is shown on}"
