@@ -294,7 +294,7 @@ namespace Jalrino.AdCalV2.DayCal
 			//make the calendar start on whatever day of the week is specified as the
 			//first day of the week of the current locale. e.g. in N America the first day
 			//of the week is SUNDAY whereas in UK its MONDAY.
-			axYear.FirstDay = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek;
+			axYear.FirstDay = (YEARLib.enumFirstDay)System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek;
 		}
 
 		//========================================================
