@@ -132,6 +132,7 @@ namespace Jalrino.AdCalV2.Customer
 						item.SubItems.Add(row.HomePhone);
 						lvCollection.Items.Add(item);
 					}
+					lvCollection.SizeColumns();
 				}
 			}
 			catch (Exception e)
