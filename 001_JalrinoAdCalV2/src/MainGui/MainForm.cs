@@ -154,7 +154,7 @@ namespace Jalrino.AdCalV2.MainGui {
 		private CommandBarManager commandBarManager = new CommandBarManager();
 
 		private CommandBar menuBar = new CommandBar(CommandBarStyle.Menu);
-		private CommandBar toolBar = new CommandBar(CommandBarStyle.Toolbar);
+		private CommandBar toolBar = new CommandBar(CommandBarStyle.ToolBar);
         
         private string SearchBookedCustomerDefaultText = "Sök inbokad kund";
         
