@@ -586,7 +586,7 @@ namespace Jalrino.AdCalV2.MainGui {
 			cInfoBar1.OnUpButtonClicked += new  Jalrino.AdCalV2.MainGui.InfoBarEditor.UpButtonClicked(cInfoBar1_OnUpButtonClicked);
 
 			cCalEditor.RowSelected += new AppSelectedHandler(OnRowSelected);
-			cCalEditor.RowUnSelected += new RowUnSelectedHandler(OnRowUnSelected);
+			cCalEditor.RowUnSelected += new Jalrino.AdCalV2.Editor.RowUnSelectedHandler(OnRowUnSelected);
 
 			LoadForms();
 
@@ -686,7 +686,6 @@ namespace Jalrino.AdCalV2.MainGui {
             if (logToConsole) {
                 ConsoleAppender cAppender = new ConsoleAppender(logPatternLayout);
                 cAppender.Threshold = log4net.Core.Level.Debug;
-                cAppender.ImmediateFlush = true;
                 BasicConfigurator.Configure(cAppender);
             }
 
@@ -1125,13 +1124,13 @@ namespace Jalrino.AdCalV2.MainGui {
 			} else if(item.Equals(mbExit)) {
 				OnExitClicked(this, EventArgs.Empty);
 			} else if(item.Equals(mbStatusBooked)) {
-				cCalEditor.SetSelectedApptStatus(ApptStatus.Booked);
+				cCalEditor.SetSelectedApptStatus((int)AppStatusType.Booked);
 				CheckApptStatus((CommandBarCheckBox)item);
 			} else if(item.Equals(mbStatusArrived)) {
-				cCalEditor.SetSelectedApptStatus(ApptStatus.Arrived);
+				cCalEditor.SetSelectedApptStatus((int)AppStatusType.Arrived);
 				CheckApptStatus((CommandBarCheckBox)item);
 			} else if(item.Equals(mbStatusMissed)) {
-				cCalEditor.SetSelectedApptStatus(ApptStatus.Missed);
+				cCalEditor.SetSelectedApptStatus((int)AppStatusType.Missed);
 				CheckApptStatus((CommandBarCheckBox)item);
 			} else if(item.Equals(mbSignCheckActive)) {
 				// Changing the security setting requires admin validation. The menu is re-synced
