@@ -78,7 +78,7 @@ namespace Jalrino.AdCalV2.Report
 				while (printLine < printLines.Length && y + lineHeight <= e.MarginBounds.Bottom)
 				{
 					e.Graphics.DrawString(printLines[printLine].Trim('\r', ' '), font, Brushes.Black,
-						new RectangleF(e.MarginBounds.Left, y, e.MarginBounds.Width, lineHeight), format);
+						e.MarginBounds.Left, y, format);
 					y += lineHeight;
 					printLine++;
 				}
