@@ -63,7 +63,7 @@ namespace AdCal.Tests
 
 		[Theory]
 		[InlineData(TextBoxStyles.Numeric, "07a0-1 2", "07012")]
-		[InlineData(TextBoxStyles.NumericInput, "12,5", "125")]
+		[InlineData(TextBoxStyles.NumericInput, "1x2", "12")]
 		[InlineData(TextBoxStyles.PhoneNumber, "+46 (70)-1x", "+46 (70)-1")]
 		[InlineData(TextBoxStyles.NoSpaces, "Dr Eva", "DrEva")]
 		[InlineData(TextBoxStyles.Default, "Eva;'", "Eva;'")]
@@ -72,6 +72,9 @@ namespace AdCal.Tests
 			TypedTextBox box = new TypedTextBox();
 			box.TextBoxStyle = style;
 			Assert.Equal(expected, box.Type(typed));
+			// a stored value the program shows stays as it is
+			box.Text = typed;
+			Assert.Equal(typed, box.Text);
 		}
 
 		[Theory]

@@ -6,9 +6,9 @@ using System.Windows.Forms;
 namespace LorroDor.CustomControl
 {
 	/// <summary>
-	/// A text box that keeps out what its TextBoxStyle does not allow (digits only, no spaces,
-	/// lower case ...) and, with BlockSqlChars, the characters that would break the SQL built from
-	/// its text. FormatText gives the text the case its style asks for.
+	/// A text box that keeps out of what is typed what its TextBoxStyle does not allow (digits only,
+	/// no spaces, lower case ...) and, with BlockSqlChars, out of all its text the characters that
+	/// would break the SQL built from it. FormatText gives the text the form its style asks for.
 	/// </summary>
 	public class CTextBox : TextBox
 	{
@@ -104,8 +104,9 @@ namespace LorroDor.CustomControl
 			{
 				case TextBoxStyles.NumericOnly:
 				case TextBoxStyles.Numeric:
-				case TextBoxStyles.NumericInput:
 					return Char.IsDigit(c);
+				case TextBoxStyles.NumericInput:
+					return Char.IsDigit(c) || CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator.IndexOf(c) >= 0;
 				case TextBoxStyles.PhoneNumber:
 					return Char.IsDigit(c) || PhoneChars.IndexOf(c) >= 0;
 				case TextBoxStyles.NoSpaces:
@@ -179,7 +180,8 @@ namespace LorroDor.CustomControl
 		}
 
 		/// <summary>
-		/// What comes in by paste or by setting Text is cleaned like what is typed.
+		/// What comes in by paste or by setting Text loses the SQL characters (and is lowered with
+		/// LowerCase); the style's other limits are on typing, so stored values show as they are.
 		/// </summary>
 		protected override void OnTextChanged(EventArgs e)
 		{
@@ -194,7 +196,8 @@ namespace LorroDor.CustomControl
 		private bool CleanText()
 		{
 			string text = Text;
-			string clean = RemoveNotAllowed(text, textBoxStyle, blockSqlChars);
+			TextBoxStyles style = textBoxStyle == TextBoxStyles.LowerCase ? textBoxStyle : TextBoxStyles.Normal;
+			string clean = RemoveNotAllowed(text, style, blockSqlChars);
 			if (clean == text)
 			{
 				return false;
