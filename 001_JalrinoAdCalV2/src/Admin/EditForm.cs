@@ -293,6 +293,9 @@ namespace Jalrino.AdCalV2.Admin
         /// </summary>
         private void EditForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            // Mono raises Closing already when OnOkClicked sets DialogResult, before isModified is cleared.
+            if (this.DialogResult == DialogResult.OK)
+                return;
             if (!CheckStayOpen(e))
             {
                 this.OnCancelClicked();
