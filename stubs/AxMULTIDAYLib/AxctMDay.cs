@@ -401,7 +401,12 @@ namespace AxMULTIDAYLib
 				using (Brush b = new SolidBrush(t >= PrimeTimeStart && t < PrimeTimeEnd ? PrimeTimeColor : NonPrimeColor))
 					g.FillRectangle(b, v.Grid.X, y, v.Grid.Width, v.Y(t + v.Unit) - y);
 				if (t % 60 == 0)
-					g.DrawString(DateTime.Today.AddMinutes(t).ToString(timeFormat), hourFont, Brushes.Black, new Rectangle(v.Grid.X - v.TimeW, y, v.TimeW - 4, v.SlotH), right);
+				{
+					string label = DateTime.Today.AddMinutes(t).ToString(timeFormat);
+					if (g.MeasureString(label, hourFont).Width > v.TimeW - 4)
+						label = DateTime.Today.AddMinutes(t).ToString(MilitaryTime ? "HH" : "h tt");
+					g.DrawString(label, hourFont, Brushes.Black, new Rectangle(v.Grid.X - v.TimeW, y, v.TimeW - 4, v.SlotH), right);
+				}
 			}
 			StringFormat headerFormat = Align(HeaderAlign);
 			for (int c = v.First; c < v.First + v.Cols && c <= headers.Count; c++)
