@@ -286,5 +286,168 @@ namespace AdCal.Tests
 			Assert.Equal(new string[] { "Delete \"" + name + "B\"", "Confirm the permanent deletion of \"" + name + "B\"" }, asked.ToArray());
 			Assert.Null(Resource(added.ResId));
 		}
+		private static Xceed.Grid.DataRow Day(CDataGrid grid, DateTime day)
+		{
+			foreach (Xceed.Grid.DataRow row in grid.DataRows)
+				if ((DateTime)row.Cells["Day"].Value == day)
+					return row;
+			throw new ArgumentException(day + " is not in the grid");
+		}
+
+		private static WorkScheduleRow Stored(int resId, DateTime day)
+		{
+			using (AdCalDb db = new AdCalDb())
+			{
+				WorkScheduleRow[] rows = db.WorkScheduleCollection.GetResourceDaySchedule(resId, day);
+				return rows.Length == 0 ? null : rows[0];
+			}
+		}
+
+		[Fact]
+		public void AYearsWorkScheduleIsCreatedEditedInTheGridAndSaved()
+		{
+			ResourceRow res = DbData.NewResource(DbData.NewCalendarGroup());
+			int year = DateTime.Now.Year + 1;
+			DateTime newYear = new DateTime(year, 1, 1), epiphany = new DateTime(year, 1, 6), monday = new DateTime(year, 1, 7);
+			while (monday.DayOfWeek != DayOfWeek.Monday)
+				monday = monday.AddDays(1);
+			DateTime sunday = monday.AddDays(-1), tuesday = monday.AddDays(1);
+			string newYearDesc = null;
+			bool sundayWorking = true, mondayWorking = false;
+			string mondayStart = null;
+			int phase = 0;
+			using (AdminUi ui = new AdminUi())
+			using (ResourceEditForm form = new ResourceEditForm())
+			{
+				form.Row = res;
+				ui.Expect<ResourceEditForm>(delegate(ResourceEditForm f) {
+					ResourceRowEditor editor = Loaded(f);
+					if (editor == null)
+						return false;
+					CDataGrid grid = Grid(editor);
+					if (phase == 0)
+					{
+						// the year list: this year, then the next
+						phase = 1;
+						((ComboBox)AdminUi.Find(f, "cmbYear")).SelectedIndex = 1;
+						return false;
+					}
+					if ((DateTime)grid.DataRows[0].Cells["Day"].Value != newYear)
+						return false;
+					newYearDesc = (string)Day(grid, newYear).Cells["HolidayDesc"].Value;
+					sundayWorking = (bool)Day(grid, sunday).Cells["IsWorking"].Value;
+					mondayWorking = (bool)Day(grid, monday).Cells["IsWorking"].Value;
+					mondayStart = (string)Day(grid, monday).Cells["StartTimeAsString"].Value;
+
+					Xceed.Grid.DataRow mon = Day(grid, monday);
+					mon.Cells["StartTimeAsString"].Value = "09:00";
+					mon.Cells["HasBreakBool"].Value = true;
+					Day(grid, epiphany).Cells["IsWorking"].Value = true;
+					// the Monday copied once onto the Tuesday after it, on the work schedule's tab
+					((TabControl)AdminUi.Find(f, "tabControl1")).SelectedTab = (TabPage)AdminUi.Find(f, "tpWorkSchedule");
+					DataGridView view = AdminUi.Get<DataGridView>(grid, "view");
+					view.ClearSelection();
+					view.Rows[mon.Index].Selected = true;
+					AdminUi.Click(f, "btnCopyOnce");
+					AdminUi.Click(f, "btnOk");
+					return true;
+				});
+				Assert.Equal(DialogResult.OK, form.ShowDialog());
+				Assert.Empty(ui.Messages);
+			}
+			Assert.Equal("New Year's Day", newYearDesc);
+			Assert.False(sundayWorking);
+			Assert.True(mondayWorking);
+			Assert.Equal(new DateTime(1, 1, 1, 8, 0, 0).ToShortTimeString(), mondayStart);
+
+			// the day view's working hours come from these rows
+			Assert.Null(Stored(res.ResId, newYear));
+			Assert.Null(Stored(res.ResId, sunday));
+			Assert.NotNull(Stored(res.ResId, epiphany));
+			foreach (DateTime day in new DateTime[] { monday, tuesday })
+			{
+				WorkScheduleRow stored = Stored(res.ResId, day);
+				Assert.Equal(day.AddHours(9), stored.StartTime);
+				Assert.Equal(day.AddHours(17), stored.EndTime);
+				Assert.True(stored.HasBreakBool);
+				Assert.Equal(day.AddHours(12), stored.BreakStart);
+			}
+		}
+
+		[Fact]
+		public void TheServicesAStaffMemberGivesKeepTheirOwnPriceAndTime()
+		{
+			ResourceRow res = DbData.NewResource(DbData.NewCalendarGroup());
+			TreatmentRow trt = new TreatmentRow();
+			trt.Description = "Massage " + DbData.Text(6);
+			trt.DefaultPrice = 300;
+			trt.DefaultTime = 30;
+			using (AdCalDb db = new AdCalDb())
+			{
+				db.TreatmentCollection.Save(trt);
+			}
+			string shownPrice = null;
+			using (AdminUi ui = new AdminUi())
+			using (ResourceEditForm form = new ResourceEditForm())
+			{
+				form.Row = res;
+				ui.Expect<ResourceEditForm>(delegate(ResourceEditForm f) {
+					if (Loaded(f) == null)
+						return false;
+					CheckedListBox services = (CheckedListBox)AdminUi.Find(f, "lbTreatments");
+					int i = 0;
+					while (((TreatmentRow)services.Items[i]).TrtId != trt.TrtId)
+						i++;
+					services.SelectedIndex = i;
+					services.SetItemChecked(i, true);
+					shownPrice = AdminUi.Find(f, "txtTreatmentPrice").Text;
+					AdminUi.Type(f, "txtTreatmentPrice", "450");
+					AdminUi.Leave(AdminUi.Find(f, "txtTreatmentPrice"));
+					AdminUi.Type(f, "txtTreatmentTime", "40");
+					AdminUi.Leave(AdminUi.Find(f, "txtTreatmentTime"));
+					AdminUi.Click(f, "btnOk");
+					return true;
+				});
+				Assert.Equal(DialogResult.OK, form.ShowDialog());
+				Assert.Empty(ui.Messages);
+			}
+			Assert.Equal(300m, decimal.Parse(shownPrice));
+			using (AdCalDb db = new AdCalDb())
+			{
+				ResourceTreatmentRow given = db.ResourceTreatmentCollection.GetByPrimaryKey(res.ResId, trt.TrtId);
+				Assert.Equal(450m, given.Price);
+				Assert.Equal(40, given.TrtTime);
+				Assert.Equal(300m, db.TreatmentCollection.GetByPrimaryKey(trt.TrtId).DefaultPrice);
+			}
+		}
+
+		[Fact]
+		public void TheResourceCardShowsTheScheduleAndServicesButNotTheDetails()
+		{
+			ResourceRow res = DbData.NewResource(DbData.NewCalendarGroup());
+			DateTime day = DateTime.Today.AddDays(1);
+			ArrayList tabs = new ArrayList();
+			DialogResult result;
+			using (AdminUi ui = new AdminUi())
+			{
+				ui.Expect<ResourceEditForm>(delegate(ResourceEditForm f) {
+					ResourceRowEditor editor = Loaded(f);
+					if (editor == null)
+						return false;
+					foreach (TabPage page in ((TabControl)AdminUi.Find(f, "tabControl1")).TabPages)
+						tabs.Add(page.Name);
+					Day(Grid(editor), day).Cells["EndTimeAsString"].Value = "15:30";
+					Day(Grid(editor), day).Cells["IsWorking"].Value = true;
+					AdminUi.Click(f, "btnOk");
+					return true;
+				});
+				result = new Jalrino.AdCalV2.DayCal.ResourceModel(new AxMULTIDAYLib.AxctMDay()).ShowResource(res);
+				Assert.Empty(ui.Messages);
+			}
+			Assert.Equal(DialogResult.OK, result);
+			Assert.Equal(new string[] { "tpWorkSchedule", "tpTreatments" }, tabs.ToArray());
+			Assert.Equal(day.AddHours(15.5), Stored(res.ResId, day).EndTime);
+			Assert.Equal(res.Name, Resource(res.ResId).Name);
+		}
 	}
 }

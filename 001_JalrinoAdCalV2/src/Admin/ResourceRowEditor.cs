@@ -1522,6 +1522,10 @@ namespace Jalrino.AdCalV2.Admin
 
 		private void txtTreatmentPrice_Validated(object sender, System.EventArgs e)
 		{
+			// Mono validates every box when the form closes, disabled ones too; only an enabled box
+			// (a checked service) can hold an edit.
+			if(!this.txtTreatmentPrice.Enabled)
+				return;
 			// The boxes are enabled only for a checked treatment, so a matching row is expected in
 			// ResTreatments here.
 			TreatmentRow trt = (TreatmentRow) this.lbTreatments.Items[lbTreatments.SelectedIndex];
@@ -1531,6 +1535,10 @@ namespace Jalrino.AdCalV2.Admin
 
 		private void txtTreatmentTime_Validated(object sender, System.EventArgs e)
 		{
+			// Mono validates every box when the form closes, disabled ones too; only an enabled box
+			// (a checked service) can hold an edit.
+			if(!this.txtTreatmentTime.Enabled)
+				return;
 			TreatmentRow trt = (TreatmentRow) this.lbTreatments.Items[lbTreatments.SelectedIndex];
 			ResourceTreatmentRow rt = this.GetResourceTreatment(trt.TrtId);
 			rt.TrtTime = int.Parse(this.txtTreatmentTime.Text);
