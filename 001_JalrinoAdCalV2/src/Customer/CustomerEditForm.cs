@@ -77,8 +77,10 @@ namespace Jalrino.AdCalV2.Customer
 			{
 				if (customerRowEditor1.SaveRow())
 				{
-					DialogResult = DialogResult.OK;
+					// Cleared first: Mono closes a modal form as soon as DialogResult is set, and the
+					// closing asks to save while isModified is set.
 					isModified = false;
+					DialogResult = DialogResult.OK;
 					Close();
 				}
 				else
