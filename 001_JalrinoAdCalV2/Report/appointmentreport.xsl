@@ -3,7 +3,7 @@
   <xsl:output method="html"/>
   <xsl:template match="/appointmentreport">
     <html>
-      <head><title>Appointments for <xsl:value-of select="@resourcename"/></title></head>
+      <head><meta http-equiv="Content-Type" content="text/html; charset=utf-8"/><title>Appointments for <xsl:value-of select="@resourcename"/></title></head>
       <body>
         <h2>Appointments for <xsl:value-of select="@resourcename"/>, <xsl:value-of select="@month"/><xsl:text> </xsl:text><xsl:value-of select="@year"/></h2>
         <p>Appointments: <xsl:value-of select="@total"/></p>

@@ -3,7 +3,7 @@
   <xsl:output method="html"/>
   <xsl:template match="/messagereport">
     <html>
-      <head><title>SMS report</title></head>
+      <head><meta http-equiv="Content-Type" content="text/html; charset=utf-8"/><title>SMS report</title></head>
       <body>
         <h2>SMS report, <xsl:value-of select="@month"/><xsl:text> </xsl:text><xsl:value-of select="@year"/></h2>
         <p>Messages sent: <xsl:value-of select="@total"/></p>
