@@ -39,11 +39,11 @@ create_database() {
   chown firebird:firebird "$db" 2>/dev/null || true
 }
 
-# write_settings DBFILE LOGDIR BACKUPDIR: the registry values of a server machine that also runs a calendar
+# write_settings DBFILE LOGDIR BACKUPDIR RUNDIR: the registry values of a server machine that also runs a calendar
 write_settings() {
-  local db=$1 logdir=$2 backupdir=$3 pw; pw=$(sysdba_password)
+  local db=$1 logdir=$2 backupdir=$3 rundir=$4 pw; pw=$(sysdba_password)
   ROOT_SIGNATURE=$(tr -dc a-z0-9 </dev/urandom | head -c 8 || true)   # the calendar's root user signature
-  local c='Software\Jalrino\Calendar' s='Software\Jalrino\RemoteEventServer'
+  local c='Software\Jalrino\Calendar' s='Software\Jalrino\RemoteEventServer' svc='SYSTEM\CurrentControlSet\Services\RemoteEventService'
   MONO_PATH=$ROOT/003_LorroDor/$BIN csharp -r:LorroDor.dll -e "
     System.Action<string, string, string> Set = (p, k, v) => LorroDor.Settings.setValue(new LorroDor.RegSetting(p, k, \"\", true, \"LocalMachine\"), v);
     Set(@\"$s\App\", \"logFile\", \"$logdir/remoteeventserver.log\");
@@ -63,6 +63,12 @@ write_settings() {
     Set(@\"$c\Db\", \"fbPassword\", LorroDor.Util.GetEncryptedValue(\"$pw\"));
     Set(@\"$c\Db\", \"fbBackupExe\", \"/usr/bin/gbak\");
     Set(@\"$c\Db\", \"fbBackupOutDir\", \"$backupdir\");
+    Set(@\"$c\Db\", \"fbBinPath\", \"$ROOT/011_FirebirdInstaller/$BIN/\");
+    Set(@\"$c\Db\", \"fbSecurityExe\", \"/usr/bin/gsec\");
+    Set(@\"$svc\", \"ServiceName\", \"RemoteEventService\");
+    Set(@\"$svc\", \"ImagePath\", \"mono-service -l:$rundir/remoteeventserver.pid -d:$ROOT/014_JalrinoRemoteEventServer/$BIN JalrinoRemoteEventServer.exe\");
+    Set(@\"$svc\", \"PidFile\", \"$rundir/remoteeventserver.pid\");
+    Set(@\"$svc\", \"Port\", \"11337\");
     Set(@\"$c\Security\", \"rootSignature\", \"$ROOT_SIGNATURE\");
   "
 }
@@ -76,7 +82,8 @@ case "${1:-}" in
     build
     mkdir -p /var/log/jalrino
     create_database $FB_DATA/adcal.fdb
-    write_settings $FB_DATA/adcal.fdb /var/log/jalrino /var/backups/jalrino
+    write_settings $FB_DATA/adcal.fdb /var/log/jalrino /var/backups/jalrino /run/jalrino
+    (cd 012_FixLogFilePerms/$BIN && mono /usr/lib/mono/4.5/installutil.exe FixLogFilePerms.dll >/dev/null)   # the calendar's log, writable for users
     echo "root user signature of the calendar: $ROOT_SIGNATURE"
     ;;
   test)
@@ -87,7 +94,7 @@ case "${1:-}" in
     TESTDB=$FB_DATA/adcal-test-${TESTROOT##*.}.fdb   # one database per run: runs may overlap
     trap 'rm -f "$TESTDB"' EXIT
     create_database "$TESTDB"
-    write_settings "$TESTDB" "$TESTROOT" "$TESTROOT/backup"
+    write_settings "$TESTDB" "$TESTROOT" "$TESTROOT/backup" "$TESTROOT"
     export ADCAL_TEST_ROOT=$TESTROOT
     set +e
     mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe tests/$BIN/AdCal.Tests.dll -noshadow -parallel none | tee "$TESTROOT/xunit.log"

@@ -140,6 +140,7 @@ namespace Jalrino.AdCalV2.Backup
 						logger.Info("Stopping Firebird and RemoteEvent services to disconnect users");
 						// Services are stopped first to disconnect other users; restoring over a
 						// database that still has connections would not succeed.
+						FirebirdSql.Data.FirebirdClient.FbConnection.ClearAllPools();	// the calendar's own connections too
 						bool stoppedOk = ServerController.GetInstance().StopServices();
 
 						if (!stoppedOk)	{
