@@ -7,6 +7,7 @@ using System.Text;
 
 using LorroDor;
 using Jalrino.AdCalV2.Db;
+using Jalrino.AdCalV2.Util;
 
 
 namespace FirebirdInstaller
@@ -48,8 +49,8 @@ namespace FirebirdInstaller
             if( arguments != null ) {
                 p.StartInfo.Arguments = arguments;
             }
-            // Quoted so that a bin path containing spaces stays a single file name.
-            p.StartInfo.FileName = Quote(exePath);
+            // Not quoted: the file name is passed whole (Mono looks a quoted name up with its quotes).
+            p.StartInfo.FileName = exePath;
             p.Start();
             p.WaitForExit();
             int code = p.ExitCode;
@@ -264,18 +265,18 @@ namespace FirebirdInstaller
         /// <summary>
         /// Create the arguments for the gsec.exe process.
         /// 
-        /// i.e. -user sysdba -password masterkey -modify sysdba -pw newpassword 
+        /// i.e. -user sysdba -password password -modify sysdba -pw password 
         /// 
         /// </summary>
         private static string GetArguments(string user, string pass)
         {
-            // Gives e.g. "-user SYSDBA -password masterkey -modify sysdba -pw secret" for user
-            // "SYSDBA" and pass "secret". The login password is the fixed literal here, so this
-            // only succeeds while the server still accepts it.
+            // Gives e.g. "-user SYSDBA -password secret -modify sysdba -pw secret" for user
+            // "SYSDBA" and pass "secret". Debian's Firebird comes with the SYSDBA password the
+            // setup stored (not masterkey), so the login uses it and the password stays the same.
             StringBuilder b = new StringBuilder();
             b.Append("-user ");
             b.Append(user);
-            b.Append(" -password masterkey");
+            b.Append(" -password " + pass);
             b.Append(" -modify sysdba -pw ");
             b.Append(pass);
 

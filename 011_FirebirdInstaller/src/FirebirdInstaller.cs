@@ -16,10 +16,26 @@ namespace FirebirdInstaller
         }
 
         /// <summary>
+        /// Mono's installutil /u raises BeforeUninstall and then calls Install, not Uninstall.
+        /// </summary>
+        private bool uninstalling = false;
+
+        protected override void OnBeforeUninstall(System.Collections.IDictionary savedState)
+        {
+            base.OnBeforeUninstall(savedState);
+            uninstalling = true;
+        }
+
+        /// <summary>
         /// Called when the step of the custom installation occurs
         /// </summary>
         public override void Install(System.Collections.IDictionary stateSaver)
         {
+            if (uninstalling)
+            {
+                Uninstall(stateSaver);
+                return;
+            }
             base.Install(stateSaver);
             FirebirdInstallUtil.InstallFirebird();
         }
