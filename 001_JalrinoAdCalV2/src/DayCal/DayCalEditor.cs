@@ -1292,6 +1292,7 @@ namespace Jalrino.AdCalV2.DayCal
 		}
 		private void PrintAll(DateTime currentDay){
             this.mDayCal.PrintColumnStart = 1;
+			this.mDayCal.PrintColumnEnd = (short)this.resourceModel.GetCurrentResourceCount();
 			string title = "Dagschema för "+CalUtil.GetLongDayInfoText(currentDay);
 			PrintDaySchedule(title);
 		}
