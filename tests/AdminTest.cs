@@ -15,7 +15,7 @@ namespace AdCal.Tests
 	/// <summary>
 	/// Works an admin window as a user does: a script runs inside the window's modal loop and does
 	/// what its menu does; the dialogs it opens get the action expected for them, and message boxes
-	/// get Answer (their captions are noted). Anything left open after two minutes is closed.
+	/// get Answer (their captions are noted). After two minutes all is closed (boxes answered No).
 	/// </summary>
 	internal class AdminUi : IDisposable
 	{
@@ -50,7 +50,9 @@ namespace AdCal.Tests
 			{
 				if (!f.Visible || f.IsDisposed)
 					continue;
-				if (DateTime.Now > deadline)
+				if (DateTime.Now > deadline && f.GetType().Name == "MessageBoxForm")
+					f.DialogResult = DialogResult.No;
+				else if (DateTime.Now > deadline)
 					f.Close();
 				else if (f.GetType().Name == "MessageBoxForm")
 				{
@@ -448,6 +450,158 @@ namespace AdCal.Tests
 			Assert.Equal(new string[] { "tpWorkSchedule", "tpTreatments" }, tabs.ToArray());
 			Assert.Equal(day.AddHours(15.5), Stored(res.ResId, day).EndTime);
 			Assert.Equal(res.Name, Resource(res.ResId).Name);
+		}
+		private static TreatmentRow Service(int trtId)
+		{
+			using (AdCalDb db = new AdCalDb())
+			{
+				return db.TreatmentCollection.GetByPrimaryKey(trtId);
+			}
+		}
+
+		/// <summary>
+		/// Types a service into its edit dialog and clicks OK.
+		/// </summary>
+		private static bool TypeService(TreatmentEditForm f, string description, string time, string price)
+		{
+			AdminUi.Type(f, "txtDescription", description);
+			AdminUi.Type(f, "txtDefaultTime", time);
+			AdminUi.Type(f, "txtDefaultPrice", price);
+			AdminUi.Click(f, "btnOk");
+			return true;
+		}
+
+		[Fact]
+		public void ServicesAreAddedEditedAndDeletedAndTheirDescriptionIsUnique()
+		{
+			string description = "Pedicure " + DbData.Text(6);
+			TreatmentRow added = null;
+			string[] defaults = null;
+			int listed = -1;
+			List<string> messages;
+			using (AdminUi ui = new AdminUi())
+			using (TreatmentAdmin admin = new TreatmentAdmin())
+			{
+				Control services = AdminUi.Get<Control>(admin, "treatmentCollectionEditor1");
+				AdminUi.Run(admin, delegate {
+					ui.Expect<TreatmentEditForm>(delegate(TreatmentEditForm f) {
+						defaults = new string[] { AdminUi.Find(f, "txtDefaultTime").Text, AdminUi.Find(f, "txtDefaultPrice").Text };
+						return TypeService(f, description, "50", "520");
+					});
+					AdminUi.Call(admin, "RaiseNewRowEvent");
+					added = (TreatmentRow)((Jalrino.AdCalV2.Editor.CollectionEditor)services).GetSelectedRow();
+
+					// the same description again: told, the dialog stays open until cancelled (and
+					// the typing not saved)
+					ui.Answer = DialogResult.No;
+					ui.Expect<TreatmentEditForm>(delegate(TreatmentEditForm f) {
+						if (f.Tag == null)
+						{
+							f.Tag = "typed";
+							return !TypeService(f, description.ToUpper(), "10", "100");
+						}
+						if (ui.Messages.Count == 0)
+							return false;
+						AdminUi.Click(f, "btnCancel");
+						return true;
+					});
+					AdminUi.Call(admin, "RaiseNewRowEvent");
+					listed = AdminUi.List(services).Items.Count;
+					ui.Answer = DialogResult.OK;
+
+					AdminUi.Select(services, "TrtId", added.TrtId);
+					ui.Expect<TreatmentEditForm>(delegate(TreatmentEditForm f) {
+						AdminUi.Type(f, "txtDefaultPrice", "560");
+						AdminUi.Click(f, "btnOk");
+						return true;
+					});
+					AdminUi.Call(admin, "RaiseOpenRowEvent");
+				});
+				messages = new List<string>(ui.Messages);
+			}
+			Assert.Equal(new string[] { "60", "450" }, defaults);
+			Assert.Equal("The service already exists", messages[0]);
+			Assert.Empty(messages.FindAll(delegate(string m) { return m != "The service already exists" && m != "Save"; }));
+			TreatmentRow stored = Service(added.TrtId);
+			Assert.Equal(description, stored.Description);
+			Assert.Equal(50, stored.DefaultTime);
+			Assert.Equal(560m, stored.DefaultPrice);
+			using (AdCalDb db = new AdCalDb())
+			{
+				Assert.Equal(listed, db.TreatmentCollection.GetAll().Length);
+			}
+
+			using (AdminUi ui = new AdminUi())
+			using (TreatmentAdmin admin = new TreatmentAdmin())
+			{
+				ui.Answer = DialogResult.Yes;
+				AdminUi.Run(admin, delegate {
+					AdminUi.Select(AdminUi.Get<Control>(admin, "treatmentCollectionEditor1"), "TrtId", added.TrtId);
+					AdminUi.Call(admin, "DeleteSelectedRow");
+				});
+				Assert.Equal(new string[] { "Delete " + description }, ui.Messages.ToArray());
+			}
+			Assert.Null(Service(added.TrtId));
+		}
+
+		[Fact]
+		public void CalendarTabsAreAddedRenamedAndDeletedAndTheirNameIsUnique()
+		{
+			string name = "Salon " + DbData.Text(6);
+			CalendarGroupRow added = null;
+			List<string> messages;
+			using (AdminUi ui = new AdminUi())
+			using (CalGrpAdminForm admin = new CalGrpAdminForm())
+			{
+				Control tabs = AdminUi.Get<Control>(admin, "calendarGroupCollectionEditor1");
+				AdminUi.Run(admin, delegate {
+					ui.Expect<CalGrpEditForm>(delegate(CalGrpEditForm f) {
+						AdminUi.Type(f, "txtDescription", name);
+						AdminUi.Click(f, "btnOk");
+						return true;
+					});
+					AdminUi.Call(admin, "RaiseNewRowEvent");
+					added = (CalendarGroupRow)((Jalrino.AdCalV2.Editor.CollectionEditor)tabs).GetSelectedRow();
+
+					ui.Answer = DialogResult.No;
+					ui.Expect<CalGrpEditForm>(delegate(CalGrpEditForm f) {
+						if (f.Tag == null)
+						{
+							f.Tag = "typed";
+							AdminUi.Type(f, "txtDescription", name);
+							AdminUi.Click(f, "btnOk");
+							return false;
+						}
+						if (ui.Messages.Count == 0)
+							return false;
+						AdminUi.Click(f, "btnCancel");
+						return true;
+					});
+					AdminUi.Call(admin, "RaiseNewRowEvent");
+					ui.Answer = DialogResult.OK;
+
+					AdminUi.Select(tabs, "CalGrpId", added.CalGrpId);
+					ui.Expect<CalGrpEditForm>(delegate(CalGrpEditForm f) {
+						AdminUi.Type(f, "txtDescription", name + " 2");
+						AdminUi.Click(f, "btnOk");
+						return true;
+					});
+					AdminUi.Call(admin, "RaiseOpenRowEvent");
+					Assert.Equal(name + " 2", AdminUi.List(tabs).SelectedItems[0].Text);
+
+					ui.Answer = DialogResult.Yes;
+					AdminUi.Call(admin, "DeleteSelectedRow");
+				});
+				messages = new List<string>(ui.Messages);
+			}
+			messages.Remove("Save");
+			Assert.Equal(new string[] { "Calendar tab already exists", "Delete " + name + " 2" }, messages.ToArray());
+			using (AdCalDb db = new AdCalDb())
+			{
+				Assert.Null(db.CalendarGroupCollection.GetByPrimaryKey(added.CalGrpId));
+				foreach (CalendarGroupRow grp in db.CalendarGroupCollection.GetAll())
+					Assert.NotEqual(name, grp.Description);
+			}
 		}
 	}
 }
