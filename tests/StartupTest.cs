@@ -1,0 +1,215 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using Jalrino.AdCalV2.DayCal;
+using Jalrino.AdCalV2.Db;
+using Jalrino.AdCalV2.MainGui;
+using PelbeTec;
+using Xunit;
+
+namespace AdCal.Tests
+{
+	/// <summary>
+	/// Works the dialogs the code under test shows on this thread: every 100 ms the step is given
+	/// each shown form. Forms still open after a minute are closed, so a test fails instead of hanging.
+	/// </summary>
+	internal class UiDriver : IDisposable
+	{
+		private readonly Timer timer = new Timer();
+		private readonly Action<Form> step;
+		private readonly DateTime deadline = DateTime.Now.AddMinutes(1);
+
+		public UiDriver(Action<Form> step)
+		{
+			this.step = step;
+			timer.Interval = 100;
+			timer.Tick += new EventHandler(Tick);
+			timer.Start();
+		}
+
+		private void Tick(object sender, EventArgs e)
+		{
+			foreach (Form f in new ArrayList(Application.OpenForms))
+			{
+				if (!f.Visible || f.IsDisposed)
+					continue;
+				if (DateTime.Now > deadline)
+					f.Close();
+				else
+					step(f);
+			}
+		}
+
+		public static bool IsMessageBox(Form f)
+		{
+			return f.GetType().Name == "MessageBoxForm";
+		}
+
+		public static Control Find(Control parent, string name)
+		{
+			foreach (Control c in parent.Controls)
+			{
+				if (c.Name == name)
+					return c;
+				Control found = Find(c, name);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Clicks after the tick: the click may open a modal dialog of its own.
+		/// </summary>
+		public static void Click(Form f, string button)
+		{
+			Button b = (Button)Find(f, button);
+			f.BeginInvoke((MethodInvoker)delegate { b.PerformClick(); });
+		}
+
+		public static object Field(object o, string name)
+		{
+			return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+		}
+
+		public void Dispose()
+		{
+			timer.Stop();
+			timer.Dispose();
+		}
+	}
+
+	/// <summary>
+	/// The start of the calendar behind the trial licence dialog, and the licence itself.
+	/// </summary>
+	public class StartupTest : IClassFixture<RemoteEventServerFixture>
+	{
+		public StartupTest(RemoteEventServerFixture server)
+		{
+		}
+
+		private static void RunMain()
+		{
+			typeof(MainForm).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+		}
+
+		[Fact]
+		public void TheStartShowsTheTrialDialogThenTheMainWindowWithTodaysColumns()
+		{
+			// a resource in the first calendar group, the one the main window opens on
+			int calGrpId;
+			using (AdCalDb db = new AdCalDb())
+			{
+				CalendarGroupRow[] groups = db.CalendarGroupCollection.GetAsArray(string.Empty, "Description ASC");
+				calGrpId = groups.Length > 0 ? groups[0].CalGrpId : DbData.NewCalendarGroup();
+			}
+			ResourceRow res = DbData.NewResource(calGrpId);
+
+			string licenceShown = null;
+			ArrayList messages = new ArrayList();
+			int mainTicks = 0;
+			DateTime day = DateTime.MinValue;
+			int shownGroup = 0;
+			List<int> columns = new List<int>();
+			using (new UiDriver(delegate(Form f)
+			{
+				if (f is LicenseInfoForm && licenceShown == null)
+				{
+					licenceShown = UiDriver.Find(f, "lblType").Text;
+					UiDriver.Click(f, "btnOk");
+				}
+				else if (UiDriver.IsMessageBox(f))
+				{
+					messages.Add(f.Text);
+					f.Close();
+				}
+				else if (f is MainForm && SplashScreen.SplashForm == null && ++mainTicks == 3)
+				{
+					CalendarEditor editor = (CalendarEditor)UiDriver.Field(f, "cCalEditor");
+					day = editor.CurrentDay;
+					shownGroup = editor.CurrentCalGroup.CalGrpId;
+					object dayView = UiDriver.Field(editor, "mDayCal1");
+					object multiDay = UiDriver.Field(dayView, "mDayCal");
+					int count = ((ResourceModel)UiDriver.Field(dayView, "resourceModel")).GetCurrentResourceCount();
+					for (short i = 1; i <= count; i++)
+						columns.Add((int)multiDay.GetType().GetMethod("get_ColumnCode").Invoke(multiDay, new object[] { i }));
+					f.Close();
+				}
+			}))
+			{
+				RunMain();
+			}
+			Assert.Contains("TRIAL", licenceShown);
+			Assert.Empty(messages);
+			Assert.Equal(DateTime.Today, day.Date);
+			Assert.Equal(calGrpId, shownGroup);
+			List<int> expected = new List<int>();
+			using (AdCalDb db = new AdCalDb())
+			{
+				foreach (ResourceRow r in db.ResourceCollection.GetActiveCalResources(calGrpId))
+					expected.Add(r.ResId);
+			}
+			Assert.Contains(res.ResId, expected);
+			Assert.Equal(expected, columns);
+			Assert.Null(SplashScreen.SplashForm);
+		}
+
+		[Fact]
+		public void WithoutConfirmingTheTrialTheCalendarDoesNotStart()
+		{
+			bool otherForm = false;
+			using (new UiDriver(delegate(Form f)
+			{
+				if (f is LicenseInfoForm)
+					UiDriver.Click(f, "btnCancel");
+				else
+					otherForm = true;
+			}))
+			{
+				RunMain();
+			}
+			Assert.False(otherForm);
+			Assert.Null(SplashScreen.SplashForm);
+		}
+
+		[Fact]
+		public void RegisteringRefusesTheSerialAndTheLicenceStaysTrial()
+		{
+			string refused = null;
+			bool filled = false;
+			DialogResult result;
+			using (RegisterLicenseForm form = new RegisterLicenseForm())
+			{
+				using (new UiDriver(delegate(Form f)
+				{
+					if (UiDriver.IsMessageBox(f))
+					{
+						refused = f.Text;
+						f.Close();
+						UiDriver.Click(form, "btnCancel");
+					}
+					else if (f == form && !filled)
+					{
+						filled = true;
+						UiDriver.Find(f, "txtName").Text = "Anna Berg";
+						UiDriver.Find(f, "txtOrganization").Text = "Clinic";
+						UiDriver.Find(f, "txtSerial").Text = "ABCD-1234-EFGH-5678";
+						UiDriver.Click(f, "btnOk");
+					}
+				}))
+				{
+					result = form.ShowDialog();
+				}
+			}
+			Assert.Equal("Activation failed", refused);
+			Assert.NotEqual(DialogResult.OK, result);
+			AdCalLicense license = AdCalLicense.GetInstance();
+			Assert.True(license.IsTRIAL);
+			Assert.Equal("TRIAL", license.Type);
+			Assert.Equal("", license.License.SerialNumber);
+			Assert.False(license.RegisterLicense("Anna Berg", "Clinic", ""));
+		}
+	}
+}
