@@ -603,5 +603,130 @@ namespace AdCal.Tests
 					Assert.NotEqual(name, grp.Description);
 			}
 		}
+		/// <summary>
+		/// Puts the signatures back as the setup leaves them: none of their own (the root user's).
+		/// </summary>
+		private static void ClearSignatures()
+		{
+			using (AdCalDb db = new AdCalDb())
+			{
+				db.SettingsCollection.SetValue("AdminSignature", "");
+				db.SettingsCollection.SetValue("PowerUserSignature", "");
+			}
+		}
+
+		private static bool TypeSignatures(Form f, string old, string signature, string again)
+		{
+			AdminUi.Type(f, "txtOldPassword", old);
+			AdminUi.Type(f, "txtNewPassword", signature);
+			AdminUi.Type(f, "txtVerifyNewPassword", again);
+			AdminUi.Click(f, "btnOk");
+			return true;
+		}
+
+		[Fact]
+		public void SettingsTurnTheSignatureCheckOnAndOffAndChangeTheAdminAndReceptionSignatures()
+		{
+			Security security = Security.GetInstance();
+			string root = security.GetRootUserSignature();
+			security.Active = false;
+			List<string> shown = new List<string>(), captions = new List<string>(), messages;
+			try
+			{
+				using (AdminUi ui = new AdminUi())
+				using (SettingsForm settings = new SettingsForm())
+				{
+					AdminUi.Run(settings, delegate {
+						shown.Add(AdminUi.Find(settings, "lblActive").Text);
+						ui.Expect<SignatureForm>(delegate(SignatureForm f) {
+							AdminUi.Type(f, "txtSignature", root);
+							AdminUi.Click(f, "btnOk");
+							return true;
+						});
+						((Button)AdminUi.Find(settings, "btnActivateSecurity")).PerformClick();
+						shown.Add(AdminUi.Find(settings, "lblActive").Text);
+						shown.Add(security.Active.ToString());
+
+						ui.Expect<ChangePassword>(delegate(ChangePassword f) {
+							captions.Add(f.Text);
+							return TypeSignatures(f, root, "desk1", "desk1");
+						});
+						((Button)AdminUi.Find(settings, "btnChangePowerUserPw")).PerformClick();
+						ui.Expect<ChangePassword>(delegate(ChangePassword f) {
+							captions.Add(f.Text);
+							return TypeSignatures(f, root, "boss1", "boss1");
+						});
+						((Button)AdminUi.Find(settings, "btnChangeAdminPw")).PerformClick();
+
+						// off again, now with the new admin signature
+						ui.Expect<SignatureForm>(delegate(SignatureForm f) {
+							AdminUi.Type(f, "txtSignature", "boss1");
+							AdminUi.Click(f, "btnOk");
+							return true;
+						});
+						((Button)AdminUi.Find(settings, "btnActivateSecurity")).PerformClick();
+						shown.Add(AdminUi.Find(settings, "lblActive").Text);
+						shown.Add(security.Active.ToString());
+					});
+					messages = ui.Messages;
+				}
+				Assert.Equal(new string[] { "Not active", "Active", "True", "Not active", "False" }, shown.ToArray());
+				Assert.Equal(new string[] { "Change the reception signature", "Change the admin signature" }, captions.ToArray());
+				Assert.Equal(new string[] { "Signature changed", "Signature changed" }, messages.ToArray());
+				Assert.Equal("desk1", security.GetPowerUserSignature());
+				Assert.Equal("boss1", security.GetAdminSignature());
+			}
+			finally
+			{
+				security.Active = false;
+				ClearSignatures();
+			}
+		}
+
+		[Fact]
+		public void ANewSignatureNeedsTheOldOneOrTheRootsFourCharactersAndTheSameTwice()
+		{
+			Security security = Security.GetInstance();
+			string root = security.GetRootUserSignature();
+			string[][] tries = {
+				new string[] { "wrong", "abcd", "abcd" },
+				new string[] { root, "abc", "abc" },
+				new string[] { root, "abcd", "abce" },
+				new string[] { root, " abcd ", "abcd" } };
+			string[][] thenTries = {
+				new string[] { root + "x", "efgh", "efgh" },
+				new string[] { "abcd", "efgh", "efgh" } };
+			List<string> messages = new List<string>();
+			try
+			{
+				foreach (string[][] typed in new string[][][] { tries, thenTries })
+				{
+					int n = 0;
+					using (AdminUi ui = new AdminUi())
+					using (ChangePassword form = new ChangePassword())
+					{
+						form.PasswordType = ChangePassword.Password.Admin;
+						ui.Expect<ChangePassword>(delegate(ChangePassword f) {
+							if (ui.Messages.Count < n)
+								return false;
+							TypeSignatures(f, typed[n][0], typed[n][1], typed[n][2]);
+							return ++n == typed.Length;
+						});
+						form.ShowDialog();
+						messages.AddRange(ui.Messages);
+					}
+					if (typed == tries)
+						Assert.Equal("abcd", security.GetAdminSignature());
+				}
+				Assert.Equal(new string[] { "Wrong signature", "Invalid signature", "Verification failed", "Signature changed",
+					"Wrong signature", "Signature changed" }, messages.ToArray());
+				Assert.Equal("efgh", security.GetAdminSignature());
+				Assert.Equal(root, security.GetPowerUserSignature());
+			}
+			finally
+			{
+				ClearSignatures();
+			}
+		}
 	}
 }
