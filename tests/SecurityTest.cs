@@ -141,6 +141,10 @@ namespace AdCal.Tests
 		[Fact]
 		public void ActiveIsKeptInTheDatabaseAndSentToTheOtherCalendarsOnce()
 		{
+			using (AdCalDb db = new AdCalDb())
+			{
+				db.SettingsCollection.SetValue("SecurityActive", "false");
+			}
 			security.Active = false;
 			RemoteEventClient client = RemoteEventClient.GetInstance();
 			client.Connect("localhost", server.Port);
@@ -155,14 +159,21 @@ namespace AdCal.Tests
 				Assert.True(WaitFor(other, 1));
 				Assert.Equal(1, ((SecurityRemoteEventData)other.Received[0]).securityValue);
 
-				// the value coming back from another calendar is stored already: not sent again
+				// set again, or taken over from another calendar that stored it already: not sent again
 				security.Active = true;
+				using (AdCalDb db = new AdCalDb())
+				{
+					db.SettingsCollection.SetValue("SecurityActive", "false");
+				}
 				security.Active = false;
-				Assert.True(WaitFor(other, 2));
-				Thread.Sleep(500);
-				Assert.Equal(2, other.Received.Count);
-				Assert.Equal(0, ((SecurityRemoteEventData)other.Received[1]).securityValue);
 				Assert.False(security.Active);
+				Thread.Sleep(500);
+				Assert.Equal(1, other.Received.Count);
+
+				security.Active = true;
+				Assert.True(WaitFor(other, 2));
+				Assert.Equal(1, ((SecurityRemoteEventData)other.Received[1]).securityValue);
+				security.Active = false;
 			}
 			client.Disconnect();
 		}

@@ -36,8 +36,11 @@ namespace Jalrino.AdCalV2.Util
 		private static Security instance = null;
 		private static readonly object instanceLock = new object();
 
+		private bool active;
+
 		private Security()
 		{
+			active = StoredActive();
 		}
 
 		public static Security GetInstance()
@@ -55,26 +58,32 @@ namespace Jalrino.AdCalV2.Util
 		#region Active
 
 		/// <summary>
-		/// Whether the signature check is on for all calendars. Setting a new value stores it and
-		/// tells the other calendars; a value already stored (as when the other calendars are told)
-		/// is not sent again.
+		/// Whether the signature check is on for all calendars; read from the database when the
+		/// calendar starts. A new value is stored and sent to the other calendars; a value that
+		/// is stored already (as when another calendar sent it) is only taken over.
 		/// </summary>
 		public bool Active
 		{
-			get
-			{
-				string value = GetSetting(ActiveSetting);
-				return value != null && bool.Parse(value);
-			}
+			get { return active; }
 			set
 			{
-				if (value == Active)
+				if (value == active)
 				{
 					return;
 				}
-				SetSetting(ActiveSetting, value.ToString());
-				RemoteEventUtil.RaiseSecurityActiveRemoteEvent(value ? 1 : 0);
+				active = value;
+				if (StoredActive() != value)
+				{
+					SetSetting(ActiveSetting, value.ToString());
+					RemoteEventUtil.RaiseSecurityActiveRemoteEvent(value ? 1 : 0);
+				}
 			}
+		}
+
+		private static bool StoredActive()
+		{
+			string value = GetSetting(ActiveSetting);
+			return value != null && bool.Parse(value);
 		}
 
 		/// <summary>
