@@ -92,11 +92,13 @@ namespace AdCal.Tests
 			Assert.True(ValidateAdminTyping(out wrong, "nope", root));
 			Assert.Equal(1, wrong);
 
-			security.SetAdminSignature("adm1");
-			Assert.True(ValidateAdminTyping(out wrong, "adm1"));
+			security.SetAdminSignature("adm0");
+			security.SetAdminSignature("Adm1");
+			Assert.Equal("Adm1", security.GetAdminSignature());
+			Assert.True(ValidateAdminTyping(out wrong, "Adm1"));
 			Assert.True(ValidateAdminTyping(out wrong, root));
 			Assert.Equal(0, wrong);
-			Assert.False(ValidateAdminTyping(out wrong, "", " ", "ADM1"));
+			Assert.False(ValidateAdminTyping(out wrong, "", " ", "adm1"));
 			Assert.Equal(3, wrong);
 		}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Text;
 using System.Windows.Forms;
 
@@ -278,11 +279,24 @@ namespace Jalrino.AdCalV2.Util
 			}
 		}
 
+		/// <summary>
+		/// Stores the value as given: SettingsCollection.SetValue lower-cases a value it updates,
+		/// and signatures are compared case by case.
+		/// </summary>
 		private static void SetSetting(string name, string value)
 		{
 			using (AdCalDb db = new AdCalDb())
 			{
-				db.SettingsCollection.SetValue(name, value);
+				DataTable table = db.SettingsCollection.GetRecord(name);
+				if (table.Rows.Count == 1)
+				{
+					table.Rows[0][SettingsCollection.SettingValueColumn] = value;
+					db.SettingsCollection.Update(table);
+				}
+				else
+				{
+					db.SettingsCollection.SetValue(name, value);
+				}
 			}
 		}
 	}
