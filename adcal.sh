@@ -83,7 +83,10 @@ case "${1:-}" in
     mkdir -p /var/log/jalrino
     create_database $FB_DATA/adcal.fdb
     write_settings $FB_DATA/adcal.fdb /var/log/jalrino /var/backups/jalrino /run/jalrino
-    (cd 012_FixLogFilePerms/$BIN && mono /usr/lib/mono/4.5/installutil.exe FixLogFilePerms.dll >/dev/null)   # the calendar's log, writable for users
+    mono /usr/lib/mono/4.5/installutil.exe 012_FixLogFilePerms/$BIN/FixLogFilePerms.dll >/dev/null   # the calendar's log, writable for users
+    # Firebird registered as the calendar's service (a second install would fail and roll back, stopping it)
+    [ -d "${MONO_REGISTRY_PATH:-/etc/mono/registry}/LocalMachine/system/currentcontrolset/services/firebirdserverdefaultinstance" ] ||
+      mono /usr/lib/mono/4.5/installutil.exe 011_FirebirdInstaller/$BIN/FirebirdInstaller.dll >/dev/null
     echo "root user signature of the calendar: $ROOT_SIGNATURE"
     ;;
   test)

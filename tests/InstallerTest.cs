@@ -2,7 +2,9 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using FixLogFilePerms;
+using Jalrino.AdCalV2.Db;
 using LorroDor;
+using Microsoft.Win32;
 using Xunit;
 
 namespace AdCal.Tests
@@ -39,11 +41,40 @@ namespace AdCal.Tests
 		{
 			ProcessStartInfo psi = new ProcessStartInfo(file, arguments);
 			psi.UseShellExecute = false;
+			psi.RedirectStandardOutput = true;
+			psi.RedirectStandardError = true;
 			using (Process p = Process.Start(psi))
 			{
+				p.StandardError.ReadToEndAsync();
+				p.StandardOutput.ReadToEnd();
 				p.WaitForExit();
 				return p.ExitCode;
 			}
+		}
+
+		[Fact]
+		public void FirebirdInstallerRegistersAndStartsFirebirdAndKeepsTheStoredPassword()
+		{
+			string instSvc = Settings.getString(CalendarSettings.DB_FB_BIN_PATH) + "instsvc.exe";
+			// not yet registered: a second install fails, and its rollback uninstalls (stops Firebird)
+			Run(instSvc, "remove");
+			try
+			{
+				Assert.Equal("", InstallUtil("", typeof(FirebirdInstaller.FirebirdInstaller).Assembly.Location));
+			}
+			finally
+			{
+				// Firebird runs on for the other tests, whatever happened
+				Run(instSvc, "install");
+				Assert.Equal(0, Run(instSvc, "start"));
+			}
+
+			using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\FirebirdServerDefaultInstance"))
+				Assert.Equal("/usr/sbin/firebird", key.GetValue("ImagePath"));
+			using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Firebird Project\Firebird Server\Instances"))
+				Assert.NotNull(key.GetValue("DefaultInstance"));
+			using (AdCalDb db = new AdCalDb())
+				Assert.True(db.TestConnection());
 		}
 
 		[Fact]

@@ -192,10 +192,10 @@ namespace Jalrino.AdCalV2.Backup
 
 		private bool IsLocalComputerAdministrator()	{
 			try	{
-				// Without the WindowsPrincipal policy, Thread.CurrentPrincipal would not be a
-				// WindowsPrincipal and the cast below would fail.
+				// The user running the calendar: Mono keeps a principal made before the policy was set,
+				// so Thread.CurrentPrincipal need not be a WindowsPrincipal.
 				AppDomain.CurrentDomain.SetPrincipalPolicy(PrincipalPolicy.WindowsPrincipal);
-				WindowsPrincipal principal = (WindowsPrincipal)Thread.CurrentPrincipal;
+				WindowsPrincipal principal = new WindowsPrincipal(WindowsIdentity.GetCurrent());
 				return principal.IsInRole(WindowsBuiltInRole.Administrator);
 			}
 			catch (Exception ex)	{
