@@ -7,5 +7,14 @@ namespace LorroDor.CustomControl
 	/// </summary>
 	public class CLinkLabel : LinkLabel
 	{
+		/// <summary>
+		/// A click focuses the link, as .NET's LinkLabel does (Mono's does not), so handlers that
+		/// act only on a focused link see the click.
+		/// </summary>
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			Focus();
+			base.OnMouseDown(e);
+		}
 	}
 }
