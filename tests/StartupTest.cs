@@ -1,11 +1,14 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Reflection;
 using System.Windows.Forms;
 using Jalrino.AdCalV2.DayCal;
 using Jalrino.AdCalV2.Db;
 using Jalrino.AdCalV2.MainGui;
+using Jalrino.AdCalV2.Util;
+using FirebirdSql.Data.FirebirdClient;
 using PelbeTec;
 using Xunit;
 
@@ -95,8 +98,29 @@ namespace AdCal.Tests
 			typeof(MainForm).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
 		}
 
+		/// <summary>
+		/// What a restart of the database server does to this process: every connection it holds,
+		/// pooled ones too, is dropped (from a connection of its own outside the pool).
+		/// </summary>
+		private static void DropConnections()
+		{
+			FbConnectionStringBuilder cs = new FbConnectionStringBuilder();
+			cs.DataSource = LorroDor.Settings.getString(LorroDor.CalendarSettings.DB_FB_SERVER);
+			cs.Database = LorroDor.Settings.getString(LorroDor.CalendarSettings.DB_FB_DATABASE);
+			cs.UserID = LorroDor.Settings.getString(LorroDor.CalendarSettings.DB_FB_USER);
+			cs.Password = LorroDor.Util.GetDecryptedValue(LorroDor.Settings.getString(LorroDor.CalendarSettings.DB_FB_PASSWORD));
+			cs.Pooling = false;
+			using (FbConnection conn = new FbConnection(cs.ToString()))
+			{
+				conn.Open();
+				FbCommand cmd = new FbCommand("DELETE FROM MON$ATTACHMENTS WHERE MON$REMOTE_PID = @pid", conn);
+				cmd.Parameters.Add(new FbParameter("@pid", Process.GetCurrentProcess().Id));
+				cmd.ExecuteNonQuery();
+			}
+		}
+
 		[Fact]
-		public void TheStartShowsTheTrialDialogThenTheMainWindowWithTodaysColumns()
+		public void TheStartShowsTheTrialDialogThenTheMainWindowWithTodaysColumnsWhichOutlastsALostDatabase()
 		{
 			// a resource in the first calendar group, the one the main window opens on
 			int calGrpId;
@@ -110,6 +134,8 @@ namespace AdCal.Tests
 			string licenceShown = null;
 			ArrayList messages = new ArrayList();
 			int mainTicks = 0;
+			bool mainEnabled = false;
+			DateTime reloadedDay = DateTime.MinValue;
 			DateTime day = DateTime.MinValue;
 			int shownGroup = 0;
 			List<int> columns = new List<int>();
@@ -125,7 +151,14 @@ namespace AdCal.Tests
 					messages.Add(f.Text);
 					f.Close();
 				}
-				else if (f is MainForm && SplashScreen.SplashForm == null && ++mainTicks == 3)
+				else if (f is MainForm && SplashScreen.SplashForm == null && ++mainTicks == 20)
+				{
+					// after the database was lost and found again
+					mainEnabled = f.Enabled;
+					reloadedDay = ((CalendarEditor)UiDriver.Field(f, "cCalEditor")).CurrentDay.Date;
+					f.Close();
+				}
+				else if (f is MainForm && mainTicks == 3)
 				{
 					CalendarEditor editor = (CalendarEditor)UiDriver.Field(f, "cCalEditor");
 					day = editor.CurrentDay;
@@ -135,12 +168,15 @@ namespace AdCal.Tests
 					int count = ((ResourceModel)UiDriver.Field(dayView, "resourceModel")).GetCurrentResourceCount();
 					for (short i = 1; i <= count; i++)
 						columns.Add((int)multiDay.GetType().GetMethod("get_ColumnCode").Invoke(multiDay, new object[] { i }));
-					f.Close();
+					// the database server drops this calendar's connections; the next day finds them gone
+					DropConnections();
+					editor.MoveForwardOneDay();
 				}
 			}))
 			{
 				RunMain();
 			}
+			FbConnection.ClearAllPools();
 			Assert.Contains("TRIAL", licenceShown);
 			Assert.Empty(messages);
 			Assert.Equal(DateTime.Today, day.Date);
@@ -154,6 +190,8 @@ namespace AdCal.Tests
 			Assert.Contains(res.ResId, expected);
 			Assert.Equal(expected, columns);
 			Assert.Null(SplashScreen.SplashForm);
+			Assert.True(mainEnabled);
+			Assert.Equal(1, reloadedDay.Subtract(day.Date).Days);
 		}
 
 		[Fact]

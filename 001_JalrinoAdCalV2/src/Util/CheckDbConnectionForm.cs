@@ -60,6 +60,13 @@ namespace Jalrino.AdCalV2.Util
 			remoteEventClient.Disconnected += new DisconnectedEventHandler(remoteEventClient_Disconnected);
 			ReconnectInterval = 3;
 
+			// The check starts once the dialog is shown: a reconnect found before would close a
+			// form that ShowDialog has yet to open.
+			Load += new EventHandler(CheckDbConnectionForm_Load);
+		}
+
+		private void CheckDbConnectionForm_Load(object sender, EventArgs e)
+		{
 			Start();
 		}
 
@@ -251,6 +258,12 @@ namespace Jalrino.AdCalV2.Util
 		/// </summary>
 		private void CloseForm()
 		{
+			// The runner thread closes the dialog on its own thread.
+			if(InvokeRequired)
+			{
+				BeginInvoke(new MethodInvoker(CloseForm));
+				return;
+			}
 			if(running)
 				Stop();
 
