@@ -100,7 +100,7 @@ case "${1:-}" in
     write_settings "$TESTDB" "$TESTROOT" "$TESTROOT/backup" "$TESTROOT"
     export ADCAL_TEST_ROOT=$TESTROOT
     set +e
-    mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe tests/$BIN/AdCal.Tests.dll -noshadow -parallel none | tee "$TESTROOT/xunit.log"
+    timeout 2400 mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe tests/$BIN/AdCal.Tests.dll -noshadow -parallel none | tee "$TESTROOT/xunit.log"
     rc=${PIPESTATUS[0]}
     awk '/Total:/ { gsub(",", ""); for (i = 1; i <= NF; i++) { if ($i == "Total:") t += $(i+1); if ($i == "Failed:") f += $(i+1); if ($i == "Errors:") e += $(i+1); if ($i == "Skipped:") s += $(i+1) } }
          END { printf "%d passed, %d failed, %d skipped\n", t - f - s, f + e, s }' "$TESTROOT/xunit.log"
