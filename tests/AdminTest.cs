@@ -137,12 +137,25 @@ namespace AdCal.Tests
 		}
 
 		/// <summary>
-		/// Clicks after the tick, as the click may open a dialog of its own.
+		/// Clicks after the tick (the click may open a dialog of its own), once the button is
+		/// enabled and no message box is open, as a user would.
 		/// </summary>
 		public static void Click(Form f, string button)
 		{
 			Button b = (Button)Find(f, button);
-			f.BeginInvoke((MethodInvoker)delegate { b.PerformClick(); });
+			Timer wait = new Timer();
+			wait.Interval = 50;
+			wait.Tick += delegate {
+				foreach (Form open in Application.OpenForms)
+					if (open.GetType().Name == "MessageBoxForm" && open.Visible)
+						return;
+				if (!b.Enabled && !f.IsDisposed)
+					return;
+				wait.Stop();
+				wait.Dispose();
+				b.PerformClick();
+			};
+			wait.Start();
 		}
 
 		/// <summary>
@@ -726,6 +739,103 @@ namespace AdCal.Tests
 			finally
 			{
 				ClearSignatures();
+			}
+		}
+		[Fact]
+		public void AStaffMembersSignatureAndCalendarNameAreUnique()
+		{
+			ResourceRow other = DbData.NewResource(DbData.NewCalendarGroup());
+			ResourceRow res = new ResourceRow();
+			res.ShowInCalBool = true;
+			res.IsActiveBool = true;
+			string shortName = DbData.Text(8), signature = other.SecSignature.Substring(0, 5) + "Z";
+			string[][] tries = {
+				new string[] { other.ShortName.ToUpper(), other.SecSignature },
+				new string[] { other.ShortName.ToUpper(), signature },
+				new string[] { shortName, signature } };
+			int n = 0;
+			DialogResult result;
+			List<string> messages;
+			using (AdminUi ui = new AdminUi())
+			using (ResourceEditForm form = new ResourceEditForm())
+			{
+				form.Row = res;
+				ui.Expect<ResourceEditForm>(delegate(ResourceEditForm f) {
+					if (Loaded(f) == null || ui.Messages.Count < n)
+						return false;
+					AdminUi.Type(f, "txtName", "Bo");
+					AdminUi.Type(f, "txtShortName", tries[n][0]);
+					AdminUi.Type(f, "txtSecSignature", tries[n][1]);
+					AdminUi.Click(f, "btnOk");
+					return ++n == tries.Length;
+				});
+				result = form.ShowDialog();
+				messages = ui.Messages;
+			}
+			Assert.Equal(new string[] { "The signature already exists", "The calendar name already exists" }, messages.ToArray());
+			Assert.Equal(DialogResult.OK, result);
+			ResourceRow stored = Resource(res.ResId);
+			Assert.Equal(shortName, stored.ShortName);
+			Assert.Equal(signature, stored.SecSignature);
+			Assert.Equal(other.ShortName, Resource(other.ResId).ShortName);
+		}
+
+		[Fact]
+		public void HolidaysComeFromTheHolidaysListAndAreDaysOffInANewSchedule()
+		{
+			DateTime[] days = { new DateTime(2026, 4, 3), new DateTime(2026, 6, 19), new DateTime(2027, 12, 25), new DateTime(2026, 6, 18) };
+			WorkScheduleRow[] rows = new WorkScheduleRow[days.Length];
+			for (int i = 0; i < days.Length; i++)
+			{
+				rows[i] = new WorkScheduleRow();
+				rows[i].StartTime = days[i].AddHours(8);
+			}
+			Holidays.MapHolidays(rows);
+			Assert.Equal(new string[] { "Good Friday", "Midsummer Eve", "Christmas Day", null },
+				Array.ConvertAll(rows, delegate(WorkScheduleRow r) { return r.HolidayDesc; }));
+
+			// a staff member without a schedule gets one: days off on holidays and Sundays, else 08-17
+			ResourceRow res = DbData.NewResource(DbData.NewCalendarGroup());
+			List<string> offDays = new List<string>();
+			int working = 0, days2 = 0;
+			using (AdminUi ui = new AdminUi())
+			using (ResourceEditForm form = new ResourceEditForm())
+			{
+				form.Row = res;
+				ui.Expect<ResourceEditForm>(delegate(ResourceEditForm f) {
+					ResourceRowEditor editor = Loaded(f);
+					if (editor == null)
+						return false;
+					foreach (Xceed.Grid.DataRow row in Grid(editor).DataRows)
+					{
+						days2++;
+						DateTime day = (DateTime)row.Cells["Day"].Value;
+						bool isWorking = (bool)row.Cells["IsWorking"].Value;
+						string holiday = (string)row.Cells["HolidayDesc"].Value;
+						Assert.Equal(holiday == null && day.DayOfWeek != DayOfWeek.Sunday, isWorking);
+						if (holiday != null)
+							offDays.Add(holiday);
+						if (isWorking)
+						{
+							working++;
+							Assert.Equal(day.AddHours(8).ToShortTimeString(), row.Cells["StartTimeAsString"].Value);
+							Assert.Equal(day.AddHours(17).ToShortTimeString(), row.Cells["EndTimeAsString"].Value);
+						}
+					}
+					AdminUi.Click(f, "btnCancel");
+					return true;
+				});
+				form.ShowDialog();
+				Assert.Empty(ui.Messages);
+			}
+			// this year's rest, from today
+			Assert.Equal((new DateTime(DateTime.Today.Year, 12, 31) - DateTime.Today).Days + 1, days2);
+			Assert.True(working > 0);
+			if (DateTime.Today.Month == 12 && DateTime.Today.Day < 24)
+				Assert.Equal(new string[] { "Christmas Eve", "Christmas Day", "Boxing Day", "New Year's Eve" }, offDays.ToArray());
+			using (AdCalDb db = new AdCalDb())
+			{
+				Assert.False(db.WorkScheduleCollection.IsScheduleCreated(res.ResId, DateTime.Today));
 			}
 		}
 	}
