@@ -259,13 +259,14 @@ namespace Jalrino.AdCalV2.Admin
 			this.pnlInfo.Size = new System.Drawing.Size(688, 24);
 			this.pnlInfo.TabIndex = 3;
 			// 
-			// lblAdminInfo
+			// lblAdminInfo (20 high: Mono draws no line that is higher than its label, and this
+			// font's line is 19)
 			// 
 			this.lblAdminInfo.Font = new System.Drawing.Font("Verdana", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.lblAdminInfo.ForeColor = System.Drawing.Color.Black;
 			this.lblAdminInfo.Location = new System.Drawing.Point(16, 4);
 			this.lblAdminInfo.Name = "lblAdminInfo";
-			this.lblAdminInfo.Size = new System.Drawing.Size(272, 18);
+			this.lblAdminInfo.Size = new System.Drawing.Size(272, 20);
 			this.lblAdminInfo.TabIndex = 1;
 			this.lblAdminInfo.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			// 
@@ -277,7 +278,7 @@ namespace Jalrino.AdCalV2.Admin
 			this.lblCurrentItemInfo.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.lblCurrentItemInfo.Location = new System.Drawing.Point(400, 4);
 			this.lblCurrentItemInfo.Name = "lblCurrentItemInfo";
-			this.lblCurrentItemInfo.Size = new System.Drawing.Size(280, 18);
+			this.lblCurrentItemInfo.Size = new System.Drawing.Size(280, 20);
 			this.lblCurrentItemInfo.TabIndex = 0;
 			this.lblCurrentItemInfo.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
 			// 
