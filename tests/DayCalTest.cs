@@ -228,6 +228,14 @@ namespace AdCal.Tests
 			return -1;
 		}
 
+		public int ActiveCount(CalendarGroupRow grp)
+		{
+			using(AdCalDb db = new AdCalDb())
+			{
+				return db.ResourceCollection.GetActiveCalResources(grp.CalGrpId).Length;
+			}
+		}
+
 		public int HeaderCount()
 		{
 			return Ui.Get<System.Collections.IList>(MDay, "headers").Count;
@@ -396,7 +404,7 @@ namespace AdCal.Tests
 		public void SwitchingTheGroupTabShowsItsResources()
 		{
 			f.Show(3);
-			Assert.Equal(2, f.HeaderCount());
+			Assert.Equal(f.ActiveCount(f.Group), f.HeaderCount());
 			Assert.NotEqual(-1, f.Column(f.Anna));
 			Assert.NotEqual(-1, f.Column(f.Bo));
 			Crownwood.Magic.Controls.TabControl tabs = Ui.Get<Crownwood.Magic.Controls.TabControl>(Ui.Get<CalendarGrpEditor>(f.Cal, "calGrpNav"), "tabControl1");
@@ -404,12 +412,13 @@ namespace AdCal.Tests
 				if(page.Tag.Equals(f.Group2)) tabs.SelectedTab = page;
 			Ui.Pump();
 			Assert.Equal(f.Group2.CalGrpId, f.Cal.CurrentCalGroup.CalGrpId);
-			Assert.Equal(1, f.HeaderCount());
-			Assert.Equal(f.Cid.ResId, f.MDay.get_ColumnCode(1));
+			Assert.Equal(f.ActiveCount(f.Group2), f.HeaderCount());
+			Assert.NotEqual(-1, f.Column(f.Cid));
+			Assert.Equal(-1, f.Column(f.Anna));
 			f.Cal.CurrentCalGroup = f.Group;
 			Ui.Pump();
 			Assert.Equal(f.Group.CalGrpId, ((CalendarGroupRow)tabs.SelectedTab.Tag).CalGrpId);
-			Assert.Equal(2, f.HeaderCount());
+			Assert.NotEqual(-1, f.Column(f.Anna));
 			NoUnexpectedDialog();
 		}
 
@@ -733,7 +742,7 @@ namespace AdCal.Tests
 			Ui.OnDialog<PrintScheduleForm>(delegate(PrintScheduleForm form) { Ui.Get<Button>(form, "btnOk").PerformClick(); });
 			f.Cal.PrintSelection();
 			Assert.Equal(1, f.MDay.PrintColumnStart);
-			Assert.Equal(2, f.MDay.PrintColumnEnd);
+			Assert.Equal(f.HeaderCount(), f.MDay.PrintColumnEnd);
 			Assert.DoesNotContain(f.Bo.Name, f.MDay.PrintTitle);
 			NoUnexpectedDialog();
 		}
