@@ -621,7 +621,13 @@ namespace AxMULTIDAYLib
 				doc.DocumentName = PrintTitle;
 				doc.PrintPage += delegate(object sender, PrintPageEventArgs e)
 				{
-					Graphics g = e.Graphics;
+					// Mono's printer Graphics places and clips text apart from the lines, so the page is drawn on a
+					// bitmap (two pixels a unit) and printed as an image.
+					Bitmap pageImage = new Bitmap(2 * e.PageBounds.Width, 2 * e.PageBounds.Height);
+					pageImage.SetResolution(200, 200);
+					Graphics g = Graphics.FromImage(pageImage);
+					g.Clear(Color.White);
+					g.ScaleTransform(2, 2);
 					Rectangle m = e.MarginBounds;
 					Font titleFont = PrintTitleFont ?? Font, font = PrintFont ?? Font;
 					int y = m.Top;
@@ -640,6 +646,9 @@ namespace AxMULTIDAYLib
 					v.SlotH = v.Grid.Height / Math.Max(1, (v.To - v.From) / v.Unit);
 					DrawDay(g, v, font, font, false);
 					page += v.Cols;
+					g.Dispose();
+					e.Graphics.DrawImage(pageImage, new Rectangle(0, 0, e.PageBounds.Width, e.PageBounds.Height));
+					pageImage.Dispose();
 					e.HasMorePages = page <= to;
 				};
 				doc.Print();
