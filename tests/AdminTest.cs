@@ -839,4 +839,70 @@ namespace AdCal.Tests
 			}
 		}
 	}
+	/// <summary>
+	/// The Admin menu's signature check, in the started calendar (behind the trial dialog).
+	/// </summary>
+	public class AdminMenuTest : IClassFixture<RemoteEventServerFixture>
+	{
+		public AdminMenuTest(RemoteEventServerFixture server)
+		{
+		}
+
+		[Fact]
+		public void TheAdminMenuTurnsTheSignatureCheckOnAndOffAndOffForThisComputer()
+		{
+			Security security = Security.GetInstance();
+			string root = security.GetRootUserSignature();
+			security.Active = false;
+			security.TurnOnLocalSignatureCheck();
+			List<string> states = new List<string>();
+			List<string> messages;
+			try
+			{
+				using (AdminUi ui = new AdminUi())
+				{
+					ui.Expect<PelbeTec.LicenseInfoForm>(delegate(PelbeTec.LicenseInfoForm f) {
+						ui.Expect<Jalrino.AdCalV2.MainGui.MainForm>(delegate(Jalrino.AdCalV2.MainGui.MainForm main) {
+							main.BeginInvoke((MethodInvoker)delegate {
+								try
+								{
+									foreach (string item in new string[] { "mbSignCheckActive", "mbSignCheckActiveLocal", "mbSignCheckActiveLocal", "mbSignCheckNotActive" })
+									{
+										ui.Expect<SignatureForm>(delegate(SignatureForm sig) {
+											AdminUi.Type(sig, "txtSignature", root);
+											AdminUi.Click(sig, "btnOk");
+											return true;
+										});
+										AdminUi.Get<Reflector.UserInterface.CommandBarButton>(main, item).PerformClick();
+										states.Add(string.Format("{0} {1} {2} {3}", security.Active, security.LocalSecurityCheckOn(),
+											AdminUi.Get<Reflector.UserInterface.CommandBarCheckBox>(main, "mbSignCheckActive").IsChecked,
+											AdminUi.Get<Reflector.UserInterface.CommandBarCheckBox>(main, "mbSignCheckActiveLocal").IsVisible));
+									}
+								}
+								finally
+								{
+									ui.Expect<Jalrino.AdCalV2.MainGui.MainForm>(delegate(Jalrino.AdCalV2.MainGui.MainForm m) {
+										m.Close();
+										return true;
+									});
+								}
+							});
+							return true;
+						});
+						AdminUi.Click(f, "btnOk");
+						return false;
+					});
+					typeof(Jalrino.AdCalV2.MainGui.MainForm).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+					messages = ui.Messages;
+				}
+				Assert.Empty(messages);
+				Assert.Equal(new string[] { "True True True True", "True False True True", "True True True True", "False True False False" }, states.ToArray());
+			}
+			finally
+			{
+				security.Active = false;
+				security.TurnOnLocalSignatureCheck();
+			}
+		}
+	}
 }
