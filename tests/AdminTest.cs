@@ -902,6 +902,8 @@ namespace AdCal.Tests
 			{
 				security.Active = false;
 				security.TurnOnLocalSignatureCheck();
+				// let go of this class's event server before it ends, as the calendar does on exit
+				LorroDor.RemoteEvent.RemoteEventClient.GetInstance().Disconnect();
 			}
 		}
 	}
