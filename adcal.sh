@@ -15,10 +15,17 @@ SCHEMA=$ROOT/002_JalrinoAdCalV2Db/schema.sql
 FB_DATA=/var/lib/firebird/3.0/data
 
 packages() {
-  if ! command -v mono >/dev/null || ! command -v isql-fb >/dev/null || ! command -v Xvfb >/dev/null; then
+  if ! command -v mono >/dev/null || ! command -v isql-fb >/dev/null || ! command -v Xvfb >/dev/null || ! command -v lpadmin >/dev/null; then
     apt-get update -qq
-    DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-complete xvfb firebird3.0-server imagemagick xdotool >/dev/null
+    DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-complete xvfb firebird3.0-server imagemagick xdotool cups printer-driver-cups-pdf >/dev/null
   fi
+}
+
+# the printer: CUPS with a PDF printer as the default (files in ~/PDF)
+start_cups() {
+  pgrep -x cupsd >/dev/null || /usr/sbin/cupsd
+  lpstat -p PDF >/dev/null 2>&1 || lpadmin -p PDF -v cups-pdf:/ -E -P /usr/share/ppd/cups-pdf/CUPS-PDF_noopt.ppd
+  lpadmin -d PDF
 }
 
 sysdba_password() { (. /etc/firebird/3.0/SYSDBA.password; echo "$ISC_PASSWORD"); }
@@ -79,6 +86,7 @@ case "${1:-}" in
   setup)
     packages
     start_firebird
+    start_cups
     build
     mkdir -p /var/log/jalrino
     create_database $FB_DATA/adcal.fdb
@@ -92,6 +100,7 @@ case "${1:-}" in
   test)
     build
     start_firebird
+    start_cups
     TESTROOT=$(mktemp -d /tmp/adcal-test.XXXXXX)
     export MONO_REGISTRY_PATH=$TESTROOT/registry
     TESTDB=$FB_DATA/adcal-test-${TESTROOT##*.}.fdb   # one database per run: runs may overlap
@@ -120,6 +129,7 @@ case "${1:-}" in
     : "${DISPLAY:?set DISPLAY to the X display the calendar is shown on}"
     [ -f 001_JalrinoAdCalV2/$BIN/AdCal.exe ] || build
     start_firebird
+    start_cups
     "$ROOT/adcal.sh" server
     cd 001_JalrinoAdCalV2/$BIN && exec mono AdCal.exe
     ;;
