@@ -3,6 +3,7 @@
 #   setup  installs Debian's packages, starts Firebird, creates the database from the shipped schema and
 #          writes the registry settings of the server machine (Mono keeps the registry under MONO_REGISTRY_PATH)
 #   test   builds every part that compiles and runs the tests on their own database and registry
+#          (more arguments go to the xunit console runner, e.g. -class AdCal.Tests.DbTest)
 #   server starts the remote event server (014) under mono-service in the background, unless it runs
 #   start  starts Firebird and the remote event server where they aren't running, then the calendar on $DISPLAY
 set -euo pipefail
@@ -109,7 +110,7 @@ case "${1:-}" in
     write_settings "$TESTDB" "$TESTROOT" "$TESTROOT/backup" "$TESTROOT"
     export ADCAL_TEST_ROOT=$TESTROOT
     set +e
-    timeout 2400 mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe tests/$BIN/AdCal.Tests.dll -noshadow -parallel none | tee "$TESTROOT/xunit.log"
+    timeout 2400 mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe tests/$BIN/AdCal.Tests.dll -noshadow -parallel none "${@:2}" | tee "$TESTROOT/xunit.log"
     rc=${PIPESTATUS[0]}
     awk '/Total:/ { gsub(",", ""); for (i = 1; i <= NF; i++) { if ($i == "Total:") t += $(i+1); if ($i == "Failed:") f += $(i+1); if ($i == "Errors:") e += $(i+1); if ($i == "Skipped:") s += $(i+1) } }
          END { printf "%d passed, %d failed, %d skipped\n", t - f - s, f + e, s }' "$TESTROOT/xunit.log"
