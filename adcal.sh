@@ -25,7 +25,8 @@ packages() {
 # the printer: CUPS with a PDF printer as the default (files in ~/PDF)
 start_cups() {
   pgrep -x cupsd >/dev/null || /usr/sbin/cupsd
-  lpstat -p PDF >/dev/null 2>&1 || lpadmin -p PDF -v cups-pdf:/ -E -P /usr/share/ppd/cups-pdf/CUPS-PDF_noopt.ppd
+  for _ in $(seq 50); do [ -S /run/cups/cups.sock ] && break; sleep 0.2; done
+  lpstat -p PDF >/dev/null 2>&1 || lpadmin -p PDF -v cups-pdf:/ -E -P /usr/share/ppd/cups-pdf/CUPS-PDF_noopt.ppd 2>/dev/null
   lpadmin -d PDF
 }
 
