@@ -151,9 +151,9 @@ namespace AdCal.Tests
 					messages.Add(f.Text);
 					f.Close();
 				}
-				else if (f is MainForm && SplashScreen.SplashForm == null && ++mainTicks >= 20 && (f.Enabled || mainTicks >= 300))
+				else if (f is MainForm && SplashScreen.SplashForm == null && ++mainTicks >= 20 && (f.Enabled && UiDriver.Field(f, "frm") == null || mainTicks >= 300))
 				{
-					// after the database was lost and found again (the reconnect dialog closes within 30 s)
+					// after the database was lost and found again: the reconnect dialog has come and gone (within 30 s)
 					mainEnabled = f.Enabled;
 					reloadedDay = ((CalendarEditor)UiDriver.Field(f, "cCalEditor")).CurrentDay.Date;
 					f.Close();
