@@ -150,8 +150,10 @@ namespace AdCal.Tests
 			captions.Clear();
 			Assert.NotNull(Thread.CurrentPrincipal);	// made before the restore, as in the started calendar
 			bool restored;
+			LorroDor.Settings.setValue(CalendarSettings.DB_FB_BACKUP_LAST_RUN, "");
 			using (Answer(backup, "Yes", captions))
 				restored = new ManualBackup(null).ImportBackup();
+			RemoteEventServerFixture.WaitForBackupRecorded();	// by the restarted server
 
 			Assert.Equal(new string[] { "Restore database", "Database restored" }, captions.ToArray());
 			Assert.True(restored);

@@ -33,6 +33,7 @@ namespace AdCal.Tests
 			oldServerPort = LorroDor.Settings.getString(CalendarSettings.REMOTE_EVENT_SERVER_PORT);
 			Jalrino.RemoteEventServer.Settings.setValue(ServerSettings.NETWORK_BIND_PORT, Port.ToString());
 			LorroDor.Settings.setValue(CalendarSettings.REMOTE_EVENT_SERVER_PORT, Port.ToString());
+			LorroDor.Settings.setValue(CalendarSettings.DB_FB_BACKUP_LAST_RUN, "");
 
 			string exe = typeof(RemoteEventService).Assembly.Location;
 			string root = Environment.GetEnvironmentVariable("ADCAL_TEST_ROOT") ?? Path.GetTempPath();
@@ -50,7 +51,10 @@ namespace AdCal.Tests
 					{
 						peer.Send(new DbSettingsRemoteEventData(true));
 						if (RemoteEventServerTest.WaitForDbSettings(peer, 500) != null)
+						{
+							WaitForBackupRecorded();
 							return;
+						}
 					}
 				}
 				catch (SocketException)
@@ -60,6 +64,28 @@ namespace AdCal.Tests
 			}
 			Dispose();
 			throw new TimeoutException("the remote event server did not start on port " + Port);
+		}
+
+		/// <summary>
+		/// A started server backs the database up at once and records the run in the Db key, which Mono's
+		/// registry rewrites as a whole file that another process may read half written: wait for the
+		/// record (fbBackupLastRun set empty before the start) before the tests read that key.
+		/// </summary>
+		public static void WaitForBackupRecorded()
+		{
+			for (int i = 0; i < 150; i++)
+			{
+				try
+				{
+					if (LorroDor.Settings.getString(CalendarSettings.DB_FB_BACKUP_LAST_RUN) != "")
+						break;
+				}
+				catch (Exception)
+				{
+				}
+				Thread.Sleep(200);
+			}
+			Thread.Sleep(500);	// the status is written just after
 		}
 
 		/// <summary>
