@@ -190,6 +190,7 @@ namespace AdCal.Tests
 				using (Peer peer = new Peer(server.Port))
 				{
 					client.Connect("localhost", server.Port);
+					RemoteEventUtil.SendConnectionPing();	// answered once the server relays to this client too
 					DateTime day = new DateTime(2024, 3, 5);
 
 					peer.Send(new ApptRemoteEventData(ApptRemoteEventData.ApptEventType.AppointmentChanged, day, 3, 42));
