@@ -19,7 +19,6 @@ namespace AdCal.Tests
 	/// </summary>
 	internal class AdminUi : IDisposable
 	{
-		const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 		private readonly Timer timer = new Timer();
 		private readonly DateTime deadline = DateTime.Now.AddMinutes(2);
 		private string expected;
@@ -93,47 +92,9 @@ namespace AdCal.Tests
 				failure.Throw();
 		}
 
-		public static T Get<T>(object o, string name)
-		{
-			for (Type t = o.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(name, All | BindingFlags.DeclaredOnly);
-				if (f != null)
-					return (T)f.GetValue(o);
-			}
-			throw new MissingFieldException(o.GetType().Name, name);
-		}
-
-		public static object Call(object o, string name, params object[] args)
-		{
-			for (Type t = o.GetType(); t != null; t = t.BaseType)
-			{
-				MethodInfo m = t.GetMethod(name, All | BindingFlags.DeclaredOnly);
-				if (m != null)
-				{
-					try { return m.Invoke(o, args); }
-					catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
-				}
-			}
-			throw new MissingMethodException(o.GetType().Name, name);
-		}
-
-		public static Control Find(Control parent, string name)
-		{
-			foreach (Control c in parent.Controls)
-			{
-				if (c.Name == name)
-					return c;
-				Control found = Find(c, name);
-				if (found != null)
-					return found;
-			}
-			return null;
-		}
-
 		public static void Type(Control parent, string name, string text)
 		{
-			Find(parent, name).Text = text;
+			UiDriver.Find(parent, name).Text = text;
 		}
 
 		/// <summary>
@@ -142,7 +103,7 @@ namespace AdCal.Tests
 		/// </summary>
 		public static void Click(Form f, string button)
 		{
-			Button b = (Button)Find(f, button);
+			Button b = (Button)UiDriver.Find(f, button);
 			Timer wait = new Timer();
 			wait.Interval = 50;
 			wait.Tick += delegate {
@@ -163,12 +124,12 @@ namespace AdCal.Tests
 		/// </summary>
 		public static void Leave(Control c)
 		{
-			Call(c, "OnValidated", EventArgs.Empty);
+			Ui.Call(c, "OnValidated", EventArgs.Empty);
 		}
 
 		public static ListView List(Control editor)
 		{
-			return Get<ListView>(editor, "lvCollection");
+			return Ui.Get<ListView>(editor, "lvCollection");
 		}
 
 		/// <summary>
@@ -205,20 +166,20 @@ namespace AdCal.Tests
 		/// </summary>
 		private static ResourceRowEditor Loaded(ResourceEditForm f)
 		{
-			ResourceRowEditor editor = AdminUi.Get<ResourceRowEditor>(f, "resourceRowEditorControl1");
-			if (AdminUi.Get<bool>(editor, "loadingSchedule") || Grid(editor).DataRows.Count == 0)
+			ResourceRowEditor editor = Ui.Get<ResourceRowEditor>(f, "resourceRowEditorControl1");
+			if (Ui.Get<bool>(editor, "loadingSchedule") || Grid(editor).DataRows.Count == 0)
 				return null;
 			return editor;
 		}
 
 		private static CDataGrid Grid(ResourceRowEditor editor)
 		{
-			return AdminUi.Get<CDataGrid>(editor, "workSchedGrid");
+			return Ui.Get<CDataGrid>(editor, "workSchedGrid");
 		}
 
 		private static void SelectGroup(Control editor, int calGrpId)
 		{
-			ComboBox groups = (ComboBox)AdminUi.Find(editor, "cbCalGrp");
+			ComboBox groups = (ComboBox)UiDriver.Find(editor, "cbCalGrp");
 			for (int i = 0; i < groups.Items.Count; i++)
 				if (((CalendarGroupRow)groups.Items[i]).CalGrpId == calGrpId)
 					groups.SelectedIndex = i;
@@ -243,7 +204,7 @@ namespace AdCal.Tests
 			using (AdminUi ui = new AdminUi())
 			using (ResourceAdmin admin = new ResourceAdmin())
 			{
-				Control staff = AdminUi.Get<Control>(admin, "resourceCollectionEditor1");
+				Control staff = Ui.Get<Control>(admin, "resourceCollectionEditor1");
 				AdminUi.Run(admin, delegate {
 					ui.Expect<ResourceEditForm>(delegate(ResourceEditForm f) {
 						if (Loaded(f) == null)
@@ -253,23 +214,23 @@ namespace AdCal.Tests
 						AdminUi.Type(f, "txtSecSignature", signature);
 						AdminUi.Type(f, "txtMobilePhone", "0701234567");
 						SelectGroup(f, calGrpId);
-						((CheckBox)AdminUi.Find(f, "chbUseDefaultApptLengt")).Checked = true;
-						((ComboBox)AdminUi.Find(f, "cbDefaultApptLength")).SelectedItem = 45;
+						((CheckBox)UiDriver.Find(f, "chbUseDefaultApptLengt")).Checked = true;
+						((ComboBox)UiDriver.Find(f, "cbDefaultApptLength")).SelectedItem = 45;
 						AdminUi.Click(f, "btnOk");
 						return true;
 					});
-					AdminUi.Call(admin, "RaiseNewRowEvent");
+					Ui.Call(admin, "RaiseNewRowEvent");
 					added = (ResourceRow)((Jalrino.AdCalV2.Editor.CollectionEditor)staff).GetSelectedRow();
 
 					ui.Expect<ResourceEditForm>(delegate(ResourceEditForm f) {
 						if (Loaded(f) == null)
 							return false;
-						Assert.Equal(name, AdminUi.Find(f, "txtName").Text);
+						Assert.Equal(name, UiDriver.Find(f, "txtName").Text);
 						AdminUi.Type(f, "txtName", name + "B");
 						AdminUi.Click(f, "btnOk");
 						return true;
 					});
-					AdminUi.Call(admin, "RaiseOpenRowEvent");
+					Ui.Call(admin, "RaiseOpenRowEvent");
 					listedName = AdminUi.List(staff).SelectedItems[0].Text;
 				});
 				messages = ui.Messages;
@@ -290,11 +251,11 @@ namespace AdCal.Tests
 			using (AdminUi ui = new AdminUi())
 			using (ResourceAdmin admin = new ResourceAdmin())
 			{
-				Control staff = AdminUi.Get<Control>(admin, "resourceCollectionEditor1");
+				Control staff = Ui.Get<Control>(admin, "resourceCollectionEditor1");
 				ui.Answer = DialogResult.Yes;
 				AdminUi.Run(admin, delegate {
 					AdminUi.Select(staff, "ResId", added.ResId);
-					AdminUi.Call(admin, "DeleteSelectedRow");
+					Ui.Call(admin, "DeleteSelectedRow");
 				});
 				asked = ui.Messages;
 			}
@@ -344,7 +305,7 @@ namespace AdCal.Tests
 					{
 						// the year list: this year, then the next
 						phase = 1;
-						((ComboBox)AdminUi.Find(f, "cmbYear")).SelectedIndex = 1;
+						((ComboBox)UiDriver.Find(f, "cmbYear")).SelectedIndex = 1;
 						return false;
 					}
 					if ((DateTime)grid.DataRows[0].Cells["Day"].Value != newYear)
@@ -359,8 +320,8 @@ namespace AdCal.Tests
 					mon.Cells["HasBreakBool"].Value = true;
 					Day(grid, epiphany).Cells["IsWorking"].Value = true;
 					// the Monday copied once onto the Tuesday after it, on the work schedule's tab
-					((TabControl)AdminUi.Find(f, "tabControl1")).SelectedTab = (TabPage)AdminUi.Find(f, "tpWorkSchedule");
-					DataGridView view = AdminUi.Get<DataGridView>(grid, "view");
+					((TabControl)UiDriver.Find(f, "tabControl1")).SelectedTab = (TabPage)UiDriver.Find(f, "tpWorkSchedule");
+					DataGridView view = Ui.Get<DataGridView>(grid, "view");
 					view.ClearSelection();
 					view.Rows[mon.Index].Selected = true;
 					AdminUi.Click(f, "btnCopyOnce");
@@ -409,17 +370,17 @@ namespace AdCal.Tests
 				ui.Expect<ResourceEditForm>(delegate(ResourceEditForm f) {
 					if (Loaded(f) == null)
 						return false;
-					CheckedListBox services = (CheckedListBox)AdminUi.Find(f, "lbTreatments");
+					CheckedListBox services = (CheckedListBox)UiDriver.Find(f, "lbTreatments");
 					int i = 0;
 					while (((TreatmentRow)services.Items[i]).TrtId != trt.TrtId)
 						i++;
 					services.SelectedIndex = i;
 					services.SetItemChecked(i, true);
-					shownPrice = AdminUi.Find(f, "txtTreatmentPrice").Text;
+					shownPrice = UiDriver.Find(f, "txtTreatmentPrice").Text;
 					AdminUi.Type(f, "txtTreatmentPrice", "450");
-					AdminUi.Leave(AdminUi.Find(f, "txtTreatmentPrice"));
+					AdminUi.Leave(UiDriver.Find(f, "txtTreatmentPrice"));
 					AdminUi.Type(f, "txtTreatmentTime", "40");
-					AdminUi.Leave(AdminUi.Find(f, "txtTreatmentTime"));
+					AdminUi.Leave(UiDriver.Find(f, "txtTreatmentTime"));
 					AdminUi.Click(f, "btnOk");
 					return true;
 				});
@@ -449,7 +410,7 @@ namespace AdCal.Tests
 					ResourceRowEditor editor = Loaded(f);
 					if (editor == null)
 						return false;
-					foreach (TabPage page in ((TabControl)AdminUi.Find(f, "tabControl1")).TabPages)
+					foreach (TabPage page in ((TabControl)UiDriver.Find(f, "tabControl1")).TabPages)
 						tabs.Add(page.Name);
 					Day(Grid(editor), day).Cells["EndTimeAsString"].Value = "15:30";
 					Day(Grid(editor), day).Cells["IsWorking"].Value = true;
@@ -495,13 +456,13 @@ namespace AdCal.Tests
 			using (AdminUi ui = new AdminUi())
 			using (TreatmentAdmin admin = new TreatmentAdmin())
 			{
-				Control services = AdminUi.Get<Control>(admin, "treatmentCollectionEditor1");
+				Control services = Ui.Get<Control>(admin, "treatmentCollectionEditor1");
 				AdminUi.Run(admin, delegate {
 					ui.Expect<TreatmentEditForm>(delegate(TreatmentEditForm f) {
-						defaults = new string[] { AdminUi.Find(f, "txtDefaultTime").Text, AdminUi.Find(f, "txtDefaultPrice").Text };
+						defaults = new string[] { UiDriver.Find(f, "txtDefaultTime").Text, UiDriver.Find(f, "txtDefaultPrice").Text };
 						return TypeService(f, description, "50", "520");
 					});
-					AdminUi.Call(admin, "RaiseNewRowEvent");
+					Ui.Call(admin, "RaiseNewRowEvent");
 					added = (TreatmentRow)((Jalrino.AdCalV2.Editor.CollectionEditor)services).GetSelectedRow();
 
 					// the same description again: told, the dialog stays open until cancelled (and
@@ -518,7 +479,7 @@ namespace AdCal.Tests
 						AdminUi.Click(f, "btnCancel");
 						return true;
 					});
-					AdminUi.Call(admin, "RaiseNewRowEvent");
+					Ui.Call(admin, "RaiseNewRowEvent");
 					listed = AdminUi.List(services).Items.Count;
 					ui.Answer = DialogResult.OK;
 
@@ -528,7 +489,7 @@ namespace AdCal.Tests
 						AdminUi.Click(f, "btnOk");
 						return true;
 					});
-					AdminUi.Call(admin, "RaiseOpenRowEvent");
+					Ui.Call(admin, "RaiseOpenRowEvent");
 				});
 				messages = new List<string>(ui.Messages);
 			}
@@ -549,8 +510,8 @@ namespace AdCal.Tests
 			{
 				ui.Answer = DialogResult.Yes;
 				AdminUi.Run(admin, delegate {
-					AdminUi.Select(AdminUi.Get<Control>(admin, "treatmentCollectionEditor1"), "TrtId", added.TrtId);
-					AdminUi.Call(admin, "DeleteSelectedRow");
+					AdminUi.Select(Ui.Get<Control>(admin, "treatmentCollectionEditor1"), "TrtId", added.TrtId);
+					Ui.Call(admin, "DeleteSelectedRow");
 				});
 				Assert.Equal(new string[] { "Delete " + description }, ui.Messages.ToArray());
 			}
@@ -566,14 +527,14 @@ namespace AdCal.Tests
 			using (AdminUi ui = new AdminUi())
 			using (CalGrpAdminForm admin = new CalGrpAdminForm())
 			{
-				Control tabs = AdminUi.Get<Control>(admin, "calendarGroupCollectionEditor1");
+				Control tabs = Ui.Get<Control>(admin, "calendarGroupCollectionEditor1");
 				AdminUi.Run(admin, delegate {
 					ui.Expect<CalGrpEditForm>(delegate(CalGrpEditForm f) {
 						AdminUi.Type(f, "txtDescription", name);
 						AdminUi.Click(f, "btnOk");
 						return true;
 					});
-					AdminUi.Call(admin, "RaiseNewRowEvent");
+					Ui.Call(admin, "RaiseNewRowEvent");
 					added = (CalendarGroupRow)((Jalrino.AdCalV2.Editor.CollectionEditor)tabs).GetSelectedRow();
 
 					ui.Answer = DialogResult.No;
@@ -590,7 +551,7 @@ namespace AdCal.Tests
 						AdminUi.Click(f, "btnCancel");
 						return true;
 					});
-					AdminUi.Call(admin, "RaiseNewRowEvent");
+					Ui.Call(admin, "RaiseNewRowEvent");
 					ui.Answer = DialogResult.OK;
 
 					AdminUi.Select(tabs, "CalGrpId", added.CalGrpId);
@@ -599,11 +560,11 @@ namespace AdCal.Tests
 						AdminUi.Click(f, "btnOk");
 						return true;
 					});
-					AdminUi.Call(admin, "RaiseOpenRowEvent");
+					Ui.Call(admin, "RaiseOpenRowEvent");
 					Assert.Equal(name + " 2", AdminUi.List(tabs).SelectedItems[0].Text);
 
 					ui.Answer = DialogResult.Yes;
-					AdminUi.Call(admin, "DeleteSelectedRow");
+					Ui.Call(admin, "DeleteSelectedRow");
 				});
 				messages = new List<string>(ui.Messages);
 			}
@@ -650,26 +611,26 @@ namespace AdCal.Tests
 				using (SettingsForm settings = new SettingsForm())
 				{
 					AdminUi.Run(settings, delegate {
-						shown.Add(AdminUi.Find(settings, "lblActive").Text);
+						shown.Add(UiDriver.Find(settings, "lblActive").Text);
 						ui.Expect<SignatureForm>(delegate(SignatureForm f) {
 							AdminUi.Type(f, "txtSignature", root);
 							AdminUi.Click(f, "btnOk");
 							return true;
 						});
-						((Button)AdminUi.Find(settings, "btnActivateSecurity")).PerformClick();
-						shown.Add(AdminUi.Find(settings, "lblActive").Text);
+						((Button)UiDriver.Find(settings, "btnActivateSecurity")).PerformClick();
+						shown.Add(UiDriver.Find(settings, "lblActive").Text);
 						shown.Add(security.Active.ToString());
 
 						ui.Expect<ChangePassword>(delegate(ChangePassword f) {
 							captions.Add(f.Text);
 							return TypeSignatures(f, root, "desk1", "desk1");
 						});
-						((Button)AdminUi.Find(settings, "btnChangePowerUserPw")).PerformClick();
+						((Button)UiDriver.Find(settings, "btnChangePowerUserPw")).PerformClick();
 						ui.Expect<ChangePassword>(delegate(ChangePassword f) {
 							captions.Add(f.Text);
 							return TypeSignatures(f, root, "boss1", "boss1");
 						});
-						((Button)AdminUi.Find(settings, "btnChangeAdminPw")).PerformClick();
+						((Button)UiDriver.Find(settings, "btnChangeAdminPw")).PerformClick();
 
 						// off again, now with the new admin signature
 						ui.Expect<SignatureForm>(delegate(SignatureForm f) {
@@ -677,8 +638,8 @@ namespace AdCal.Tests
 							AdminUi.Click(f, "btnOk");
 							return true;
 						});
-						((Button)AdminUi.Find(settings, "btnActivateSecurity")).PerformClick();
-						shown.Add(AdminUi.Find(settings, "lblActive").Text);
+						((Button)UiDriver.Find(settings, "btnActivateSecurity")).PerformClick();
+						shown.Add(UiDriver.Find(settings, "lblActive").Text);
 						shown.Add(security.Active.ToString());
 					});
 					messages = ui.Messages;
@@ -873,10 +834,10 @@ namespace AdCal.Tests
 											AdminUi.Click(sig, "btnOk");
 											return true;
 										});
-										AdminUi.Get<Reflector.UserInterface.CommandBarButton>(main, item).PerformClick();
+										Ui.Get<Reflector.UserInterface.CommandBarButton>(main, item).PerformClick();
 										states.Add(string.Format("{0} {1} {2} {3}", security.Active, security.LocalSecurityCheckOn(),
-											AdminUi.Get<Reflector.UserInterface.CommandBarCheckBox>(main, "mbSignCheckActive").IsChecked,
-											AdminUi.Get<Reflector.UserInterface.CommandBarCheckBox>(main, "mbSignCheckActiveLocal").IsVisible));
+											Ui.Get<Reflector.UserInterface.CommandBarCheckBox>(main, "mbSignCheckActive").IsChecked,
+											Ui.Get<Reflector.UserInterface.CommandBarCheckBox>(main, "mbSignCheckActiveLocal").IsVisible));
 									}
 								}
 								finally
