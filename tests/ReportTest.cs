@@ -72,11 +72,6 @@ namespace AdCal.Tests
 		{
 			return Assert.Single(parent.Controls.Find(name, true));
 		}
-
-		public static object Field(object owner, string name)
-		{
-			return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-		}
 	}
 
 	public class ReportTest
@@ -119,7 +114,7 @@ namespace AdCal.Tests
 					ComboBox cbMonth = (ComboBox)ModalAnswer.Find(frm, "cbMonth");
 					cbMonth.SelectedIndex = month.Month - 1;
 					MessageReportEditor editor = (MessageReportEditor)ModalAnswer.Find(frm, "messageReportEditor1");
-					html = File.ReadAllText((string)ModalAnswer.Field(editor, "latestReportPath"));
+					html = File.ReadAllText((string)UiDriver.Field(editor, "latestReportPath"));
 				}
 			});
 			Assert.Empty(errors.Messages);
@@ -144,7 +139,7 @@ namespace AdCal.Tests
 					frm.CurrResource = res;
 					Assert.Contains(res.ShortName, frm.Text);
 					AppointmentReportEditor editor = (AppointmentReportEditor)ModalAnswer.Find(frm, "appointmentReportEditor1");
-					html = File.ReadAllText((string)ModalAnswer.Field(editor, "latestReportPath"));
+					html = File.ReadAllText((string)UiDriver.Field(editor, "latestReportPath"));
 				}
 			});
 			Assert.Empty(errors.Messages);
