@@ -25,7 +25,7 @@ packages() {
 # the printer: CUPS with a PDF printer as the default (files in ~/PDF)
 start_cups() {
   pgrep -x cupsd >/dev/null || /usr/sbin/cupsd
-  for _ in $(seq 50); do [ -S /run/cups/cups.sock ] && break; sleep 0.2; done
+  for _ in $(seq 50); do LC_ALL=C lpstat -r 2>/dev/null | grep -q "is running" && break; sleep 0.2; done   # a socket left behind is no scheduler
   lpstat -p PDF >/dev/null 2>&1 || lpadmin -p PDF -v cups-pdf:/ -E -P /usr/share/ppd/cups-pdf/CUPS-PDF_noopt.ppd 2>/dev/null
   lpadmin -d PDF
 }
