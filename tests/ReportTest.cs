@@ -87,9 +87,10 @@ namespace AdCal.Tests
 			return trt;
 		}
 
-		private static void Book(ResourceRow res, DateTime start, int smsStatus, string comments)
+		private static CustomerRow Book(ResourceRow res, DateTime start, int smsStatus, string comments)
 		{
-			AppointmentRow appt = DbData.NewAppointment(res.ResId, start, DbData.NewCustomer());
+			CustomerRow cust = DbData.NewCustomer();
+			AppointmentRow appt = DbData.NewAppointment(res.ResId, start, cust);
 			appt.TrtId = NewTreatment().TrtId;
 			appt.SmsStatus = smsStatus;
 			appt.Comments = comments;
@@ -97,6 +98,7 @@ namespace AdCal.Tests
 			{
 				db.AppointmentCollection.Save(appt);
 			}
+			return cust;
 		}
 
 		/// <summary>
@@ -127,11 +129,11 @@ namespace AdCal.Tests
 			ResourceRow res = DbData.NewResource(0);
 			ResourceRow other = DbData.NewResource(0);
 			DateTime month = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
-			Book(res, month.AddHours(9), 0, "first visit");
+			CustomerRow cust = Book(res, month.AddHours(9), 0, "first visit");
 			Book(res, month.AddDays(1).AddHours(14), 0, "second visit");
 			Book(other, month.AddHours(10), 0, "not this resource");
 
-			string html = null;
+			string html = null, shown = null;
 			ModalAnswer errors = new ModalAnswer(null);
 			errors.Run(delegate {
 				using (ApptReportForm frm = new ApptReportForm())
@@ -140,6 +142,11 @@ namespace AdCal.Tests
 					Assert.Contains(res.ShortName, frm.Text);
 					AppointmentReportEditor editor = (AppointmentReportEditor)ModalAnswer.Find(frm, "appointmentReportEditor1");
 					html = File.ReadAllText((string)UiDriver.Field(editor, "latestReportPath"));
+					// Mono's WebBrowser draws nothing: the report window shows the page's text
+					frm.Show();
+					Control text = ModalAnswer.Find(frm, "pageText");
+					Assert.True(text.Visible);
+					shown = text.Text;
 				}
 			});
 			Assert.Empty(errors.Messages);
@@ -147,6 +154,8 @@ namespace AdCal.Tests
 			Assert.Contains("first visit", html);
 			Assert.Contains("second visit", html);
 			Assert.DoesNotContain("not this resource", html);
+			Assert.Contains("Appointments: 2", shown);
+			Assert.Contains(cust.NameProperCase, shown);
 		}
 
 		[Fact]

@@ -14,6 +14,7 @@ namespace Jalrino.AdCalV2.Report
 	public class InternetExplorerEditor : UserControl
 	{
 		private WebBrowser webBrowser1;
+		private TextBox pageText;
 		private string url;
 		private string[] printLines;
 		private int printLine;
@@ -23,13 +24,33 @@ namespace Jalrino.AdCalV2.Report
 			this.webBrowser1 = new WebBrowser();
 			this.webBrowser1.Dock = DockStyle.Fill;
 			this.webBrowser1.Name = "webBrowser1";
-			this.Controls.Add(this.webBrowser1);
+			if (Type.GetType("Mono.Runtime") == null)
+			{
+				this.Controls.Add(this.webBrowser1);
+				return;
+			}
+			// Mono's WebBrowser has no engine to show the page: the page's text is shown in its place.
+			this.pageText = new TextBox();
+			this.pageText.Dock = DockStyle.Fill;
+			this.pageText.Multiline = true;
+			this.pageText.ReadOnly = true;
+			this.pageText.ScrollBars = ScrollBars.Both;
+			this.pageText.WordWrap = false;
+			this.pageText.Name = "pageText";
+			this.Controls.Add(this.pageText);
 		}
 
 		public void Navigate(string url)
 		{
 			this.url = url;
-			webBrowser1.Navigate(url);
+			if (pageText != null)
+			{
+				pageText.Lines = PageLines();
+			}
+			else
+			{
+				webBrowser1.Navigate(url);
+			}
 		}
 
 		public void PrintPage()
@@ -46,17 +67,30 @@ namespace Jalrino.AdCalV2.Report
 		}
 
 		/// <summary>
-		/// Prints the text of the page: a line for each heading, paragraph and table row, with the
-		/// table cells at tab stops.
+		/// The text of the page: a line for each heading, paragraph and table row, with the table
+		/// cells separated by tabs.
 		/// </summary>
-		private void PrintText()
+		private string[] PageLines()
 		{
 			string html = File.ReadAllText(new Uri(url).LocalPath);
 			html = Regex.Replace(html, "<head>.*?</head>", "", RegexOptions.Singleline | RegexOptions.IgnoreCase);
 			html = Regex.Replace(html, "</(tr|p|h[1-6])>", "\n", RegexOptions.IgnoreCase);
 			html = Regex.Replace(html, "</t[dh]>", "\t", RegexOptions.IgnoreCase);
 			html = HttpUtility.HtmlDecode(Regex.Replace(html, "<[^>]*>", ""));
-			printLines = html.Split('\n');
+			string[] lines = html.Split('\n');
+			for (int i = 0; i < lines.Length; i++)
+			{
+				lines[i] = lines[i].Trim('\r', ' ');
+			}
+			return lines;
+		}
+
+		/// <summary>
+		/// Prints the text of the page, with the table cells at tab stops.
+		/// </summary>
+		private void PrintText()
+		{
+			printLines = PageLines();
 			printLine = 0;
 
 			using (PrintDocument doc = new PrintDocument())
@@ -77,7 +111,7 @@ namespace Jalrino.AdCalV2.Report
 				float y = e.MarginBounds.Top;
 				while (printLine < printLines.Length && y + lineHeight <= e.MarginBounds.Bottom)
 				{
-					e.Graphics.DrawString(printLines[printLine].Trim('\r', ' '), font, Brushes.Black,
+					e.Graphics.DrawString(printLines[printLine], font, Brushes.Black,
 						e.MarginBounds.Left, y, format);
 					y += lineHeight;
 					printLine++;
