@@ -706,6 +706,8 @@ namespace AdCal.Tests
 			Assert.Equal(2, list.Items.Count);
 			f.Cal.SearchAppointments("olle ost" + f.Stamp);
 			Assert.Equal(2, list.Items.Count);
+			f.Cal.SearchAppointments("Olle ost" + f.Stamp);
+			Assert.Equal(2, list.Items.Count);
 			foreach(AppointmentRow hit in new AppointmentRow[] { second, first })
 			{
 				foreach(ListViewItem item in list.Items)

@@ -376,7 +376,7 @@ namespace Jalrino.AdCalV2.DayCal {
 		}
 
 		public void SearchAppointments(string searchStr) {
-			searchApptCollectionEditor.DoSearch(searchStr);
+			searchApptCollectionEditor.DoSearch(searchStr.ToLower());
 		}
 
 		public void ClearSearchAppointments() {
