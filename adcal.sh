@@ -16,9 +16,9 @@ SCHEMA=$ROOT/002_JalrinoAdCalV2Db/schema.sql
 FB_DATA=/var/lib/firebird/3.0/data
 
 packages() {
-  if ! command -v mono >/dev/null || ! command -v isql-fb >/dev/null || ! command -v Xvfb >/dev/null || ! command -v lpadmin >/dev/null; then
+  if ! command -v mono >/dev/null || ! command -v isql-fb >/dev/null || ! command -v Xvfb >/dev/null || ! command -v lpadmin >/dev/null || ! command -v xchm >/dev/null; then
     apt-get update -qq
-    DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-complete xvfb firebird3.0-server imagemagick xdotool cups printer-driver-cups-pdf >/dev/null
+    DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-complete xvfb firebird3.0-server imagemagick xdotool cups printer-driver-cups-pdf xchm >/dev/null
   fi
 }
 
@@ -68,6 +68,7 @@ write_settings() {
     Set(@\"$c\App\", \"apptReportXslt_sv\", \"$ROOT/001_JalrinoAdCalV2/$BIN/Report/appointmentreport_sv.xsl\");
     Set(@\"$c\App\", \"messageReportXslt\", \"$ROOT/001_JalrinoAdCalV2/$BIN/Report/messagereport.xsl\");
     Set(@\"$c\App\", \"messageReportXslt_sv\", \"$ROOT/001_JalrinoAdCalV2/$BIN/Report/messagereport_sv.xsl\");
+    Set(@\"$c\App\", \"helpFile\", \"$ROOT/001_JalrinoAdCalV2/$BIN/Help/adcal\");
     Set(@\"$c\Db\", \"fbUser\", \"SYSDBA\");
     Set(@\"$c\Db\", \"fbPassword\", LorroDor.Util.GetEncryptedValue(\"$pw\"));
     Set(@\"$c\Db\", \"fbBackupExe\", \"/usr/bin/gbak\");
@@ -133,7 +134,7 @@ case "${1:-}" in
     start_firebird
     start_cups
     "$ROOT/adcal.sh" server
-    cd 001_JalrinoAdCalV2/$BIN && exec mono AdCal.exe
+    cd 001_JalrinoAdCalV2/$BIN && MONO_HELP_VIEWER=xchm exec mono AdCal.exe
     ;;
   *) echo "usage: $0 setup|test|server|start" >&2; exit 2 ;;
 esac

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Jalrino.AdCalV2.DayCal;
@@ -192,6 +193,52 @@ namespace AdCal.Tests
 			Assert.Null(SplashScreen.SplashForm);
 			Assert.True(mainEnabled);
 			Assert.Equal(1, reloadedDay.Subtract(day.Date).Days);
+		}
+
+		[Fact]
+		public void HelpStartsTheHelpViewerOnTheConfiguredHelpFile()
+		{
+			// the CHM viewer Mono's Help starts: a script that records its argument
+			string viewer = Path.GetTempFileName(), shown = viewer + ".shown";
+			File.WriteAllText(viewer, "#!/bin/sh\necho \"$@\" > " + shown + "\n");
+			Process.Start("chmod", "+x " + viewer).WaitForExit();
+			Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", viewer);
+			ArrayList messages = new ArrayList();
+			bool confirmed = false, clicked = false;
+			try
+			{
+				using (new UiDriver(delegate(Form f)
+				{
+					if (f is LicenseInfoForm && !confirmed)
+					{
+						confirmed = true;
+						UiDriver.Click(f, "btnOk");
+					}
+					else if (UiDriver.IsMessageBox(f))
+					{
+						messages.Add(f.Text);
+						f.Close();
+					}
+					else if (f is MainForm && SplashScreen.SplashForm == null && !clicked)
+					{
+						clicked = true;
+						Ui.Get<Reflector.UserInterface.CommandBarButton>(f, "mbShowHelp").PerformClick();
+					}
+					else if (f is MainForm && File.Exists(shown))
+						f.Close();
+				}))
+				{
+					RunMain();
+				}
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", null);
+			}
+			Assert.Empty(messages);
+			string helpFile = File.ReadAllText(shown).Trim();
+			Assert.Equal(LorroDor.Settings.getString(LorroDor.CalendarSettings.APP_HELP_FILE_PATH) + ".chm", helpFile);
+			Assert.True(File.Exists(helpFile));
 		}
 
 		[Fact]
