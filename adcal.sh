@@ -96,8 +96,11 @@ case "${1:-}" in
     write_settings $FB_DATA/adcal.fdb /var/log/jalrino /var/backups/jalrino /run/jalrino
     mono /usr/lib/mono/4.5/installutil.exe 012_FixLogFilePerms/$BIN/FixLogFilePerms.dll >/dev/null   # the calendar's log, writable for users
     # Firebird registered as the calendar's service (a second install would fail and roll back, stopping it)
-    [ -d "${MONO_REGISTRY_PATH:-/etc/mono/registry}/LocalMachine/system/currentcontrolset/services/firebirdserverdefaultinstance" ] ||
+    # it expects a fresh server's SYSDBA password (masterkey) and sets the stored one (Debian's)
+    if [ ! -d "${MONO_REGISTRY_PATH:-/etc/mono/registry}/LocalMachine/system/currentcontrolset/services/firebirdserverdefaultinstance" ]; then
+      gsec -user SYSDBA -password "$(sysdba_password)" -modify sysdba -pw masterkey
       mono /usr/lib/mono/4.5/installutil.exe 011_FirebirdInstaller/$BIN/FirebirdInstaller.dll >/dev/null
+    fi
     echo "root user signature of the calendar: $ROOT_SIGNATURE"
     ;;
   test)

@@ -1,6 +1,8 @@
 using System;
 using System.Data;
+using FirebirdSql.Data.FirebirdClient;
 using Jalrino.AdCalV2.Db;
+using LorroDor;
 using Xunit;
 
 namespace AdCal.Tests
@@ -60,6 +62,28 @@ namespace AdCal.Tests
 			appt.EndTime = start.AddMinutes(30);
 			appt.BookedCustomer = cust;
 			return appt;
+		}
+
+		/// <summary>
+		/// The database user's password as the settings store it (encrypted there).
+		/// </summary>
+		public static string StoredPassword()
+		{
+			return Util.GetDecryptedValue(Settings.getString(CalendarSettings.DB_FB_PASSWORD));
+		}
+
+		/// <summary>
+		/// A connection of its own, outside the pool, to the calendar's database as its user with this password.
+		/// </summary>
+		public static FbConnection Connection(string password)
+		{
+			FbConnectionStringBuilder cs = new FbConnectionStringBuilder();
+			cs.DataSource = Settings.getString(CalendarSettings.DB_FB_SERVER);
+			cs.Database = Settings.getString(CalendarSettings.DB_FB_DATABASE);
+			cs.UserID = Settings.getString(CalendarSettings.DB_FB_USER);
+			cs.Password = password;
+			cs.Pooling = false;
+			return new FbConnection(cs.ToString());
 		}
 
 		public static CustomerRow NewCustomer()

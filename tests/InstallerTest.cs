@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using FirebirdSql.Data.FirebirdClient;
 using FixLogFilePerms;
 using Jalrino.AdCalV2.Db;
 using LorroDor;
@@ -52,21 +53,42 @@ namespace AdCal.Tests
 			}
 		}
 
+		private static bool LogsIn(string password)
+		{
+			try
+			{
+				using (FbConnection conn = DbData.Connection(password))
+					conn.Open();
+				return true;
+			}
+			catch (FbException)
+			{
+				return false;
+			}
+		}
+
 		[Fact]
-		public void FirebirdInstallerRegistersAndStartsFirebirdAndKeepsTheStoredPassword()
+		public void FirebirdInstallerRegistersAndStartsFirebirdAndSetsTheStoredPasswordOfAFreshServer()
 		{
 			string instSvc = Settings.getString(CalendarSettings.DB_FB_BIN_PATH) + "instsvc.exe";
+			string gsec = Settings.getString(CalendarSettings.DB_FB_GSEC_EXE);
+			string stored = DbData.StoredPassword();
 			// not yet registered: a second install fails, and its rollback uninstalls (stops Firebird)
 			Run(instSvc, "remove");
 			try
 			{
+				// a fresh server's SYSDBA password, as the setup gives it
+				Assert.Equal(0, Run(gsec, "-user SYSDBA -password " + stored + " -modify sysdba -pw masterkey"));
 				Assert.Equal("", InstallUtil("", typeof(FirebirdInstaller.FirebirdInstaller).Assembly.Location));
+				Assert.True(LogsIn(stored));
+				Assert.False(LogsIn("masterkey"));
 			}
 			finally
 			{
-				// Firebird runs on for the other tests, whatever happened
+				// Firebird runs on with the stored password for the other tests, whatever happened
 				Run(instSvc, "install");
 				Assert.Equal(0, Run(instSvc, "start"));
+				Run(gsec, "-user SYSDBA -password masterkey -modify sysdba -pw " + stored);
 			}
 
 			using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\FirebirdServerDefaultInstance"))

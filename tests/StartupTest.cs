@@ -105,13 +105,7 @@ namespace AdCal.Tests
 		/// </summary>
 		private static void DropConnections()
 		{
-			FbConnectionStringBuilder cs = new FbConnectionStringBuilder();
-			cs.DataSource = LorroDor.Settings.getString(LorroDor.CalendarSettings.DB_FB_SERVER);
-			cs.Database = LorroDor.Settings.getString(LorroDor.CalendarSettings.DB_FB_DATABASE);
-			cs.UserID = LorroDor.Settings.getString(LorroDor.CalendarSettings.DB_FB_USER);
-			cs.Password = LorroDor.Util.GetDecryptedValue(LorroDor.Settings.getString(LorroDor.CalendarSettings.DB_FB_PASSWORD));
-			cs.Pooling = false;
-			using (FbConnection conn = new FbConnection(cs.ToString()))
+			using (FbConnection conn = DbData.Connection(DbData.StoredPassword()))
 			{
 				conn.Open();
 				FbCommand cmd = new FbCommand("DELETE FROM MON$ATTACHMENTS WHERE MON$REMOTE_PID = @pid", conn);

@@ -265,18 +265,18 @@ namespace FirebirdInstaller
         /// <summary>
         /// Create the arguments for the gsec.exe process.
         /// 
-        /// i.e. -user sysdba -password password -modify sysdba -pw password 
+        /// i.e. -user sysdba -password masterkey -modify sysdba -pw newpassword 
         /// 
         /// </summary>
         private static string GetArguments(string user, string pass)
         {
-            // Gives e.g. "-user SYSDBA -password secret -modify sysdba -pw secret" for user
-            // "SYSDBA" and pass "secret". Debian's Firebird comes with the SYSDBA password the
-            // setup stored (not masterkey), so the login uses it and the password stays the same.
+            // Gives e.g. "-user SYSDBA -password masterkey -modify sysdba -pw secret" for user
+            // "SYSDBA" and pass "secret". The login password is the fixed literal here, so this
+            // only succeeds while the server still accepts it.
             StringBuilder b = new StringBuilder();
             b.Append("-user ");
             b.Append(user);
-            b.Append(" -password " + pass);
+            b.Append(" -password masterkey");
             b.Append(" -modify sysdba -pw ");
             b.Append(pass);
 
