@@ -128,6 +128,7 @@ case "${1:-}" in
     if [ -s $RUN/remoteeventserver.pid ] && kill -0 "$(cat $RUN/remoteeventserver.pid)" 2>/dev/null; then
       echo "the remote event server runs already (pid $(cat $RUN/remoteeventserver.pid))"; exit 0
     fi
+    rm -f $RUN/remoteeventserver.pid   # left by a server that ended: mono-service won't start while its lock file stands
     mono-service -l:$RUN/remoteeventserver.pid -d:$ROOT/$SERVER JalrinoRemoteEventServer.exe
     for _ in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/11337) 2>/dev/null && break; sleep 0.2; done   # listening
     ;;
