@@ -69,7 +69,7 @@ namespace YEARLib
             {
                 // Every helper in the list holds only the delegate of the event it was added for.
                 // A null check on this event's field therefore skips helpers of all other events.
-                int count = this.m_aEventSinkHelpers.Count;
+                int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                 for (int i = 0; i < count; i++)
                 {
                     _DYearEvents_SinkHelper hlp = (_DYearEvents_SinkHelper) this.m_aEventSinkHelpers[i];
@@ -127,7 +127,7 @@ namespace YEARLib
         {
             lock (this)
             {
-                int count = this.m_aEventSinkHelpers.Count;
+                int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                 for (int i = 0; i < count; i++)
                 {
                     _DYearEvents_SinkHelper hlp = (_DYearEvents_SinkHelper) this.m_aEventSinkHelpers[i];
@@ -174,7 +174,7 @@ namespace YEARLib
         {
             lock (this)
             {
-                int count = this.m_aEventSinkHelpers.Count;
+                int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                 for (int i = 0; i < count; i++)
                 {
                     _DYearEvents_SinkHelper hlp = (_DYearEvents_SinkHelper) this.m_aEventSinkHelpers[i];
@@ -221,7 +221,7 @@ namespace YEARLib
         {
             lock (this)
             {
-                int count = this.m_aEventSinkHelpers.Count;
+                int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                 for (int i = 0; i < count; i++)
                 {
                     _DYearEvents_SinkHelper hlp = (_DYearEvents_SinkHelper) this.m_aEventSinkHelpers[i];
@@ -268,7 +268,7 @@ namespace YEARLib
         {
             lock (this)
             {
-                int count = this.m_aEventSinkHelpers.Count;
+                int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                 for (int i = 0; i < count; i++)
                 {
                     _DYearEvents_SinkHelper hlp = (_DYearEvents_SinkHelper) this.m_aEventSinkHelpers[i];
@@ -315,7 +315,7 @@ namespace YEARLib
         {
             lock (this)
             {
-                int count = this.m_aEventSinkHelpers.Count;
+                int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                 for (int i = 0; i < count; i++)
                 {
                     _DYearEvents_SinkHelper hlp = (_DYearEvents_SinkHelper) this.m_aEventSinkHelpers[i];
@@ -362,7 +362,7 @@ namespace YEARLib
         {
             lock (this)
             {
-                int count = this.m_aEventSinkHelpers.Count;
+                int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                 for (int i = 0; i < count; i++)
                 {
                     _DYearEvents_SinkHelper hlp = (_DYearEvents_SinkHelper) this.m_aEventSinkHelpers[i];
@@ -409,7 +409,7 @@ namespace YEARLib
         {
             lock (this)
             {
-                int count = this.m_aEventSinkHelpers.Count;
+                int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                 for (int i = 0; i < count; i++)
                 {
                     _DYearEvents_SinkHelper hlp = (_DYearEvents_SinkHelper) this.m_aEventSinkHelpers[i];
@@ -456,7 +456,7 @@ namespace YEARLib
         {
             lock (this)
             {
-                int count = this.m_aEventSinkHelpers.Count;
+                int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                 for (int i = 0; i < count; i++)
                 {
                     _DYearEvents_SinkHelper hlp = (_DYearEvents_SinkHelper) this.m_aEventSinkHelpers[i];
@@ -503,7 +503,7 @@ namespace YEARLib
         {
             lock (this)
             {
-                int count = this.m_aEventSinkHelpers.Count;
+                int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                 for (int i = 0; i < count; i++)
                 {
                     _DYearEvents_SinkHelper hlp = (_DYearEvents_SinkHelper) this.m_aEventSinkHelpers[i];
@@ -550,7 +550,7 @@ namespace YEARLib
         {
             lock (this)
             {
-                int count = this.m_aEventSinkHelpers.Count;
+                int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
                 for (int i = 0; i < count; i++)
                 {
                     _DYearEvents_SinkHelper hlp = (_DYearEvents_SinkHelper) this.m_aEventSinkHelpers[i];
