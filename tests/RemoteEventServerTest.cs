@@ -242,6 +242,23 @@ namespace AdCal.Tests
 		}
 
 		[Fact]
+		public void APeerWhosePacketSizeIsNegativeIsDisconnectedAndTheServerGoesOn()
+		{
+			using (Socket garbled = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+			{
+				garbled.Connect(IPAddress.Loopback, server.Port);
+				garbled.Send(BitConverter.GetBytes(-1));
+				garbled.ReceiveTimeout = 10000;
+				Assert.Equal(0, garbled.Receive(new byte[5]));
+			}
+			using (Peer peer = new Peer(server.Port))
+			{
+				peer.Send(new DbSettingsRemoteEventData(true));
+				Assert.NotNull(WaitForDbSettings(peer, 10000));
+			}
+		}
+
+		[Fact]
 		public void AConfigRequestIsAnsweredWithTheDbSettings()
 		{
 			using (Peer peer = new Peer(server.Port))

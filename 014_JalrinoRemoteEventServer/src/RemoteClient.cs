@@ -28,7 +28,7 @@ namespace Jalrino.RemoteEventServer {
 
 		public void Disconnect() {
 			logger.Info("Disconnecting client");
-			if(socket != null && socket.Connected) {
+			if(socket != null) {
 				try {
 					socket.Shutdown(SocketShutdown.Send);
 				} catch(Exception) {
@@ -45,9 +45,9 @@ namespace Jalrino.RemoteEventServer {
 			state.buffer = buf;
 			state.client = this;
 			try {
-				System.Threading.Monitor.Enter(socket);
-				socket.BeginSend(buf, 0, buf.Length, 0, new AsyncCallback(SendDataCallback), state);
-				System.Threading.Monitor.Exit(socket);
+				lock(socket) {
+					socket.BeginSend(buf, 0, buf.Length, 0, new AsyncCallback(SendDataCallback), state);
+				}
 			} catch(ObjectDisposedException) {
 				removeHandler(this);
 				Disconnect();
@@ -80,14 +80,14 @@ namespace Jalrino.RemoteEventServer {
 			state.packetSize = -1;  			
 			state.handler = brHandler;
 			try {
-				System.Threading.Monitor.Enter(socket);
-				socket.BeginReceive(state.buffer,
-					state.offset,
-					state.buffer.Length,
-					0,
-					new AsyncCallback(RecieveDataCallback),
-					state);
-				System.Threading.Monitor.Exit(socket);
+				lock(socket) {
+					socket.BeginReceive(state.buffer,
+						state.offset,
+						state.buffer.Length,
+						0,
+						new AsyncCallback(RecieveDataCallback),
+						state);
+				}
 			} catch(ObjectDisposedException) {
 				removeHandler(this);
 				 Disconnect();
@@ -107,8 +107,8 @@ namespace Jalrino.RemoteEventServer {
 			} catch(SocketException) {
 			}
 
-			// Check EOF
-			if(packetBufLen == 0) {
+			// Check EOF, or a size header that no packet has
+			if(packetBufLen == 0 || getPacketSize(state.buffer, 0) < 0) {
 				state.client.removeHandler(state.client);
 				state.client.Disconnect();
 				return;
@@ -149,14 +149,14 @@ namespace Jalrino.RemoteEventServer {
 
 			try {
 				// Continue reading
-				System.Threading.Monitor.Enter(state.client.socket);
-				state.client.socket.BeginReceive(state.buffer,
-					state.offset,
-					state.buffer.Length - state.offset,
-					0,
-					new AsyncCallback(RecieveDataCallback),
-					state);
-				System.Threading.Monitor.Exit(state.client.socket);
+				lock(state.client.socket) {
+					state.client.socket.BeginReceive(state.buffer,
+						state.offset,
+						state.buffer.Length - state.offset,
+						0,
+						new AsyncCallback(RecieveDataCallback),
+						state);
+				}
 			} catch(ObjectDisposedException) {
 				state.client.removeHandler(state.client);
 				state.client.Disconnect();
@@ -192,7 +192,7 @@ namespace Jalrino.RemoteEventServer {
 
 				int packetSize = getPacketSize(buf, offset);
 				if(packetSize <= bufLen - offset) {
-					if(packetSize == 0) {
+					if(packetSize <= 0) {
 						offset = 0;
 						break;
 					}
