@@ -19,7 +19,7 @@ namespace Jalrino.RemoteEventServer {
 		private static bool shuttingDown = false;
 
 		public Server() {
-			clients = new ArrayList();
+			clients = ArrayList.Synchronized(new ArrayList());
 		}
 
 		public void startListerner(int port) {
@@ -76,8 +76,8 @@ namespace Jalrino.RemoteEventServer {
 					return;
 				}
 				rc = new RemoteClient(handler, new RemoveClientHandler(server.RemoveClientCallBack));
-				rc.BeginRecieve(new BufferRecievedHandler(server.BufferRecieved));
 				server.clients.Add(rc);
+				rc.BeginRecieve(new BufferRecievedHandler(server.BufferRecieved));
 				logger.Info("Client connected");
 			} catch(ObjectDisposedException) {
 				if(rc != null) {
