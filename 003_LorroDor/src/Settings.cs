@@ -139,7 +139,10 @@ namespace LorroDor
 			parent = parent.CreateSubKey(subkeys[depth++]);
 			if (depth < subkeys.Length) 
 			{
-				return createSubKey(parent, subkeys, depth);
+				using (parent)
+				{
+					return createSubKey(parent, subkeys, depth);
+				}
 			}
 			return parent;
 		}

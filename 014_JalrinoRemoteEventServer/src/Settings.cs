@@ -95,7 +95,9 @@ namespace Jalrino.RemoteEventServer {
 		private static RegistryKey createSubKey(RegistryKey parent, string[] subkeys, int depth) {
 			parent = parent.CreateSubKey(subkeys[depth++]);
 			if(depth < subkeys.Length) {
-				return Settings.createSubKey(parent, subkeys, depth);
+				using(parent) {
+					return Settings.createSubKey(parent, subkeys, depth);
+				}
 			}
 			return parent;
 		}
