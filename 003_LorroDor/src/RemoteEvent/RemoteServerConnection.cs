@@ -45,11 +45,11 @@ namespace LorroDor.RemoteEvent
 				if (this.socket.Connected)
 				{
 					socket.Shutdown(SocketShutdown.Both);
-					socket.Close();
 				}
 			}
 			catch (Exception)
 			{}
+			socket.Close();
 
 			if(discHandlers != null)
 				discHandlers(this, new EventArgs());
