@@ -113,7 +113,7 @@ namespace LorroDor {
 
 		public static string ToISOTimeString(DateTime d) 
 		{
-			return d.ToString("HH:mm");
+			return d.ToString("HH:mm:ss");
 		}
 
 		private static string GetWhereStmt(string dateColumnName, DateTime start, DateTime end) 
@@ -134,7 +134,7 @@ namespace LorroDor {
 		public static string GetDateWhereStmt(string dateColumnName, DateTime selectDay) 
 		{
 			DateTime startDate = selectDay.Date;
-			DateTime endDate = startDate.AddDays(1).AddMinutes(-1);
+			DateTime endDate = startDate.AddDays(1).AddSeconds(-1);
 			
 			return GetWhereStmt(dateColumnName, startDate, endDate);
 		}
@@ -142,7 +142,7 @@ namespace LorroDor {
 		public static string GetYearWhereStmt(string dateColumnName, DateTime year) 
 		{
 			DateTime startDate = new DateTime(year.Year, 1, 1);
-			DateTime endDate = startDate.AddYears(1).AddMinutes(-1);
+			DateTime endDate = startDate.AddYears(1).AddSeconds(-1);
 			
 			return GetWhereStmt(dateColumnName, startDate, endDate);
 		}
@@ -150,7 +150,7 @@ namespace LorroDor {
 		public static string GetMonthWhereStmt(string dateColumnName, DateTime month) 
 		{
 			DateTime startDate = new DateTime(month.Year, month.Month, 1);
-			DateTime endDate = startDate.AddMonths(1).AddMinutes(-1);
+			DateTime endDate = startDate.AddMonths(1).AddSeconds(-1);
 
 			return GetWhereStmt(dateColumnName, startDate, endDate);
 		}
