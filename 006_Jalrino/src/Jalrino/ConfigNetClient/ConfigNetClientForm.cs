@@ -85,6 +85,7 @@ namespace Jalrino.ConfigNetClient
 		}
 		private void SubscribeRemoteEvents()
 		{
+			UnsubscribeRemoteEvents();	// once only: OK may be clicked again after a failed attempt
 			client.RemoteEvent += new RemoteEventHandler(remote_ConfigRequest);
 		}
 		private void UnsubscribeRemoteEvents()
@@ -225,10 +226,10 @@ namespace Jalrino.ConfigNetClient
 						EventLog.WriteEntry(ServiceName, "Set " + rsDbSetting.key + " value", EventLogEntryType.Information);			
 						Settings.setRegSetting(rsDbSetting);
 					}
+					configDone = true;
 				}
 			}
 			EventLog.WriteEntry(ServiceName,"remote_ConfigRequest Done.",EventLogEntryType.Information);			
-			configDone = true;
 		}
 
 		private void InitLog()
