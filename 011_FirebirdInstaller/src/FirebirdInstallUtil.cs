@@ -270,7 +270,7 @@ namespace FirebirdInstaller
         /// </summary>
         private static string GetArguments(string user, string pass)
         {
-            // Gives e.g. "-user SYSDBA -password masterkey -modify sysdba -pw secret" for user
+            // Gives e.g. "-user SYSDBA -password masterkey -modify sysdba -pw \"secret\"" for user
             // "SYSDBA" and pass "secret". The login password is the fixed literal here, so this
             // only succeeds while the server still accepts it.
             StringBuilder b = new StringBuilder();
@@ -278,7 +278,7 @@ namespace FirebirdInstaller
             b.Append(user);
             b.Append(" -password masterkey");
             b.Append(" -modify sysdba -pw ");
-            b.Append(pass);
+            b.Append(Quote(pass));
 
             return b.ToString();
         }
