@@ -167,7 +167,7 @@ namespace AdCal.Tests
 		}
 
 		[Fact]
-		public void AnEmptyFileANoOrAFailedSafetyBackupLeaveTheDatabaseAndServicesAlone()
+		public void AnEmptyFileANoAFailedSafetyBackupOrADamagedBackupKeepTheDataAndTheServicesRunning()
 		{
 			string empty = Path.Combine(root, "empty-" + Guid.NewGuid().ToString("N") + ".fbk");
 			File.WriteAllText(empty, "fbk");
@@ -207,6 +207,23 @@ namespace AdCal.Tests
 			using (AdCalDb db = new AdCalDb())
 				Assert.NotNull(db.AppointmentCollection.GetByPrimaryKey(added.AppId));
 			Assert.True(Listening(port));
+
+			// a damaged backup: gbak fails (having dropped the database), the services stopped for it run
+			// again, and the safety backup made first brings the data back (restored as by hand)
+			string damaged = Path.Combine(root, "damaged-" + Guid.NewGuid().ToString("N") + ".fbk");
+			File.WriteAllText(damaged, "not a backup of the calendar's database");
+			captions.Clear();
+			LorroDor.Settings.setValue(CalendarSettings.DB_FB_BACKUP_LAST_RUN, "");
+			using (Answer(damaged, "Yes", captions))
+				Assert.False(new ManualBackup(null).ImportBackup());
+			RemoteEventServerFixture.WaitForBackupRecorded();	// by the restarted server
+			Assert.Equal("Restore database", captions[0]);
+			Assert.True(Listening(port));
+			string[] safety = Directory.GetFiles(safetyDir, "*.fbk");
+			Array.Sort(safety);
+			new Jalrino.Backup.FirebirdDbBackupImport().ImportFromLocation(safety[safety.Length - 1]);
+			using (AdCalDb db = new AdCalDb())
+				Assert.NotNull(db.AppointmentCollection.GetByPrimaryKey(added.AppId));
 		}
 	}
 }

@@ -161,11 +161,14 @@ namespace Jalrino.AdCalV2.Backup
 
 						logger.Info("Imports backup file " + backupFile);
 						FirebirdDbBackupImport import = new FirebirdDbBackupImport();
-						import.ImportFromLocation(backupFile);
-						logger.Info("Imports of backup file " + backupFile + " was successful");
-
-						// start services again
-						bool started = ServerController.GetInstance().StartServices();
+						bool started;
+						try	{
+							import.ImportFromLocation(backupFile);
+							logger.Info("Imports of backup file " + backupFile + " was successful");
+						}	finally	{
+							// start services again, also when the import failed
+							started = ServerController.GetInstance().StartServices();
+						}
 						
 						if (!started)	{
 							this.ShowImportError();
