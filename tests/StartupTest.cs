@@ -133,6 +133,7 @@ namespace AdCal.Tests
 			DateTime reloadedDay = DateTime.MinValue;
 			DateTime day = DateTime.MinValue;
 			int shownGroup = 0;
+			bool barButtonsOrDayShown = true;
 			List<int> columns = new List<int>();
 			using (new UiDriver(delegate(Form f)
 			{
@@ -158,6 +159,9 @@ namespace AdCal.Tests
 					CalendarEditor editor = (CalendarEditor)UiDriver.Field(f, "cCalEditor");
 					day = editor.CurrentDay;
 					shownGroup = editor.CurrentCalGroup.CalGrpId;
+					// the info bar as the designer sets it: no day buttons, no day label
+					Control bar = (Control)UiDriver.Field(f, "cInfoBar1");
+					barButtonsOrDayShown = UiDriver.Find(bar, "btnUp").Visible || UiDriver.Find(bar, "lblDay").Visible;
 					object dayView = UiDriver.Field(editor, "mDayCal1");
 					object multiDay = UiDriver.Field(dayView, "mDayCal");
 					int count = ((ResourceModel)UiDriver.Field(dayView, "resourceModel")).GetCurrentResourceCount();
@@ -176,6 +180,7 @@ namespace AdCal.Tests
 			Assert.Empty(messages);
 			Assert.Equal(DateTime.Today, day.Date);
 			Assert.Equal(calGrpId, shownGroup);
+			Assert.False(barButtonsOrDayShown);
 			List<int> expected = new List<int>();
 			using (AdCalDb db = new AdCalDb())
 			{

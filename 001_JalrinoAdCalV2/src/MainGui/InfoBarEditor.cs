@@ -54,8 +54,8 @@ namespace Jalrino.AdCalV2.MainGui
         /// </summary>
         private string infoLabelText = null;        //the current information (on normal InfoBar on left side) which is shown to the user (this will be used to manipulate the label)
         private string dayLabelText = null;         //used to manipulate the label
-        private bool dayLabelVisible = false;       //used to manipulate the visibility of the label
-        private bool buttonsVisible = false;        //used to manipulate the visibility of the buttons
+        private bool dayLabelVisible = true;        //used to manipulate the visibility of the label
+        private bool buttonsVisible = true;         //used to manipulate the visibility of the buttons
         /// <summary>
         /// This starts as Color.Empty, so pnlMain keeps its inherited colour until a different
         /// colour is set.
