@@ -93,6 +93,26 @@ namespace AdCal.Tests
 			Assert.Equal(expected, box.Text);
 		}
 
+		private class ListRowEditor : Jalrino.AdCalV2.Editor.RowEditor
+		{
+			public void Fill(ComboBox box, object[] list)
+			{
+				SetList(box, list, "ShortName", "ResId", 0);
+			}
+		}
+
+		[Fact]
+		public void AComboFilledFromAnEmptyListSelectsNothing()
+		{
+			// as the export of customers fills its resources where there are none
+			ComboBox box = new ComboBox();
+			Jalrino.AdCalV2.Util.CalUtil.SetList(box, new ResourceRow[0], "ShortName", "ResId", 0);
+			Assert.Equal(-1, box.SelectedIndex);
+			ComboBox rowBox = new ComboBox();
+			new ListRowEditor().Fill(rowBox, new ResourceRow[0]);
+			Assert.Equal(-1, rowBox.SelectedIndex);
+		}
+
 		[Fact]
 		public void TheListFindsAndDeletesRowsKeptInItsItems()
 		{

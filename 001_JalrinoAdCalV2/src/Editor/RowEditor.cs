@@ -239,9 +239,8 @@ namespace Jalrino.AdCalV2.Editor
 			cbControl.DisplayMember = dispMbr;
 			cbControl.ValueMember   = valueMbr;
 		
-			// An id that matches nothing selects the first entry; an empty list makes index 0
-			// invalid and throws.
-			cbControl.SelectedIndex = GetIndex(list, selId);
+			// An id that matches nothing selects the first entry; an empty list selects nothing.
+			cbControl.SelectedIndex = list.Length > 0 ? GetIndex(list, selId) : -1;
 		
 			cbControl.EndUpdate();
 		}

@@ -195,8 +195,8 @@ namespace Jalrino.AdCalV2.Util
 			cbControl.Items.AddRange(list);
 			cbControl.DisplayMember = dispMbr;
 			cbControl.ValueMember   = valueMbr;
-			// An empty list still gets SelectedIndex 0, which a ComboBox with no items rejects.
-			cbControl.SelectedIndex = GetIndex(list, selId);
+			// An empty list selects nothing: a ComboBox with no items rejects SelectedIndex 0.
+			cbControl.SelectedIndex = list.Length > 0 ? GetIndex(list, selId) : -1;
 			cbControl.EndUpdate();
 		}
 
