@@ -195,6 +195,27 @@ namespace AdCal.Tests
 		}
 
 		[Fact]
+		public void TheReconnectDialogClosedByItsCloseBoxStopsTryingToReconnect()
+		{
+			// no remote event server where the dialog looks for one
+			string port = LorroDor.Settings.getString(LorroDor.CalendarSettings.REMOTE_EVENT_SERVER_PORT);
+			LorroDor.Settings.setValue(LorroDor.CalendarSettings.REMOTE_EVENT_SERVER_PORT, "1");
+			try
+			{
+				using (CheckDbConnectionForm form = new CheckDbConnectionForm(false))
+				{
+					using (new UiDriver(delegate(Form f) { if (f == form) f.Close(); }))
+						form.ShowDialog();
+					Assert.True(((System.Threading.Thread)UiDriver.Field(form, "runnerThread")).Join(10000));
+				}
+			}
+			finally
+			{
+				LorroDor.Settings.setValue(LorroDor.CalendarSettings.REMOTE_EVENT_SERVER_PORT, port);
+			}
+		}
+
+		[Fact]
 		public void HelpStartsTheHelpViewerOnTheConfiguredHelpFile()
 		{
 			// the CHM viewer Mono's Help starts: a script that records its argument

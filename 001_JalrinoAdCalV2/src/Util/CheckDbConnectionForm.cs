@@ -63,11 +63,21 @@ namespace Jalrino.AdCalV2.Util
 			// The check starts once the dialog is shown: a reconnect found before would close a
 			// form that ShowDialog has yet to open.
 			Load += new EventHandler(CheckDbConnectionForm_Load);
+			Closed += new EventHandler(CheckDbConnectionForm_Closed);
 		}
 
 		private void CheckDbConnectionForm_Load(object sender, EventArgs e)
 		{
 			Start();
+		}
+
+		/// <summary>
+		/// The close box ends the check as the button does.
+		/// </summary>
+		private void CheckDbConnectionForm_Closed(object sender, EventArgs e)
+		{
+			if(running)
+				Stop();
 		}
 
 		public void Start()
