@@ -114,6 +114,25 @@ namespace AdCal.Tests
 		}
 
 		[Fact]
+		public void ANumberTooLargeForItsFieldIsShownAsAnError()
+		{
+			// as the row editors check a treatment's time (int) and price (decimal)
+			ErrorProvider errors = new ErrorProvider();
+			Jalrino.AdCalV2.Util.FieldValidator validator = new Jalrino.AdCalV2.Util.FieldValidator(errors);
+			TextBox time = new TextBox();
+			time.Text = "99999999999";
+			System.ComponentModel.CancelEventArgs e = new System.ComponentModel.CancelEventArgs();
+			validator.txtValidateInteger(time, e);
+			Assert.True(e.Cancel);
+			Assert.NotEqual("", errors.GetError(time));
+			TextBox price = new TextBox();
+			price.Text = "1" + new string('0', 30);
+			e = new System.ComponentModel.CancelEventArgs();
+			validator.txtValidateDecimal(price, e);
+			Assert.True(e.Cancel);
+		}
+
+		[Fact]
 		public void TheListFindsAndDeletesRowsKeptInItsItems()
 		{
 			CListView list = new CListView();

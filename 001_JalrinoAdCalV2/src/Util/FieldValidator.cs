@@ -46,11 +46,11 @@ namespace Jalrino.AdCalV2.Util
 			TextBox fieldControl = (TextBox)sender;
 			try
 			{
-				// Only a FormatException is caught, so an empty field or a value outside the
-				// decimal range is not handled here.
+				// A value outside the decimal range raises OverflowException, shown as a format
+				// error is.
 				decimal.Parse(fieldControl.Text);
 			}
-			catch (FormatException fe)
+			catch (Exception fe) when (fe is FormatException || fe is OverflowException)
 			{
 				ep.SetIconAlignment(fieldControl, ErrorIconAlignment.MiddleRight);
 				ep.SetError(fieldControl, fe.Message);
@@ -107,11 +107,10 @@ namespace Jalrino.AdCalV2.Util
 			TextBox fieldControl = (TextBox)sender;
 			try
 			{
-				// Only a FormatException is caught; a value outside the int range raises
-				// OverflowException and is not handled here.
+				// A value outside the int range raises OverflowException, shown as a format error is.
 				int.Parse(fieldControl.Text);
 			}
-			catch (FormatException fe)
+			catch (Exception fe) when (fe is FormatException || fe is OverflowException)
 			{
 				ep.SetIconAlignment(fieldControl, ErrorIconAlignment.MiddleRight);
 				ep.SetError(fieldControl,fe.Message);
