@@ -685,6 +685,14 @@ namespace AdCal.Tests
 			Assert.Equal((int)AppStatusType.Missed, f.Stored(appt.AppId).AppStatId);
 			Assert.Equal(StatusColor(AppStatusType.Missed), BackColor(idx));
 			Assert.NotEqual(StatusColor(AppStatusType.Arrived), StatusColor(AppStatusType.Missed));
+
+			// a delivered reminder colours the task bar (not black)
+			AppointmentRow sms = f.Booked(f.Bo, day.AddHours(10), 30, f.Eva);
+			sms.SmsStatus = (int)SmsMtaMessageStatus.Delivered;
+			using(AdCalDb db = new AdCalDb()) { db.AppointmentCollection.Save(sms); }
+			f.Day.LoadCurrentDay();
+			object item = Ui.Get<System.Collections.IList>(f.MDay, "appts")[f.Index(sms.AppId) - 1];
+			Assert.NotEqual(0u, (uint)Ui.Get<uint?>(item, "TaskBarColor"));
 			NoUnexpectedDialog();
 		}
 

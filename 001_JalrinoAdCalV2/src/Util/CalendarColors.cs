@@ -71,7 +71,7 @@ namespace Jalrino.AdCalV2.Util
 		/// 8421440 is 0x808040, the same digits as MessageSentHEX, held as a number.
 		/// </summary>
 		public static readonly uint MessageSentUint = 8421440; // 808040
-		public static readonly uint MessageDeliveredUint = MessageDeliveredUint;
+		public static readonly uint MessageDeliveredUint = 8421440; // 808040, MessageSentHEX: the DELIVERED colour
 		/// <summary>
 		/// 14997240 is 0xE4D6F8, the same as MessageFailedHEX and TextNoteUint.
 		/// </summary>
