@@ -445,6 +445,15 @@ namespace AdCal.Tests
 			Assert.Contains(f.Anna.ShortName, tip);
 			Assert.Contains("Works late on Fridays", tip);
 			Assert.Contains(f.Cut.Description, tip);
+
+			// a resource shown in the calendar since the links were made gets one when its change arrives
+			ResourceRow dan = DbData.NewResource(0);
+			f.Cal.RaiseResourceChangedEvent(dan);
+			Ui.Pump();
+			cid = null;
+			foreach(Control c in nav.Controls)
+				if(c is LinkLabel && ((ResourceRow)c.Tag).ResId == dan.ResId) cid = (LinkLabel)c;
+			Assert.NotNull(cid);
 			f.Cal.CurrentCalGroup = f.Group;
 			NoUnexpectedDialog();
 		}

@@ -147,11 +147,15 @@ namespace Jalrino.AdCalV2.DayCal
 								c.Tag = res;
 								c.Text = res.ShortName;
 								SetToolTip((LorroDor.CustomControl.CLinkLabel)c);
+								return;
 							}
 						}
 
 					}
 				}
+				// No link matched: a resource now shown in the calendar gets one by a reload.
+				if (res.ShowInCalBool)
+					LoadResources();
 				return;
 			}
 			catch (System.Exception exc)
