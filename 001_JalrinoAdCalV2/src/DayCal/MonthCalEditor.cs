@@ -356,7 +356,12 @@ namespace Jalrino.AdCalV2.DayCal
 			//causes it to explode, thus we only set the date when its not the same.
 			//we cant set the day and month individually either, because it has to be a valid date.
 			if (axYear.Date != (int)day.Date.ToOADate())
+			{
+				// A click that left the date as it was set the click flag with no scroll to take
+				// it; this change is no click, so its scroll must run.
+				this.clickSelect = false;
 				axYear.Date = (int)day.Date.ToOADate();
+			}
 		}
 
 		//==========================================================
