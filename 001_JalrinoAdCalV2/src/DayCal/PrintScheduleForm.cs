@@ -309,6 +309,9 @@ namespace Jalrino.AdCalV2.DayCal
 		private void rbSelectedResource_CheckedChanged(object sender, System.EventArgs e)
 		{
 			gpPrintResource.Enabled=rbSelectedResource.Checked;
+			// All resources can always be printed, even where no single one can be picked.
+			if(!rbSelectedResource.Checked)
+				btnOk.Enabled=true;
 			
 			// The list is loaded only when the picker becomes enabled, so the database is not read
 			// while printing all resources.
