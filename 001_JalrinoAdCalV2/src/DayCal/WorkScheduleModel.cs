@@ -215,10 +215,10 @@ namespace Jalrino.AdCalV2.DayCal
                 // collor blocks of lenght of default_appointment len
                 short slot = ( short )( row.DefaultApptLength );
                 // The slot length is used in the same units as the converted times, since they are
-                // added directly. With e - s = 60 and slot = 25, num is 2.4, and Round(2.9) gives
+                // added directly. With e - s = 60 and slot = 25, num is 2.4, and its ceiling gives
                 // n = 3 blocks: 0-25, 25-50 and 50-75, with the last clipped to 60.
                 double num = ( ( double )( ( e - s ) ) / ( ( double )slot ) );
-                int n = ( int )System.Math.Round( num + 0.5 );
+                int n = ( int )System.Math.Ceiling( num );
                 short start1;
                 short end1;
                 for ( int i = 0; i < n; ++i )
