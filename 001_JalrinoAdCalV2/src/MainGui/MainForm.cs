@@ -1570,8 +1570,12 @@ namespace Jalrino.AdCalV2.MainGui {
             logger.Info("Remote client disconnected event triggered, trying to reconnect");
 
             if (Settings.getBool(CalendarSettings.REMOTE_EVENT_IS_SERVER)) {
-                CalUtil.ShowNoConnectionToServerMessage(logger);
-                Close();
+                // On the UI thread, and no reconnect: the calendar closes.
+                BeginInvoke(new MethodInvoker(delegate {
+                    CalUtil.ShowNoConnectionToServerMessage(logger);
+                    Close();
+                }));
+                return;
             }
 
             // false marks a lost remote-event server. DatabaseConnection_Disconnected passes true
