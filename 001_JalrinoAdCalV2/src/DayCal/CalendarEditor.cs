@@ -228,6 +228,7 @@ namespace Jalrino.AdCalV2.DayCal {
 
 		protected override void Dispose( bool disposing ){
 			if( disposing ){
+				remoteEventClient.RemoteEvent -= new RemoteEventHandler(remoteEventClient_RemoteEvent);
 				if(components != null){
 				components.Dispose();
 				}
