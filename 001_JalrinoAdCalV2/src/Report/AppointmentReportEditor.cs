@@ -21,7 +21,7 @@ namespace Jalrino.AdCalV2.Report
 	/// </summary>
 	public class AppointmentReportEditor : System.Windows.Forms.UserControl
 	{
-		private static readonly ILog logger = LogManager.GetLogger(typeof(MessageReportEditor));
+		private static readonly ILog logger = LogManager.GetLogger(typeof(AppointmentReportEditor));
 		private LorroDor.CustomControl.CGroupBox gbPeriod;
 		/// <summary>
 		/// The year choices are the current year and the two before it, taken once when the type is
@@ -89,6 +89,7 @@ namespace Jalrino.AdCalV2.Report
 		{
 			if( disposing )
 			{
+				RemoveTempFile();
 				if(components != null)
 				{
 					components.Dispose();
@@ -281,10 +282,10 @@ namespace Jalrino.AdCalV2.Report
 				transformer.Load( Settings.getString( CalendarSettings.APP_APPOINTMENT_REPORT_XSLT  ) );
 			}
 
-			XmlTextWriter reportWriter = new XmlTextWriter(retString, null);
-
-			transformer.Transform(reportNav, null, reportWriter, null);
-			reportWriter.Close();
+			using (XmlTextWriter reportWriter = new XmlTextWriter(retString, null))
+			{
+				transformer.Transform(reportNav, null, reportWriter, null);
+			}
 
 			return retString;
 		}

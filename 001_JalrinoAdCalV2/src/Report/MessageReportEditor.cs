@@ -84,6 +84,7 @@ namespace Jalrino.AdCalV2.Report
 		{
 			if( disposing )
 			{
+				RemoveTempFile();
 				if (components != null) 
 				{
 					components.Dispose();
@@ -244,9 +245,8 @@ namespace Jalrino.AdCalV2.Report
 			else
 				xslt.Load(Settings.getString(CalendarSettings.APP_MESSAGE_REPORT_XSLT));
 
-			XmlTextWriter writer = new XmlTextWriter(tmpFile, null);
-			xslt.Transform(nav, null, writer, null);
-			writer.Close();
+			using(XmlTextWriter writer = new XmlTextWriter(tmpFile, null))
+				xslt.Transform(nav, null, writer, null);
 			return tmpFile;
 		}
 
