@@ -49,6 +49,7 @@ namespace Jalrino.AdCalV2.Util
 			rw.Generate();
 			
 			rw.Close();
+			sr.Close();
 		}
 	}
 }
