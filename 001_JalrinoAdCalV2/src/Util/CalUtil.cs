@@ -149,7 +149,12 @@ namespace Jalrino.AdCalV2.Util
 			CultureInfo currCulture = CultureInfo.CurrentCulture;
 			GregorianCalendar gcal = new GregorianCalendar();
 			// FirstFourDayWeek gives ISO-style week numbers when the culture's first day is
-			// Monday, as in sv-SE, so 1 January can fall in week 52 or 53.
+			// Monday, as in sv-SE, so 1 January can fall in week 52 or 53. A Monday to Wednesday
+			// takes the week of its Thursday: the rule alone gives week 53 to 29-31 December where
+			// the ISO week is 1.
+			DayOfWeek dow = gcal.GetDayOfWeek(day);
+			if (dow >= DayOfWeek.Monday && dow <= DayOfWeek.Wednesday)
+				day = day.AddDays(3);
 			int weekOfYear = gcal.GetWeekOfYear(day, CalendarWeekRule.FirstFourDayWeek, currCulture.DateTimeFormat.FirstDayOfWeek);
 			return weekOfYear;
 		}
