@@ -1103,11 +1103,12 @@ namespace Jalrino.AdCalV2.DayCal
 		private bool ShowNoteForm(AppointmentRow appt){
 			try{
 				Cursor.Current = Cursors.WaitCursor;
-				NoteForm noteForm = new NoteForm();
-				noteForm.Notes = appt.Comments;
-				if(noteForm.ShowDialog(this)==DialogResult.OK){
-					appt.Comments = noteForm.Notes;
-					return true;
+				using(NoteForm noteForm = new NoteForm()){
+					noteForm.Notes = appt.Comments;
+					if(noteForm.ShowDialog(this)==DialogResult.OK){
+						appt.Comments = noteForm.Notes;
+						return true;
+					}
 				}
 				return false;
 			}catch(Exception ex){
