@@ -24,6 +24,8 @@ namespace Jalrino.AdCalV2.DayCal
 		private const int LnkHSpace = 20;
 		private const int LnkXPos = 8;
 		private const int LnkYPosStart = 8;
+		/// <summary>One font for all links, released with the bar.</summary>
+		private Font lnkFont = new Font("Tahoma",10,FontStyle.Bold);
 		private static readonly ILog logger = LogManager.GetLogger(typeof (ResQuickNavEditor));
 		
 		private System.ComponentModel.IContainer components;
@@ -217,7 +219,7 @@ namespace Jalrino.AdCalV2.DayCal
 			lnkRes.Location = new Point(LnkXPos,LnkYPosStart + (lnkCount*LnkHSpace));
 			lnkRes.Tag = res;
 			lnkRes.AutoSize = true;
-			lnkRes.Font = new Font("Tahoma",10,FontStyle.Bold);
+			lnkRes.Font = lnkFont;
 			lnkRes.LinkColor = Color.Black;
 			lnkRes.ActiveLinkColor = CalendarColors.BabyBlue;
 			lnkRes.TabStop = false;
@@ -342,6 +344,7 @@ namespace Jalrino.AdCalV2.DayCal
 			{
 				// Disposes all link controls before the base class releases the panel.
 				ClearResources();
+				lnkFont.Dispose();
 				if (components != null) 
 				{
 					components.Dispose();
