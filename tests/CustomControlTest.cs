@@ -93,6 +93,45 @@ namespace AdCal.Tests
 			Assert.Equal(expected, box.Text);
 		}
 
+		private class ListRowEditor : Jalrino.AdCalV2.Editor.RowEditor
+		{
+			public void Fill(ComboBox box, object[] list)
+			{
+				SetList(box, list, "ShortName", "ResId", 0);
+			}
+		}
+
+		[Fact]
+		public void AComboFilledFromAnEmptyListSelectsNothing()
+		{
+			// as the export of customers fills its resources where there are none
+			ComboBox box = new ComboBox();
+			Jalrino.AdCalV2.Util.CalUtil.SetList(box, new ResourceRow[0], "ShortName", "ResId", 0);
+			Assert.Equal(-1, box.SelectedIndex);
+			ComboBox rowBox = new ComboBox();
+			new ListRowEditor().Fill(rowBox, new ResourceRow[0]);
+			Assert.Equal(-1, rowBox.SelectedIndex);
+		}
+
+		[Fact]
+		public void ANumberTooLargeForItsFieldIsShownAsAnError()
+		{
+			// as the row editors check a treatment's time (int) and price (decimal)
+			ErrorProvider errors = new ErrorProvider();
+			Jalrino.AdCalV2.Util.FieldValidator validator = new Jalrino.AdCalV2.Util.FieldValidator(errors);
+			TextBox time = new TextBox();
+			time.Text = "99999999999";
+			System.ComponentModel.CancelEventArgs e = new System.ComponentModel.CancelEventArgs();
+			validator.txtValidateInteger(time, e);
+			Assert.True(e.Cancel);
+			Assert.NotEqual("", errors.GetError(time));
+			TextBox price = new TextBox();
+			price.Text = "1" + new string('0', 30);
+			e = new System.ComponentModel.CancelEventArgs();
+			validator.txtValidateDecimal(price, e);
+			Assert.True(e.Cancel);
+		}
+
 		[Fact]
 		public void TheListFindsAndDeletesRowsKeptInItsItems()
 		{

@@ -445,6 +445,15 @@ namespace AdCal.Tests
 			Assert.Contains(f.Anna.ShortName, tip);
 			Assert.Contains("Works late on Fridays", tip);
 			Assert.Contains(f.Cut.Description, tip);
+
+			// a resource shown in the calendar since the links were made gets one when its change arrives
+			ResourceRow dan = DbData.NewResource(0);
+			f.Cal.RaiseResourceChangedEvent(dan);
+			Ui.Pump();
+			cid = null;
+			foreach(Control c in nav.Controls)
+				if(c is LinkLabel && ((ResourceRow)c.Tag).ResId == dan.ResId) cid = (LinkLabel)c;
+			Assert.NotNull(cid);
 			f.Cal.CurrentCalGroup = f.Group;
 			NoUnexpectedDialog();
 		}
@@ -685,6 +694,14 @@ namespace AdCal.Tests
 			Assert.Equal((int)AppStatusType.Missed, f.Stored(appt.AppId).AppStatId);
 			Assert.Equal(StatusColor(AppStatusType.Missed), BackColor(idx));
 			Assert.NotEqual(StatusColor(AppStatusType.Arrived), StatusColor(AppStatusType.Missed));
+
+			// a delivered reminder colours the task bar (not black)
+			AppointmentRow sms = f.Booked(f.Bo, day.AddHours(10), 30, f.Eva);
+			sms.SmsStatus = (int)SmsMtaMessageStatus.Delivered;
+			using(AdCalDb db = new AdCalDb()) { db.AppointmentCollection.Save(sms); }
+			f.Day.LoadCurrentDay();
+			object item = Ui.Get<System.Collections.IList>(f.MDay, "appts")[f.Index(sms.AppId) - 1];
+			Assert.NotEqual(0u, (uint)Ui.Get<uint?>(item, "TaskBarColor"));
 			NoUnexpectedDialog();
 		}
 
