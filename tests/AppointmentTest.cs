@@ -35,6 +35,9 @@ namespace AdCal.Tests
 				Assert.Equal(day.AddHours(10), read.EndTime);
 				Assert.Equal("first visit", read.Comments);
 				Assert.Equal(1, read.AppStatId);
+				Assert.Equal("Booked", read.AppStatus.Description);
+				read.AppStatId = 0;
+				Assert.Equal(1, read.AppStatId);
 				Assert.Equal(cust.CustId, read.BookedCustomer.CustId);
 				Assert.Equal(cust.NameProperCase, read.BookedCustomer.NameProperCase);
 				Assert.Equal(res.ShortName, read.Resource.ShortName);

@@ -125,7 +125,7 @@ namespace Jalrino.AdCalV2.Db
 		public AppStatusRow AppStatus
 		{
 			get {
-                if (appStatus == null || AppStatId != appStatus.AppStatId)
+                if (appStatus == null || base.AppStatId != appStatus.AppStatId)
                 {
                     using (AdCalDb db = new AdCalDb())
                     {
