@@ -103,6 +103,10 @@ namespace AdCal.Tests
 				Assert.Equal(1, db.AppointmentCollection.GetBookedByNameOrNumberCount(cust.Name));
 				AppointmentRow found = Assert.Single(db.AppointmentCollection.SearchBookedByNameOrNumber(cust.MobilePhone));
 				Assert.Equal(cust.CustId, found.CustId);
+
+				string nobody = "nobody " + DbData.Text(10);
+				Assert.Equal(0, db.AppointmentCollection.GetBookedByNameOrNumberCount(nobody));
+				Assert.Empty(db.AppointmentCollection.SearchBookedByNameOrNumber(nobody));
 			}
 		}
 	}

@@ -20,9 +20,9 @@ namespace Jalrino.AdCalV2.Db
         {
             string searchFilter = Database.CustomerCollection.GetCustomerIds(
                 Database.CustomerCollection.GetAllCustomers(searchStr));
-            // If no customer matches, the id list may be empty and the IN clause then has nothing
-            // inside it.
-            return "StartTime>CURRENT_TIME and IsTextNote=0 and CustId in (" + searchFilter + ")";
+            // If no customer matches, the id list is empty: NULL stands in for it, as an empty IN
+            // list is not valid SQL, and matches no appointment.
+            return "StartTime>CURRENT_TIME and IsTextNote=0 and CustId in (" + (searchFilter.Length > 0 ? searchFilter : "NULL") + ")";
             
         }
         public AppointmentRow[] SearchBookedByNameOrNumber(string searchStr)
@@ -48,9 +48,11 @@ namespace Jalrino.AdCalV2.Db
                 return 0;
             }
             string whereStmt = GetSearchWhereStmt(searchStr);
-            IDbCommand cmd = CreateGetRecordCountCommand(whereStmt);
-            // Firebird returns count(*) as a BIGINT, boxed as an Int64.
-            return (int)(long)cmd.ExecuteScalar();
+            using (IDbCommand cmd = CreateGetRecordCountCommand(whereStmt))
+            {
+                // Firebird returns count(*) as a BIGINT, boxed as an Int64.
+                return (int)(long)cmd.ExecuteScalar();
+            }
         }
 
          /// <summary>
@@ -182,14 +184,18 @@ namespace Jalrino.AdCalV2.Db
 
         public void DeleteByCustId(int custId)
         {
-            IDbCommand cmd = CreateDeleteCommand("CustId=" + custId);
-            cmd.ExecuteNonQuery();
+            using (IDbCommand cmd = CreateDeleteCommand("CustId=" + custId))
+            {
+                cmd.ExecuteNonQuery();
+            }
         }
 
         public void DeleteByResId(int resId)
         {
-            IDbCommand cmd = CreateDeleteCommand("ResId=" + resId);
-            cmd.ExecuteNonQuery();
+            using (IDbCommand cmd = CreateDeleteCommand("ResId=" + resId))
+            {
+                cmd.ExecuteNonQuery();
+            }
         }
     
     }
