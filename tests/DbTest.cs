@@ -148,13 +148,31 @@ namespace AdCal.Tests
 		}
 
 		[Fact]
-		public void TheThreeAppointmentStatusesAreThere()
+		public void TheThreeAppointmentStatusesAreThereAndOneAddedIsKept()
 		{
+			AppStatusRow paid = new AppStatusRow();
+			paid.AppStatId = 4;
+			paid.Description = "Paid";
 			using (AdCalDb db = new AdCalDb())
 			{
 				AppStatusRow[] rows = db.AppStatusCollection.GetAll();
 				Assert.Equal(new string[] { "Booked", "Arrived", "Missed" }, Array.ConvertAll(rows, r => r.Description));
 				Assert.Equal("98FCFA", db.AppStatusCollection.GetDefaultAppStatus().Color);
+				db.AppStatusCollection.Insert(paid);
+			}
+			try
+			{
+				using (AdCalDb db = new AdCalDb())
+				{
+					Assert.Equal(new string[] { "Booked", "Arrived", "Missed", "Paid" }, Array.ConvertAll(db.AppStatusCollection.GetAll(), r => r.Description));
+				}
+			}
+			finally
+			{
+				using (AdCalDb db = new AdCalDb())
+				{
+					db.CreateCommand("DELETE FROM AppStatus WHERE AppStatId=4").ExecuteNonQuery();
+				}
 			}
 		}
 	}

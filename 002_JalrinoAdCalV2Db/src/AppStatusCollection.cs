@@ -36,9 +36,9 @@ namespace Jalrino.AdCalV2.Db
         }
 
         private bool DefaultRowsCreated() {
-            // Any row count other than three, even a user-added status, triggers a full rebuild.
+            // Fewer rows than the three defaults trigger a full rebuild; statuses added to them are kept.
             AppStatusRow[] rows = GetAll();
-            if (rows.Length == DefaultAppStatusCount) { 
+            if (rows.Length >= DefaultAppStatusCount) { 
                 return true;
             }
             return false;
