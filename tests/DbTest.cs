@@ -175,5 +175,17 @@ namespace AdCal.Tests
 				}
 			}
 		}
+
+		[Fact]
+		public void AChangedSettingKeepsTheCaseOfItsValue()
+		{
+			string name = "Test" + DbData.Text(8);
+			using (AdCalDb db = new AdCalDb())
+			{
+				db.SettingsCollection.SetValue(name, "First");
+				db.SettingsCollection.SetValue(name, "Second Value");
+				Assert.Equal("Second Value", db.SettingsCollection.GetValue(name));
+			}
+		}
 	}
 }

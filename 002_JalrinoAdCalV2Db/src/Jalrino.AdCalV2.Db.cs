@@ -37,9 +37,7 @@ public class SettingsCollection : SettingsCollection_Base
         // inserting a new row.
         if (table.Rows.Count == 1)
         {
-            // Existing values are stored lower-cased, but a newly inserted value keeps its case,
-            // so the stored case depends on whether the setting already existed.
-            table.Rows[0]["SettingValue"] = value.ToLower();
+            table.Rows[0]["SettingValue"] = value;
             Update(table);
         }
         else

@@ -280,8 +280,7 @@ namespace Jalrino.AdCalV2.Util
 		}
 
 		/// <summary>
-		/// Stores the value as given: SettingsCollection.SetValue lower-cases a value it updates,
-		/// and signatures are compared case by case.
+		/// Stores the value as given: signatures are compared case by case.
 		/// </summary>
 		private static void SetSetting(string name, string value)
 		{
