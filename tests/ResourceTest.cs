@@ -13,8 +13,11 @@ namespace AdCal.Tests
 			using (AdCalDb db = new AdCalDb())
 			{
 				res.Name = "Renamed " + DbData.Text(8);
+				res.EmploymentDate = new DateTime(2019, 3, 1);
 				Assert.Equal(res.ResId, db.ResourceCollection.Save(res));
-				Assert.Equal(res.Name, Assert.Single(db.ResourceCollection.GetBySignature(res.SecSignature)).Name);
+				ResourceRow read = Assert.Single(db.ResourceCollection.GetBySignature(res.SecSignature));
+				Assert.Equal(res.Name, read.Name);
+				Assert.Equal(new DateTime(2019, 3, 1), read.EmploymentDate);
 
 				ResourceRow other = new ResourceRow();
 				other.ShortName = DbData.Text(10);

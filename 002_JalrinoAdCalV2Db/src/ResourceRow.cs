@@ -121,12 +121,12 @@ namespace Jalrino.AdCalV2.Db {
         }
 
         /// <summary>
-        /// Hides the base property: reads always give the current time, while writes still reach
-        /// the base column and clear its null flag.
+        /// Hides the base property: reads and writes reach the base column; a write clears its null
+        /// flag.
         /// </summary>
         public new DateTime EmploymentDate
         {
-            get { return DateTime.Now;}
+            get { return base.EmploymentDate;}
             set { base.EmploymentDate = value;}
         }
 
