@@ -46,6 +46,13 @@ namespace AdCal.Tests
 				link.TrtTime = 20;
 				db.ResourceTreatmentCollection.Insert(link);
 				Assert.Equal(trt.Description, Assert.Single(db.ResourceTreatmentCollection.GetTreatmentsByResId(res.ResId)).Description);
+				// one of the same description, as another calendar may save it at the same time
+				TreatmentRow twin = new TreatmentRow();
+				twin.Description = trt.Description;
+				((TreatmentCollection_Base)db.TreatmentCollection).Insert(twin);
+				link.TrtId = twin.TrtId;
+				db.ResourceTreatmentCollection.Insert(link);
+				Assert.Equal(2, db.ResourceTreatmentCollection.GetTreatmentsByResId(res.ResId).Length);
 				appt.Treatment = trt;
 				db.AppointmentCollection.Save(appt);
 

@@ -21,7 +21,6 @@ namespace Jalrino.AdCalV2.Db {
         {
             using(AdCalDb db = new AdCalDb())
             {
-                SortedList sortedList = new SortedList();
                 ResourceTreatmentRow[] resTreatmentRows = GetByResId(resId);
                 IList trtIds = new System.Collections.ArrayList();
                 foreach (ResourceTreatmentRow resTrt in resTreatmentRows)
@@ -36,16 +35,10 @@ namespace Jalrino.AdCalV2.Db {
                 foreach (ResourceTreatmentRow row in resTreatmentRows)
                 {
                     this.SetTreatmentProperty(row, treatmentRows);
-                    // SortedList rejects equal keys, so two treatments with the same description
-                    // make this throw ArgumentException.
-                    sortedList.Add(row.Treatment.Description, row);
                 }
 
-                // The sorted values are copied back into the same array, whose length equals the
-                // list count.
-                Array.Clear(resTreatmentRows, 0, resTreatmentRows.Length);
-
-                sortedList.Values.CopyTo(resTreatmentRows, 0);
+                // Sorted in place by description; treatments with equal descriptions are all kept.
+                Array.Sort(resTreatmentRows, delegate(ResourceTreatmentRow a, ResourceTreatmentRow b) { return Comparer.Default.Compare(a.Treatment.Description, b.Treatment.Description); });
 
                 return resTreatmentRows;
             }
