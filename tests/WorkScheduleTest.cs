@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Threading;
 using Jalrino.AdCalV2.Db;
 using Xunit;
 
@@ -40,6 +42,33 @@ namespace AdCal.Tests
 				db.WorkScheduleCollection.SaveRows(new WorkScheduleRow[] { monday }, res.ResId);
 				Assert.Empty(db.WorkScheduleCollection.GetResourceDaySchedule(res.ResId, monday.Day));
 				Assert.Single(db.WorkScheduleCollection.GetResourceDaySchedule(res.ResId, monday.Day.AddDays(1)));
+			}
+		}
+
+		[Fact]
+		public void DaysBeforeTodayAreClearedWhateverTheCulturesDateFormat()
+		{
+			ResourceRow res = DbData.NewResource(0);
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			using (AdCalDb db = new AdCalDb())
+			{
+				WorkScheduleRow[] rows = db.WorkScheduleCollection.GetDefaultResourceSchedule(DateTime.Today.AddDays(-1), DateTime.Today, res.ResId, Start, End, BreakStart, BreakEnd);
+				foreach (WorkScheduleRow row in rows)
+				{
+					row.IsWorking = true;
+				}
+				db.WorkScheduleCollection.SaveRows(rows, res.ResId);
+				try
+				{
+					Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
+					db.WorkScheduleCollection.DeleteOldByResId(res.ResId);
+				}
+				finally
+				{
+					Thread.CurrentThread.CurrentCulture = culture;
+				}
+				Assert.Empty(db.WorkScheduleCollection.GetResourceDaySchedule(res.ResId, DateTime.Today.AddDays(-1)));
+				Assert.Single(db.WorkScheduleCollection.GetResourceDaySchedule(res.ResId, DateTime.Today));
 			}
 		}
 	}

@@ -121,14 +121,16 @@ namespace Jalrino.AdCalV2.Db
                                             ref int totalRecordCount)
         {
 
-            IDbCommand command = CreateGetCommand(columnSql, whereSql, orderBySql);
-            IDbDataAdapter adapter = Database.CreateDataAdapter(command);
+            using (IDbCommand command = CreateGetCommand(columnSql, whereSql, orderBySql))
+            {
+                IDbDataAdapter adapter = Database.CreateDataAdapter(command);
 
-            // fill dataset
-            DataSet dataSet = new DataSet();
-            adapter.Fill(dataSet);
-            // A DataSet filled by an adapter names its first result table "Table".
-            return dataSet.Tables["Table"];
+                // fill dataset
+                DataSet dataSet = new DataSet();
+                adapter.Fill(dataSet);
+                // A DataSet filled by an adapter names its first result table "Table".
+                return dataSet.Tables["Table"];
+            }
         }
 
         private DataTable GetAsDataTable(string columnSql, string whereSql, string orderBySql)
@@ -189,9 +191,10 @@ namespace Jalrino.AdCalV2.Db
         public void DeleteByResId(int resId)
         {
 
-            IDbCommand deleteCommand = CreateDeleteCommand("ResId=" + resId);
-
-            deleteCommand.ExecuteNonQuery();
+            using (IDbCommand deleteCommand = CreateDeleteCommand("ResId=" + resId))
+            {
+                deleteCommand.ExecuteNonQuery();
+            }
 
         }
 
@@ -201,11 +204,14 @@ namespace Jalrino.AdCalV2.Db
         public void DeleteOldByResId(int resId)
         {
             //delete all workschedules in the previous days from todays date
-            string weekStmt = "StartTime < cast('" + DateTime.Now.ToShortDateString() + "' as timestamp)";
+            string weekStmt = "StartTime < @Today";
 
-            IDbCommand deleteCommand = CreateDeleteCommand(weekStmt + " AND ResId=" + resId);
+            using (IDbCommand deleteCommand = CreateDeleteCommand(weekStmt + " AND ResId=" + resId))
+            {
+                Database.AddParameter(deleteCommand, "Today", DateTime.Today);
 
-            deleteCommand.ExecuteNonQuery();
+                deleteCommand.ExecuteNonQuery();
+            }
         }
 
         //method to update /save existing row else insert or delete workschedulerow from db
