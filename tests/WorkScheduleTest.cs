@@ -37,6 +37,9 @@ namespace AdCal.Tests
 				Assert.True(monday.IsWorking && monday.IsStoredInDB() && monday.HasBreakBool);
 				Assert.Equal(new DateTime(2031, 1, 6, 12, 0, 0), monday.BreakStart);
 				Assert.False(rows[4].IsWorking);
+				// a range over the new year: 1 and 2 January 2031 are working days
+				WorkScheduleRow[] newYear = db.WorkScheduleCollection.GetResourceSchedule(new DateTime(2030, 12, 31), new DateTime(2031, 1, 2), res.ResId, Start, End, BreakStart, BreakEnd);
+				Assert.Equal(new bool[] { false, true, true }, Array.ConvertAll(newYear, r => r.IsWorking));
 
 				monday.IsWorking = false;
 				db.WorkScheduleCollection.SaveRows(new WorkScheduleRow[] { monday }, res.ResId);

@@ -21,15 +21,18 @@ namespace Jalrino.AdCalV2.Db
 
         /// <summary>
         /// Builds a default non-working row for every day in the range, then marks the days stored
-        /// in the database as working. Stored rows are looked up by the year of startDate only, so
-        /// days of a range that crosses into another year stay default.
+        /// in the database as working. Stored rows are looked up year by year, so a range that
+        /// crosses into another year gets that year's too.
         /// </summary>
         public WorkScheduleRow[] GetResourceSchedule(DateTime startDate, DateTime endDate, int resId, TimeSpan defaultStart, TimeSpan defaultEnd, TimeSpan defaultBreakStart, TimeSpan defaultBreakEnd)
         {
             IDictionary allRows = GetDefaultSchedule(startDate, endDate, resId, defaultStart, defaultEnd, defaultBreakStart, defaultBreakEnd);
 
             //overwrite week days
-            SetWorkingDays(allRows, resId, startDate);
+            for (DateTime year = startDate; year.Year <= endDate.Year; year = year.AddYears(1))
+            {
+                SetWorkingDays(allRows, resId, year);
+            }
 
             // The dictionary is a SortedList keyed by day, so the copied array comes out in date
             // order.
