@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Threading;
 using Jalrino.AdCalV2.Db;
@@ -37,6 +38,7 @@ namespace AdCal.Tests
 				Assert.True(monday.IsWorking && monday.IsStoredInDB() && monday.HasBreakBool);
 				Assert.Equal(new DateTime(2031, 1, 6, 12, 0, 0), monday.BreakStart);
 				Assert.False(rows[4].IsWorking);
+				Assert.True(new HashSet<WorkScheduleRow>(db.WorkScheduleCollection.GetResourceDaySchedule(res.ResId, monday.Day)).Contains(monday));
 				// a range over the new year: 1 and 2 January 2031 are working days
 				WorkScheduleRow[] newYear = db.WorkScheduleCollection.GetResourceSchedule(new DateTime(2030, 12, 31), new DateTime(2031, 1, 2), res.ResId, Start, End, BreakStart, BreakEnd);
 				Assert.Equal(new bool[] { false, true, true }, Array.ConvertAll(newYear, r => r.IsWorking));
@@ -45,6 +47,28 @@ namespace AdCal.Tests
 				db.WorkScheduleCollection.SaveRows(new WorkScheduleRow[] { monday }, res.ResId);
 				Assert.Empty(db.WorkScheduleCollection.GetResourceDaySchedule(res.ResId, monday.Day));
 				Assert.Single(db.WorkScheduleCollection.GetResourceDaySchedule(res.ResId, monday.Day.AddDays(1)));
+			}
+		}
+
+		[Fact]
+		public void TimesAreTypedWithOneHourDigitOrAsATwelveHourCultureWritesThem()
+		{
+			WorkScheduleRow row = new WorkScheduleRow();
+			row.StartTime = new DateTime(2031, 3, 4, 8, 0, 0);
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			try
+			{
+				Thread.CurrentThread.CurrentCulture = new CultureInfo("sv-SE");
+				row.StartTimeAsString = "8:30";
+				Assert.Equal(new DateTime(2031, 3, 4, 8, 30, 0), row.StartTime);
+
+				Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+				row.EndTimeAsString = "10:30 PM";
+				Assert.Equal(new DateTime(2031, 3, 4, 22, 30, 0), row.EndTime);
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
 			}
 		}
 

@@ -18,10 +18,9 @@ namespace Jalrino.AdCalV2.Db
         private Object[] oldValues = new object[5];
 
         /// <summary>
-        /// Captured once per process, so later culture changes on the thread are not picked up by
-        /// the parser.
+        /// The current culture's, as the getters' ToShortTimeString writes the times.
         /// </summary>
-        private static DateTimeFormatInfo format = CultureInfo.CurrentCulture.DateTimeFormat;
+        private static DateTimeFormatInfo format { get { return CultureInfo.CurrentCulture.DateTimeFormat; } }
 
         public IList containingList = null;
 
@@ -52,12 +51,13 @@ namespace Jalrino.AdCalV2.Db
                 //remove : workaround
                 strTime = strTime.Replace(":", "");
 
-                //me adding back ':' as per the current culture setting's rule.
-                int replaceInd = format.ShortTimePattern.IndexOf("m") - 1;
+                //me adding back ':' before the two minute digits, the last ones, whatever the
+                //hour's digits or an AM/PM designator of the current culture around them.
+                int replaceInd = strTime.LastIndexOfAny("0123456789".ToCharArray()) - 1;
 
                 strTime = strTime.Insert(replaceInd, ":");
 
-                System.TimeSpan ts = System.TimeSpan.Parse(strTime);
+                System.TimeSpan ts = DateTime.Parse(strTime, format).TimeOfDay;
                 DateTime dt = Day.Add(ts);
                 return dt;
             }
@@ -229,9 +229,12 @@ namespace Jalrino.AdCalV2.Db
             set { holiday = value; }
         }
 
+        /// <summary>
+        /// By Day, as Equals compares.
+        /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Day.GetHashCode();
         }
 
         /// <summary>
