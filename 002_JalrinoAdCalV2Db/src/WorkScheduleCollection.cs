@@ -21,15 +21,18 @@ namespace Jalrino.AdCalV2.Db
 
         /// <summary>
         /// Builds a default non-working row for every day in the range, then marks the days stored
-        /// in the database as working. Stored rows are looked up by the year of startDate only, so
-        /// days of a range that crosses into another year stay default.
+        /// in the database as working. Stored rows are looked up year by year, so a range that
+        /// crosses into another year gets that year's too.
         /// </summary>
         public WorkScheduleRow[] GetResourceSchedule(DateTime startDate, DateTime endDate, int resId, TimeSpan defaultStart, TimeSpan defaultEnd, TimeSpan defaultBreakStart, TimeSpan defaultBreakEnd)
         {
             IDictionary allRows = GetDefaultSchedule(startDate, endDate, resId, defaultStart, defaultEnd, defaultBreakStart, defaultBreakEnd);
 
             //overwrite week days
-            SetWorkingDays(allRows, resId, startDate);
+            for (DateTime year = startDate; year.Year <= endDate.Year; year = year.AddYears(1))
+            {
+                SetWorkingDays(allRows, resId, year);
+            }
 
             // The dictionary is a SortedList keyed by day, so the copied array comes out in date
             // order.
@@ -121,14 +124,16 @@ namespace Jalrino.AdCalV2.Db
                                             ref int totalRecordCount)
         {
 
-            IDbCommand command = CreateGetCommand(columnSql, whereSql, orderBySql);
-            IDbDataAdapter adapter = Database.CreateDataAdapter(command);
+            using (IDbCommand command = CreateGetCommand(columnSql, whereSql, orderBySql))
+            {
+                IDbDataAdapter adapter = Database.CreateDataAdapter(command);
 
-            // fill dataset
-            DataSet dataSet = new DataSet();
-            adapter.Fill(dataSet);
-            // A DataSet filled by an adapter names its first result table "Table".
-            return dataSet.Tables["Table"];
+                // fill dataset
+                DataSet dataSet = new DataSet();
+                adapter.Fill(dataSet);
+                // A DataSet filled by an adapter names its first result table "Table".
+                return dataSet.Tables["Table"];
+            }
         }
 
         private DataTable GetAsDataTable(string columnSql, string whereSql, string orderBySql)
@@ -189,9 +194,10 @@ namespace Jalrino.AdCalV2.Db
         public void DeleteByResId(int resId)
         {
 
-            IDbCommand deleteCommand = CreateDeleteCommand("ResId=" + resId);
-
-            deleteCommand.ExecuteNonQuery();
+            using (IDbCommand deleteCommand = CreateDeleteCommand("ResId=" + resId))
+            {
+                deleteCommand.ExecuteNonQuery();
+            }
 
         }
 
@@ -201,11 +207,14 @@ namespace Jalrino.AdCalV2.Db
         public void DeleteOldByResId(int resId)
         {
             //delete all workschedules in the previous days from todays date
-            string weekStmt = "StartTime < cast('" + DateTime.Now.ToShortDateString() + "' as timestamp)";
+            string weekStmt = "StartTime < @Today";
 
-            IDbCommand deleteCommand = CreateDeleteCommand(weekStmt + " AND ResId=" + resId);
+            using (IDbCommand deleteCommand = CreateDeleteCommand(weekStmt + " AND ResId=" + resId))
+            {
+                Database.AddParameter(deleteCommand, "Today", DateTime.Today);
 
-            deleteCommand.ExecuteNonQuery();
+                deleteCommand.ExecuteNonQuery();
+            }
         }
 
         //method to update /save existing row else insert or delete workschedulerow from db
