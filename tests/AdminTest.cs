@@ -703,17 +703,19 @@ namespace AdCal.Tests
 			}
 		}
 		[Fact]
-		public void AStaffMembersSignatureAndCalendarNameAreUnique()
+		public void AStaffMembersSignatureAndCalendarNameAreUniqueAndTheSmsEndingNamesThem()
 		{
 			ResourceRow other = DbData.NewResource(DbData.NewCalendarGroup());
 			ResourceRow res = new ResourceRow();
 			res.ShowInCalBool = true;
 			res.IsActiveBool = true;
 			string shortName = DbData.Text(8), signature = other.SecSignature.Substring(0, 5) + "Z";
+			// the last but one leaves the ending's marker where the name should be
 			string[][] tries = {
-				new string[] { other.ShortName.ToUpper(), other.SecSignature },
-				new string[] { other.ShortName.ToUpper(), signature },
-				new string[] { shortName, signature } };
+				new string[] { other.ShortName.ToUpper(), other.SecSignature, "Welcome! Bo" },
+				new string[] { other.ShortName.ToUpper(), signature, "Welcome! Bo" },
+				new string[] { shortName, signature, "[your name]" },
+				new string[] { shortName, signature, "Welcome! Bo" } };
 			int n = 0;
 			DialogResult result;
 			List<string> messages;
@@ -727,17 +729,20 @@ namespace AdCal.Tests
 					AdminUi.Type(f, "txtName", "Bo");
 					AdminUi.Type(f, "txtShortName", tries[n][0]);
 					AdminUi.Type(f, "txtSecSignature", tries[n][1]);
+					((CheckBox)UiDriver.Find(f, "chbSendSms")).Checked = true;
+					AdminUi.Type(f, "txtText2", tries[n][2]);
 					AdminUi.Click(f, "btnOk");
 					return ++n == tries.Length;
 				});
 				result = form.ShowDialog();
 				messages = ui.Messages;
 			}
-			Assert.Equal(new string[] { "The signature already exists", "The calendar name already exists" }, messages.ToArray());
+			Assert.Equal(new string[] { "The signature already exists", "The calendar name already exists", "No name in the ending" }, messages.ToArray());
 			Assert.Equal(DialogResult.OK, result);
 			ResourceRow stored = Resource(res.ResId);
 			Assert.Equal(shortName, stored.ShortName);
 			Assert.Equal(signature, stored.SecSignature);
+			Assert.EndsWith("Welcome! Bo", stored.SmsTemplate);
 			Assert.Equal(other.ShortName, Resource(other.ResId).ShortName);
 		}
 

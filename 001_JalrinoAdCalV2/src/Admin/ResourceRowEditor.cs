@@ -2180,7 +2180,7 @@ namespace Jalrino.AdCalV2.Admin
 				MessageBox.Show(this, NoSmsEndingMsg, NoSmsEndingMsgCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return false;
 			}
-			if (this.txtText2.Text.IndexOf(SmsMarker, 0) > 0)
+			if (this.txtText2.Text.IndexOf(SmsMarker, 0) >= 0)
 			{
 				MessageBox.Show(this, String.Format(NoSmsSignatureMsg,SmsMarker), NoSmsSignatureMsgCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return false;
