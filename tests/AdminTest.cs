@@ -425,6 +425,38 @@ namespace AdCal.Tests
 			Assert.Equal(day.AddHours(15.5), Stored(res.ResId, day).EndTime);
 			Assert.Equal(res.Name, Resource(res.ResId).Name);
 		}
+		[Fact]
+		public void AScheduleThatFailsToLoadIsReportedAndItsFieldsComeBack()
+		{
+			// no staff member in the card: loading the schedule fails on its worker thread
+			bool check = Control.CheckForIllegalCrossThreadCalls, enabled = false;
+			int ticks = 0;
+			List<string> messages;
+			Control.CheckForIllegalCrossThreadCalls = true;
+			try
+			{
+				using (AdminUi ui = new AdminUi())
+				using (ResourceEditForm form = new ResourceEditForm())
+				{
+					ui.Expect<ResourceEditForm>(delegate(ResourceEditForm f) {
+						if (Ui.Get<bool>(Ui.Get<ResourceRowEditor>(f, "resourceRowEditorControl1"), "loadingSchedule") && ++ticks < 50)
+							return false;
+						enabled = UiDriver.Find(f, "gbFilter").Enabled;
+						f.DialogResult = DialogResult.Cancel;
+						return true;
+					});
+					form.ShowDialog();
+					messages = ui.Messages;
+				}
+			}
+			finally
+			{
+				Control.CheckForIllegalCrossThreadCalls = check;
+			}
+			Assert.Equal(new string[] { "Error" }, messages.ToArray());
+			Assert.True(enabled);
+		}
+
 		private static TreatmentRow Service(int trtId)
 		{
 			using (AdCalDb db = new AdCalDb())

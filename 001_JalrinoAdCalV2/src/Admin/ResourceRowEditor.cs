@@ -1691,10 +1691,14 @@ namespace Jalrino.AdCalV2.Admin
 			}
 			catch(Exception exc)
 			{
-				CalUtil.ShowDefaultError(logger, exc);
-				Cursor.Current = Cursors.Default;
-				this.loadingSchedule = false;
-				EnableWorkScheduleFields(true);
+				// Like the rows, the error goes back to the UI thread, which owns the controls.
+				this.BeginInvoke((MethodInvoker)delegate
+				{
+					CalUtil.ShowDefaultError(logger, exc);
+					Cursor.Current = Cursors.Default;
+					this.loadingSchedule = false;
+					EnableWorkScheduleFields(true);
+				});
 			}
 		}
 
