@@ -1621,7 +1621,7 @@ namespace Jalrino.AdCalV2.Admin
 		{
 			this.gbFilter.Enabled		= enable;
 			//disable the grid
-			this.workSchedGrid.ReadOnly = enable;
+			this.workSchedGrid.ReadOnly = !enable;
 			this.gbCopy.Enabled			= enable;
 			this.gbReload.Enabled		= enable;
 			this.gbClearSchedule.Enabled= enable;
