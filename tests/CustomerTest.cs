@@ -207,6 +207,7 @@ namespace AdCal.Tests
 		{
 			ResourceRow res = DbData.NewResource(0);
 			AppointmentRow appt = DbData.NewAppointment(res.ResId, DateTime.Now.Date.AddHours(8), DbData.NewCustomer());
+			appt.Comments = "Prefers afternoons";
 			using (AdCalDb db = new AdCalDb())
 			{
 				db.AppointmentCollection.Save(appt);
@@ -221,6 +222,13 @@ namespace AdCal.Tests
 				ListViewItem booking = Assert.Single(history.Items.Cast<ListViewItem>());
 				Assert.Equal(res.ShortName, booking.SubItems[1].Text);
 				booking.Selected = true;
+				Assert.Equal("Prefers afternoons", ModalAnswer.Find(frm, "txtApptComments").Text);
+				// a comment only viewed is no edit: another year and back asks nothing
+				ComboBox year = (ComboBox)ModalAnswer.Find(frm, "cbApptYear");
+				ModalAnswer boxes = new ModalAnswer(null);
+				boxes.Run(delegate { year.SelectedIndex = 1; year.SelectedIndex = 0; });
+				Assert.Empty(boxes.Messages);
+				Assert.Single(history.Items.Cast<ListViewItem>()).Selected = true;
 				ModalAnswer.Find(frm, "txtApptComments").Text = "Prefers mornings";
 				((Button)ModalAnswer.Find(frm, "btnOk")).PerformClick();
 				Assert.Equal(DialogResult.OK, frm.DialogResult);

@@ -988,11 +988,13 @@ namespace Jalrino.AdCalV2.Customer
             if (lvAppointments.SelectedItems.Count == 1)
             {
                 AppointmentRow appt = (AppointmentRow)lvAppointments.SelectedItems[0].Tag;
-                // Setting the flag on any text change means that loading a comment through SetText
-                // while an item is selected can mark that booking modified even when staff typed
-                // nothing. The save prompt and SaveApptComments both rely on this flag.
-                appt.Comments = txtApptComments.Text.Trim();
-                appt.IsModified = true;
+                // Loading a booking's comment through SetText sets the text it already has, which
+                // is no edit. The save prompt and SaveApptComments both rely on this flag.
+                if (txtApptComments.Text != (appt.Comments == null ? "" : appt.Comments))
+                {
+                    appt.Comments = txtApptComments.Text.Trim();
+                    appt.IsModified = true;
+                }
             }
         }
 
