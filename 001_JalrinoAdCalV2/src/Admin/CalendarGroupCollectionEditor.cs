@@ -180,10 +180,11 @@ namespace Jalrino.AdCalV2.Admin
 				// show in row editor and return result
 				return OpenRow();
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{		
-				// Any failure, including one from the edit dialog, is reported as "nothing added"
-				// instead of an error.
+				// Any failure, including one from the edit dialog, is shown and then reported as
+				// "nothing added".
+				CalUtil.ShowDefaultError(logger, ex);
 				return null;
 			}
 		}

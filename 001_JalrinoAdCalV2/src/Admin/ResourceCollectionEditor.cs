@@ -226,9 +226,10 @@ namespace Jalrino.AdCalV2.Admin
 
                 return newRow;
             }
-            catch (Exception) 
+            catch (Exception exp) 
             {
-                // Any failure here returns null without showing or logging the error.
+                // Any failure here is shown and logged, then returns null.
+                CalUtil.ShowDefaultError(logger, exp);
                 return null;
             }
 		}

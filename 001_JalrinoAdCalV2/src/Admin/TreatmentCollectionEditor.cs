@@ -181,8 +181,9 @@ namespace Jalrino.AdCalV2.Admin
                 // If the dialog is cancelled, the unsaved row stays in the list.
                 return OpenRow();
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                CalUtil.ShowDefaultError(logger, e);
                 return null;
             }
         }
