@@ -700,6 +700,8 @@ namespace Jalrino.AdCalV2.Admin
 			catch(Exception e)
 			{
 				CalUtil.ShowDefaultError(logger, e);
+				// Rethrown so that SaveRow reports the save as failed.
+				throw;
 			}
 		}
 
