@@ -2124,7 +2124,8 @@ namespace Jalrino.AdCalV2.Admin
 		{
 			this.chbSendSms.Enabled=this.chbShowInCal.Checked;
 			// A resource hidden from the calendar cannot send SMS, so hiding it also unchecks SMS.
-			this.chbSendSms.Checked=this.chbShowInCal.Checked;
+			if(!this.chbShowInCal.Checked)
+				this.chbSendSms.Checked=false;
 			this.gpSms.Enabled=this.chbShowInCal.Checked;
 		}
 
