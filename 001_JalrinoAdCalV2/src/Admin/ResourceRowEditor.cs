@@ -2083,8 +2083,7 @@ namespace Jalrino.AdCalV2.Admin
 		{
 			if(this.workSchedGrid.SelectedRows.Count == 0)
 			{
-				// The message uses Yes/No buttons, but this path always returns without copying.
-				MessageBox.Show(this.ParentForm, copyNoMarkedRowsText, copyNoMarkedRowsCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Information);
+				MessageBox.Show(this.ParentForm, copyNoMarkedRowsText, copyNoMarkedRowsCaption, MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return;
 			}
 
