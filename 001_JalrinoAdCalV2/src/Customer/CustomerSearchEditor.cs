@@ -223,7 +223,8 @@ namespace Jalrino.AdCalV2.Customer {
 		/// </summary>
 		private void SizeSearchField() {
 			this.txtSearch.Location = new Point(8, 28);
-			if(this.btnNewCustomer.Visible) {
+			// The field, not the button's Visible, which stays false while the parent is hidden.
+			if(this.newBtnVisible) {
 				this.txtSearch.Width = this.pnlTop.Width - 98;
 			} else {
 				this.txtSearch.Width = this.pnlTop.Width - 16;
