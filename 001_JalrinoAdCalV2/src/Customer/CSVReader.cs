@@ -254,6 +254,10 @@ namespace Jalrino.AdCalV2.Customer
 				}
 
 				while ((line = reader.ReadLine()) != null) {
+					// An empty line, such as a blank last line, holds no customer.
+					if (line.Length == 0)	{
+						continue;
+					}
 					CustomerRow row = ReadLine(line);
 					WriteToDatabase(row);
 					
