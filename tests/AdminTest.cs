@@ -425,6 +425,38 @@ namespace AdCal.Tests
 			Assert.Equal(day.AddHours(15.5), Stored(res.ResId, day).EndTime);
 			Assert.Equal(res.Name, Resource(res.ResId).Name);
 		}
+		[Fact]
+		public void AScheduleThatFailsToLoadIsReportedAndItsFieldsComeBack()
+		{
+			// no staff member in the card: loading the schedule fails on its worker thread
+			bool check = Control.CheckForIllegalCrossThreadCalls, enabled = false;
+			int ticks = 0;
+			List<string> messages;
+			Control.CheckForIllegalCrossThreadCalls = true;
+			try
+			{
+				using (AdminUi ui = new AdminUi())
+				using (ResourceEditForm form = new ResourceEditForm())
+				{
+					ui.Expect<ResourceEditForm>(delegate(ResourceEditForm f) {
+						if (Ui.Get<bool>(Ui.Get<ResourceRowEditor>(f, "resourceRowEditorControl1"), "loadingSchedule") && ++ticks < 50)
+							return false;
+						enabled = UiDriver.Find(f, "gbFilter").Enabled;
+						f.DialogResult = DialogResult.Cancel;
+						return true;
+					});
+					form.ShowDialog();
+					messages = ui.Messages;
+				}
+			}
+			finally
+			{
+				Control.CheckForIllegalCrossThreadCalls = check;
+			}
+			Assert.Equal(new string[] { "Error" }, messages.ToArray());
+			Assert.True(enabled);
+		}
+
 		private static TreatmentRow Service(int trtId)
 		{
 			using (AdCalDb db = new AdCalDb())
@@ -703,17 +735,19 @@ namespace AdCal.Tests
 			}
 		}
 		[Fact]
-		public void AStaffMembersSignatureAndCalendarNameAreUnique()
+		public void AStaffMembersSignatureAndCalendarNameAreUniqueAndTheSmsEndingNamesThem()
 		{
 			ResourceRow other = DbData.NewResource(DbData.NewCalendarGroup());
 			ResourceRow res = new ResourceRow();
 			res.ShowInCalBool = true;
 			res.IsActiveBool = true;
 			string shortName = DbData.Text(8), signature = other.SecSignature.Substring(0, 5) + "Z";
+			// the last but one leaves the ending's marker where the name should be
 			string[][] tries = {
-				new string[] { other.ShortName.ToUpper(), other.SecSignature },
-				new string[] { other.ShortName.ToUpper(), signature },
-				new string[] { shortName, signature } };
+				new string[] { other.ShortName.ToUpper(), other.SecSignature, "Welcome! Bo" },
+				new string[] { other.ShortName.ToUpper(), signature, "Welcome! Bo" },
+				new string[] { shortName, signature, "[your name]" },
+				new string[] { shortName, signature, "Welcome! Bo" } };
 			int n = 0;
 			DialogResult result;
 			List<string> messages;
@@ -727,17 +761,20 @@ namespace AdCal.Tests
 					AdminUi.Type(f, "txtName", "Bo");
 					AdminUi.Type(f, "txtShortName", tries[n][0]);
 					AdminUi.Type(f, "txtSecSignature", tries[n][1]);
+					((CheckBox)UiDriver.Find(f, "chbSendSms")).Checked = true;
+					AdminUi.Type(f, "txtText2", tries[n][2]);
 					AdminUi.Click(f, "btnOk");
 					return ++n == tries.Length;
 				});
 				result = form.ShowDialog();
 				messages = ui.Messages;
 			}
-			Assert.Equal(new string[] { "The signature already exists", "The calendar name already exists" }, messages.ToArray());
+			Assert.Equal(new string[] { "The signature already exists", "The calendar name already exists", "No name in the ending" }, messages.ToArray());
 			Assert.Equal(DialogResult.OK, result);
 			ResourceRow stored = Resource(res.ResId);
 			Assert.Equal(shortName, stored.ShortName);
 			Assert.Equal(signature, stored.SecSignature);
+			Assert.EndsWith("Welcome! Bo", stored.SmsTemplate);
 			Assert.Equal(other.ShortName, Resource(other.ResId).ShortName);
 		}
 

@@ -700,6 +700,8 @@ namespace Jalrino.AdCalV2.Admin
 			catch(Exception e)
 			{
 				CalUtil.ShowDefaultError(logger, e);
+				// Rethrown so that SaveRow reports the save as failed.
+				throw;
 			}
 		}
 
@@ -1621,7 +1623,7 @@ namespace Jalrino.AdCalV2.Admin
 		{
 			this.gbFilter.Enabled		= enable;
 			//disable the grid
-			this.workSchedGrid.ReadOnly = enable;
+			this.workSchedGrid.ReadOnly = !enable;
 			this.gbCopy.Enabled			= enable;
 			this.gbReload.Enabled		= enable;
 			this.gbClearSchedule.Enabled= enable;
@@ -1691,10 +1693,14 @@ namespace Jalrino.AdCalV2.Admin
 			}
 			catch(Exception exc)
 			{
-				CalUtil.ShowDefaultError(logger, exc);
-				Cursor.Current = Cursors.Default;
-				this.loadingSchedule = false;
-				EnableWorkScheduleFields(true);
+				// Like the rows, the error goes back to the UI thread, which owns the controls.
+				this.BeginInvoke((MethodInvoker)delegate
+				{
+					CalUtil.ShowDefaultError(logger, exc);
+					Cursor.Current = Cursors.Default;
+					this.loadingSchedule = false;
+					EnableWorkScheduleFields(true);
+				});
 			}
 		}
 
@@ -2077,8 +2083,7 @@ namespace Jalrino.AdCalV2.Admin
 		{
 			if(this.workSchedGrid.SelectedRows.Count == 0)
 			{
-				// The message uses Yes/No buttons, but this path always returns without copying.
-				MessageBox.Show(this.ParentForm, copyNoMarkedRowsText, copyNoMarkedRowsCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Information);
+				MessageBox.Show(this.ParentForm, copyNoMarkedRowsText, copyNoMarkedRowsCaption, MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return;
 			}
 
@@ -2118,7 +2123,8 @@ namespace Jalrino.AdCalV2.Admin
 		{
 			this.chbSendSms.Enabled=this.chbShowInCal.Checked;
 			// A resource hidden from the calendar cannot send SMS, so hiding it also unchecks SMS.
-			this.chbSendSms.Checked=this.chbShowInCal.Checked;
+			if(!this.chbShowInCal.Checked)
+				this.chbSendSms.Checked=false;
 			this.gpSms.Enabled=this.chbShowInCal.Checked;
 		}
 
@@ -2180,7 +2186,7 @@ namespace Jalrino.AdCalV2.Admin
 				MessageBox.Show(this, NoSmsEndingMsg, NoSmsEndingMsgCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return false;
 			}
-			if (this.txtText2.Text.IndexOf(SmsMarker, 0) > 0)
+			if (this.txtText2.Text.IndexOf(SmsMarker, 0) >= 0)
 			{
 				MessageBox.Show(this, String.Format(NoSmsSignatureMsg,SmsMarker), NoSmsSignatureMsgCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return false;
