@@ -861,6 +861,9 @@ namespace AdCal.Tests
 				{
 					ui.Expect<PelbeTec.LicenseInfoForm>(delegate(PelbeTec.LicenseInfoForm f) {
 						ui.Expect<Jalrino.AdCalV2.MainGui.MainForm>(delegate(Jalrino.AdCalV2.MainGui.MainForm main) {
+							// the menu is used once the form has loaded (its Load runs a message loop of its own)
+							if (Jalrino.AdCalV2.MainGui.SplashScreen.SplashForm != null)
+								return false;
 							main.BeginInvoke((MethodInvoker)delegate {
 								try
 								{
