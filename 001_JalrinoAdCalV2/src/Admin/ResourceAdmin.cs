@@ -25,7 +25,7 @@ namespace Jalrino.AdCalV2.Admin
 			InitializeComponent();
 			
 			this.Text			= resourceAdminFormCaption;
-			NewBtnIcon			= 0;
+			NewBtnIcon			= (int)NewButtonIcons.Resource;
 
 			// The editor is told its host before the row events are wired, so it can reach this
 			// form once selection changes arrive.

@@ -27,7 +27,7 @@ namespace Jalrino.AdCalV2.Admin
 			InitializeComponent();
 
             this.Text = ResUtil.GetResourceString("TreatmentAdminCaption", resMgr);
-            NewBtnIcon = 2;          
+            NewBtnIcon = (int)NewButtonIcons.Treatments;          
             // The editor is linked back to this form before the handlers are attached and before
             // the first SetUIState call.
             treatmentCollectionEditor1.SetAdminEditor(this);
