@@ -848,7 +848,7 @@ namespace Jalrino.AdCalV2.Admin
 				| System.Windows.Forms.AnchorStyles.Right));
 			this.txtName.BlockSqlChars = false;
 			this.txtName.Location = new System.Drawing.Point(152, 25);
-			this.txtName.MaxLength = ResourceRowEditor.Text1MaxLength;
+			this.txtName.MaxLength = 50;
 			this.txtName.Name = "txtName";
 			this.txtName.Size = new System.Drawing.Size(402, 20);
 			this.txtName.TabIndex = 0;
@@ -861,7 +861,7 @@ namespace Jalrino.AdCalV2.Admin
 				| System.Windows.Forms.AnchorStyles.Right));
 			this.txtShortName.BlockSqlChars = false;
 			this.txtShortName.Location = new System.Drawing.Point(152, 53);
-			this.txtShortName.MaxLength = ResourceRowEditor.Text1MaxLength;
+			this.txtShortName.MaxLength = 50;
 			this.txtShortName.Name = "txtShortName";
 			this.txtShortName.Size = new System.Drawing.Size(402, 20);
 			this.txtShortName.TabIndex = 1;
@@ -1154,7 +1154,7 @@ namespace Jalrino.AdCalV2.Admin
 				| System.Windows.Forms.AnchorStyles.Right));
 			this.txtMobilePhone.BlockSqlChars = false;
 			this.txtMobilePhone.Location = new System.Drawing.Point(152, 138);
-			this.txtMobilePhone.MaxLength = ResourceRowEditor.Text1MaxLength;
+			this.txtMobilePhone.MaxLength = 50;
 			this.txtMobilePhone.Name = "txtMobilePhone";
 			this.txtMobilePhone.Size = new System.Drawing.Size(402, 20);
 			this.txtMobilePhone.TabIndex = 4;
@@ -1167,7 +1167,7 @@ namespace Jalrino.AdCalV2.Admin
 				| System.Windows.Forms.AnchorStyles.Right));
 			this.txtPhone.BlockSqlChars = false;
 			this.txtPhone.Location = new System.Drawing.Point(152, 165);
-			this.txtPhone.MaxLength = ResourceRowEditor.Text1MaxLength;
+			this.txtPhone.MaxLength = 50;
 			this.txtPhone.Name = "txtPhone";
 			this.txtPhone.Size = new System.Drawing.Size(402, 20);
 			this.txtPhone.TabIndex = 5;
