@@ -124,7 +124,7 @@ namespace Jalrino.AdCalV2.Admin
             {
                 using (AdCalDb dataBase = new AdCalDb())
                 {
-                    ResourceRow[] eventRows = dataBase.ResourceCollection.GetAll();
+                    ResourceRow[] resourceRows = dataBase.ResourceCollection.GetAll();
 
                     lvCollection.BeginUpdate();
                     // Index-change events stay off while the list is rebuilt, so clearing and
@@ -132,7 +132,7 @@ namespace Jalrino.AdCalV2.Admin
                     UnSubscribeIndexChangedEvent();
 
                     lvCollection.Items.Clear();
-                    foreach (ResourceRow resRow in eventRows)
+                    foreach (ResourceRow resRow in resourceRows)
                     {
                         AddRow(resRow, false);
                     }
@@ -259,15 +259,15 @@ namespace Jalrino.AdCalV2.Admin
                 {
                     if (lvCollection.GetSelectedDataRow() != null)
                     {
-                        ResourceRow eventRow = (ResourceRow)lvCollection.GetSelectedDataRow();
+                        ResourceRow resourceRow = (ResourceRow)lvCollection.GetSelectedDataRow();
                         // The database delete comes before removing the list row, so a failed
                         // delete leaves the list as it was.
-                        dataBase.ResourceCollection.Delete(eventRow);
+                        dataBase.ResourceCollection.Delete(resourceRow);
                         lvCollection.DeleteSelectedRows();
 
                         // Tells other clients about the deletion after it has succeeded, using the
                         // row's ids captured before removal.
-                        RemoteEventUtil.RaiseResourceRemoteEvent(eventRow.CalGrpId, eventRow.ResId, ResourceRemoteEventData.ResourceEventType.ResourceDeleted);
+                        RemoteEventUtil.RaiseResourceRemoteEvent(resourceRow.CalGrpId, resourceRow.ResId, ResourceRemoteEventData.ResourceEventType.ResourceDeleted);
  
                     }
                     return true;
@@ -297,7 +297,7 @@ namespace Jalrino.AdCalV2.Admin
 
                 using (ResourceEditForm editForm = new ResourceEditForm())
                 {
-                    // Send event table row, and fill the form with data
+                    // Send the resource row, and fill the form with data
                     editForm.Row = resourceRow;
 
                     // Launch the editform window
