@@ -1643,8 +1643,8 @@ namespace Jalrino.AdCalV2.Admin
 				if(this.CurrYear != start.Year)
 					start = new DateTime(this.CurrYear,1,1);
 				this.ClearWorkScheduleCollection();
-				LoadDelegate load = new LoadDelegate(LoadScheduleX);
-				// LoadScheduleX runs on a thread-pool thread through the delegate's BeginInvoke,
+				LoadDelegate load = new LoadDelegate(LoadScheduleInBackground);
+				// LoadScheduleInBackground runs on a thread-pool thread through the delegate's BeginInvoke,
 				// so the UI thread is not blocked. The schedule fields stay disabled and
 				// loadingSchedule stays true until FillDataGrid runs back on the UI thread.
 				load.BeginInvoke(start, null, null);
@@ -1658,7 +1658,7 @@ namespace Jalrino.AdCalV2.Admin
 			}
 		}
 
-		private void LoadScheduleX(DateTime startDate)
+		private void LoadScheduleInBackground(DateTime startDate)
 		{
 			try
 			{
