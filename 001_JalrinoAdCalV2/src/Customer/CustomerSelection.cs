@@ -60,31 +60,31 @@ namespace Jalrino.AdCalV2.Customer {
 		}
 
 		/// <summary>
-		/// sql holds the separator, empty until a condition is written, so " AND " goes only
+		/// The separator is empty until a condition is written, so " AND " goes only
 		/// between conditions. With no conditions the result is an empty string. Example:
 		/// AllWithEmail, advertising only, resource 7 gives "Email != '' AND NoSpam=0 AND
 		/// ResIdRef=7".
 		/// </summary>
 		private string GetWhereStmt(){
-			string sql = "";
+			string separator = "";
 			StringBuilder whereSql = new StringBuilder();
 
 			if(ExportFilter.Equals(Filter.AllWithEmail)){
 				whereSql.Append( "Email != ''");
-				sql = " AND ";
+				separator = " AND ";
 			}
 			else if (ExportFilter.Equals(Filter.AllWithMobile)){
 				whereSql.Append("MobilePhone != ''");
-				sql = " AND ";
+				separator = " AND ";
 			}
 
 			if(this.onlyAdvertising){
-				whereSql.Append(sql);
+				whereSql.Append(separator);
 				whereSql.Append("NoSpam=0");
-				sql = " AND ";
+				separator = " AND ";
 			}
 			if(this.forSelectedResource){
-				whereSql.Append(sql);
+				whereSql.Append(separator);
 				whereSql.Append("ResIdRef=" + this.resourceId);
 			}
 			
