@@ -272,7 +272,7 @@ namespace Jalrino.AdCalV2.Customer {
 		}
 
 		/// <summary>
-		/// Not hooked up in the shown code; focus is set from VisibleChanged instead.
+		/// Not hooked up; focus is set from VisibleChanged instead.
 		/// </summary>
 		private void CustomerSearchEditor_Load(object sender, EventArgs e) {
 			this.txtSearch.Select();
