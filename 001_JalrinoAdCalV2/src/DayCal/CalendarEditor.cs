@@ -437,7 +437,7 @@ namespace Jalrino.AdCalV2.DayCal {
 			// Day and group are set before selecting the appointment. Each setter raises its event
 			// only when the value actually changes.
 			CurrentDay = row.StartTime;
-			CurrentCalGroup = (CalendarGroupRow)(row.Resource.CalGroup);
+			CurrentCalGroup = row.Resource.CalGroup;
 			mDayCal1.SelectAppointment(row);
 		}
 		# region ISupportsEdit Members

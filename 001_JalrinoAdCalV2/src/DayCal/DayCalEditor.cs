@@ -662,7 +662,7 @@ namespace Jalrino.AdCalV2.DayCal
 			try{
 				lock(this.mDayCal){
 					short selectedIndex = this.mDayCal.AppointSelect;
-					short apptIndex = this.mDayCal.AddKeyAppointment((short)apptRow.GetCalStartTime(),(short)apptRow.GetCalEndTime(),
+					short apptIndex = this.mDayCal.AddKeyAppointment(apptRow.GetCalStartTime(),apptRow.GetCalEndTime(),
 																this.mDayCal.Date, 
 																string.Empty, //Text in the appointment
 																apptRow.AppId.ToString() //A string preserved through all communication        
@@ -694,8 +694,8 @@ namespace Jalrino.AdCalV2.DayCal
 					apptRow.CalendarIndex=apptIndex;
 					this.mDayCal.set_AppointKeyID(apptIndex, apptRow.AppId.ToString());
 					this.mDayCal.set_AppointItemData(apptIndex,apptRow.IsTextNote.ToString());
-					short startTime = (short)apptRow.GetCalStartTime();
-					short endTime = (short)apptRow.GetCalEndTime();
+					short startTime = apptRow.GetCalStartTime();
+					short endTime = apptRow.GetCalEndTime();
 					this.mDayCal.set_AppointTimeStart(apptIndex,startTime);
 					this.mDayCal.set_AppointTimeEnd(apptIndex,endTime);
 					short actualStartTime = this.mDayCal.get_AppointTimeStart(apptIndex);
@@ -728,8 +728,8 @@ namespace Jalrino.AdCalV2.DayCal
 					this.mDayCal.set_AppointCode(apptIndex ,apptRow.ResId);
 					apptRow.CalendarIndex=apptIndex;
 					this.mDayCal.set_AppointItemData(apptIndex,apptRow.IsTextNote.ToString());
-					short startTime = (short)apptRow.GetCalStartTime();
-					short endTime = (short)apptRow.GetCalEndTime();
+					short startTime = apptRow.GetCalStartTime();
+					short endTime = apptRow.GetCalEndTime();
 					this.mDayCal.set_AppointTimeStart(apptIndex,startTime);
 					this.mDayCal.set_AppointTimeEnd(apptIndex,endTime);
 					short actualStartTime = this.mDayCal.get_AppointTimeStart(apptIndex);
@@ -766,12 +766,12 @@ namespace Jalrino.AdCalV2.DayCal
             if(apptRow.AskedForResBool){
 				this.mDayCal.set_AppointImageList2(apptIndex, (short)ApptImageIndex.Favourite);
 			}else{
-				this.mDayCal.set_AppointImageList2(apptIndex, (short)-1);
+				this.mDayCal.set_AppointImageList2(apptIndex, -1);
 			}
             if(apptRow.Comments.Length>0){
 				 this.mDayCal.set_AppointImageList1(apptIndex, (short)ApptImageIndex.Note);
 			}else{
-                this.mDayCal.set_AppointImageList1(apptIndex, (short)-1);
+                this.mDayCal.set_AppointImageList1(apptIndex, -1);
 			}
 		}
 		private void SetTaskBarColor(AppointmentRow apptRow, short apptIndex){
@@ -1078,7 +1078,7 @@ namespace Jalrino.AdCalV2.DayCal
 				Cursor.Current = Cursors.WaitCursor;
 				this.frmAppt.CurrAppt = appt;
 				this.frmAppt.MinTime = this.mDayCal.TimeStart;
-				this.frmAppt.MaxTime = (short)1440;
+				this.frmAppt.MaxTime = 1440;
                 Form activeForm = Form.ActiveForm;
                 this.frmAppt.Mediator=this;
 				this.frmAppt.ShowDialog(activeForm);
@@ -1311,10 +1311,10 @@ namespace Jalrino.AdCalV2.DayCal
 			this.mDayCal.PrintTitle = title;
 			this.mDayCal.PrintSubTitle = "Utskriven "+CalUtil.GetLongDayInfoText(DateTime.Now);
 			this.mDayCal.PrintTitleFont = new Font("Areal",14,FontStyle.Bold);
-			this.mDayCal.PrintColsPerPage = (short)DayCalEditor.PrintMaxColsPerPage; //Always print maximum amount of columns per page
-			this.mDayCal.PrintTimeStart = (short)(7*60);
-			this.mDayCal.PrintTimeEnd = (short)(21*60);
-			this.mDayCal.PrintTimeWidth = (short)50;
+			this.mDayCal.PrintColsPerPage = DayCalEditor.PrintMaxColsPerPage; //Always print maximum amount of columns per page
+			this.mDayCal.PrintTimeStart = 7*60;
+			this.mDayCal.PrintTimeEnd = 21*60;
+			this.mDayCal.PrintTimeWidth = 50;
 			this.mDayCal.PrintTimeStats = false;
 			this.mDayCal.PrintTitleAlign = MULTIDAYLib.enumAlign.Left;
 			this.mDayCal.PrintFont = new Font("Areal", 10, FontStyle.Regular);

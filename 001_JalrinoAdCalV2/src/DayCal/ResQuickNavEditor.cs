@@ -289,8 +289,8 @@ namespace Jalrino.AdCalV2.DayCal
 				sb.Append(servicesList);
 			}
 			// update the existing tooltip, or add a new one
-			if (!vxpToolTip.windows.Modify(((IntPtr)lnk.Handle).ToInt32(),sb.ToString()))
-				vxpToolTip.windows.Add(((IntPtr)lnk.Handle).ToInt32(),sb.ToString());
+			if (!vxpToolTip.windows.Modify(lnk.Handle.ToInt32(),sb.ToString()))
+				vxpToolTip.windows.Add(lnk.Handle.ToInt32(),sb.ToString());
 		}
 
 		private string GetResourceTreatmentList(ResourceRow res)

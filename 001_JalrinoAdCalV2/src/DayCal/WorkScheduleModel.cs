@@ -217,7 +217,7 @@ namespace Jalrino.AdCalV2.DayCal
                 // The slot length is used in the same units as the converted times, since they are
                 // added directly. With e - s = 60 and slot = 25, num is 2.4, and its ceiling gives
                 // n = 3 blocks: 0-25, 25-50 and 50-75, with the last clipped to 60.
-                double num = ( ( double )( ( e - s ) ) / ( ( double )slot ) );
+                double num = ( double )( e - s ) / slot;
                 int n = ( int )System.Math.Ceiling( num );
                 short start1;
                 short end1;

@@ -292,7 +292,7 @@ namespace Jalrino.AdCalV2.Editor
         /// </summary>
         protected virtual void EditSelectedRow()
         {           
-            object row = (object)OpenRow();
+            object row = OpenRow();
 
             if (row != null)
             {
