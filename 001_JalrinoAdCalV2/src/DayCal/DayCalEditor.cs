@@ -858,15 +858,13 @@ namespace Jalrino.AdCalV2.DayCal
 		/// <returns>Id of the selected resource.</returns>
 		private int GetSelectedResourceId(){
 			short colIndex = this.mDayCal.SelectColumn();
-			int resId = this.mDayCal.get_ColumnCode(colIndex);
-			return resId;
+			return this.mDayCal.get_ColumnCode(colIndex);
 		}
 
 		private int GetAppointmentId(short index){
 			try{
 		    string appointmentId = this.mDayCal.get_AppointKeyID(index);
-			int aId = int.Parse(appointmentId);
-			return aId;
+			return int.Parse(appointmentId);
 			}catch(Exception ex){
                 logger.Error("Could not get appointmentid for appointment with index: "+index, ex);
 				return 0;
