@@ -1340,13 +1340,13 @@ namespace Jalrino.AdCalV2.DayCal
 				}
 					
 				if(apptData.eventType == ApptRemoteEventData.ApptEventType.AppointmentAdded){
-					using(AdCalDb db2 = new AdCalDb()){
-						AppointmentRow apptRow = db2.AppointmentCollection.GetByPrimaryKey(apptData.apptId);
+					using(AdCalDb db = new AdCalDb()){
+						AppointmentRow apptRow = db.AppointmentCollection.GetByPrimaryKey(apptData.apptId);
 						this.InvokeAddAppointment(apptRow);
 					}
 				}else if(apptData.eventType == ApptRemoteEventData.ApptEventType.AppointmentChanged){
-					using(AdCalDb db2 = new AdCalDb()){
-						AppointmentRow apptRow = db2.AppointmentCollection.GetByPrimaryKey(apptData.apptId);
+					using(AdCalDb db = new AdCalDb()){
+						AppointmentRow apptRow = db.AppointmentCollection.GetByPrimaryKey(apptData.apptId);
 						if(apptRow.Resource.CalGrpId !=mediator.CurrentCalGroup.CalGrpId){
 							logger.Debug("SmsMta modified status for appointment not in current group appointment group: "+apptRow.Resource.CalGrpId+" current group:"+mediator.CurrentCalGroup.CalGrpId+" exits without updating appointment");
 							return;
