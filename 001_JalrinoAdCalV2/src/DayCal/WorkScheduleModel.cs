@@ -215,32 +215,32 @@ namespace Jalrino.AdCalV2.DayCal
                 // collor blocks of lenght of default_appointment len
                 short slot = ( short )( row.DefaultApptLength );
                 // The slot length is used in the same units as the converted times, since they are
-                // added directly. With e - s = 60 and slot = 25, num is 2.4, and its ceiling gives
+                // added directly. With e - s = 60 and slot = 25, slots is 2.4, and its ceiling gives
                 // n = 3 blocks: 0-25, 25-50 and 50-75, with the last clipped to 60.
-                double num = ( double )( e - s ) / slot;
-                int n = ( int )System.Math.Ceiling( num );
-                short start1;
-                short end1;
+                double slots = ( double )( e - s ) / slot;
+                int n = ( int )System.Math.Ceiling( slots );
+                short blockStart;
+                short blockEnd;
                 for ( int i = 0; i < n; ++i )
                 {
-                    start1 = ( short )( s + i * ( slot ) );
-                    end1   = ( short )( start1 + slot );
+                    blockStart = ( short )( s + i * ( slot ) );
+                    blockEnd   = ( short )( blockStart + slot );
                     // The last block is cut at the end of the working period so it does not run
                     // into a break or past the end of the day.
-                    if ( end1 > e )
+                    if ( blockEnd > e )
                     {
-                        end1 = e;
+                        blockEnd = e;
                     }
 
                     // Even blocks are shaded and odd blocks are plain, so neighbouring slots can
                     // be told apart.
                     if ( i % 2 == 1 )
                     {
-                        AddColumnColor( start1, end1, date, row.ResId, CalendarColors.AvailableWhite );
+                        AddColumnColor( blockStart, blockEnd, date, row.ResId, CalendarColors.AvailableWhite );
                     }
                     else
                     {
-                        AddColumnColor( start1, end1, date, row.ResId, CalendarColors.AvailableShadowWhite );
+                        AddColumnColor( blockStart, blockEnd, date, row.ResId, CalendarColors.AvailableShadowWhite );
                     }
                 }
             }
