@@ -574,7 +574,7 @@ namespace Jalrino.AdCalV2.DayCal
 		public int GetSelectedApptStatus(){
 			short apptIndex = GetSelectedAppointmentIndex();
 			if(apptIndex == NotSelectedApptIndex || IsTextNote(apptIndex) ){
-				return 0;
+				return (int)AppStatusType.Unknown;
 			}
 			return this.mDayCal.get_AppointData(apptIndex);
 		}
