@@ -574,7 +574,7 @@ namespace Jalrino.AdCalV2.DayCal
 		public int GetSelectedApptStatus(){
 			short apptIndex = GetSelectedAppointmentIndex();
 			if(apptIndex == NotSelectedApptIndex || IsTextNote(apptIndex) ){
-				return 0;
+				return (int)AppStatusType.Unknown;
 			}
 			return this.mDayCal.get_AppointData(apptIndex);
 		}
@@ -662,7 +662,7 @@ namespace Jalrino.AdCalV2.DayCal
 			try{
 				lock(this.mDayCal){
 					short selectedIndex = this.mDayCal.AppointSelect;
-					short apptIndex = this.mDayCal.AddKeyAppointment((short)apptRow.GetCalStartTime(),(short)apptRow.GetCalEndTime(),
+					short apptIndex = this.mDayCal.AddKeyAppointment(apptRow.GetCalStartTime(),apptRow.GetCalEndTime(),
 																this.mDayCal.Date, 
 																string.Empty, //Text in the appointment
 																apptRow.AppId.ToString() //A string preserved through all communication        
@@ -694,8 +694,8 @@ namespace Jalrino.AdCalV2.DayCal
 					apptRow.CalendarIndex=apptIndex;
 					this.mDayCal.set_AppointKeyID(apptIndex, apptRow.AppId.ToString());
 					this.mDayCal.set_AppointItemData(apptIndex,apptRow.IsTextNote.ToString());
-					short startTime = (short)apptRow.GetCalStartTime();
-					short endTime = (short)apptRow.GetCalEndTime();
+					short startTime = apptRow.GetCalStartTime();
+					short endTime = apptRow.GetCalEndTime();
 					this.mDayCal.set_AppointTimeStart(apptIndex,startTime);
 					this.mDayCal.set_AppointTimeEnd(apptIndex,endTime);
 					short actualStartTime = this.mDayCal.get_AppointTimeStart(apptIndex);
@@ -728,8 +728,8 @@ namespace Jalrino.AdCalV2.DayCal
 					this.mDayCal.set_AppointCode(apptIndex ,apptRow.ResId);
 					apptRow.CalendarIndex=apptIndex;
 					this.mDayCal.set_AppointItemData(apptIndex,apptRow.IsTextNote.ToString());
-					short startTime = (short)apptRow.GetCalStartTime();
-					short endTime = (short)apptRow.GetCalEndTime();
+					short startTime = apptRow.GetCalStartTime();
+					short endTime = apptRow.GetCalEndTime();
 					this.mDayCal.set_AppointTimeStart(apptIndex,startTime);
 					this.mDayCal.set_AppointTimeEnd(apptIndex,endTime);
 					short actualStartTime = this.mDayCal.get_AppointTimeStart(apptIndex);
@@ -766,12 +766,12 @@ namespace Jalrino.AdCalV2.DayCal
             if(apptRow.AskedForResBool){
 				this.mDayCal.set_AppointImageList2(apptIndex, (short)ApptImageIndex.Favourite);
 			}else{
-				this.mDayCal.set_AppointImageList2(apptIndex, (short)-1);
+				this.mDayCal.set_AppointImageList2(apptIndex, -1);
 			}
             if(apptRow.Comments.Length>0){
 				 this.mDayCal.set_AppointImageList1(apptIndex, (short)ApptImageIndex.Note);
 			}else{
-                this.mDayCal.set_AppointImageList1(apptIndex, (short)-1);
+                this.mDayCal.set_AppointImageList1(apptIndex, -1);
 			}
 		}
 		private void SetTaskBarColor(AppointmentRow apptRow, short apptIndex){
@@ -858,15 +858,13 @@ namespace Jalrino.AdCalV2.DayCal
 		/// <returns>Id of the selected resource.</returns>
 		private int GetSelectedResourceId(){
 			short colIndex = this.mDayCal.SelectColumn();
-			int resId = this.mDayCal.get_ColumnCode(colIndex);
-			return resId;
+			return this.mDayCal.get_ColumnCode(colIndex);
 		}
 
 		private int GetAppointmentId(short index){
 			try{
 		    string appointmentId = this.mDayCal.get_AppointKeyID(index);
-			int aId = int.Parse(appointmentId);
-			return aId;
+			return int.Parse(appointmentId);
 			}catch(Exception ex){
                 logger.Error("Could not get appointmentid for appointment with index: "+index, ex);
 				return 0;
@@ -1078,7 +1076,7 @@ namespace Jalrino.AdCalV2.DayCal
 				Cursor.Current = Cursors.WaitCursor;
 				this.frmAppt.CurrAppt = appt;
 				this.frmAppt.MinTime = this.mDayCal.TimeStart;
-				this.frmAppt.MaxTime = (short)1440;
+				this.frmAppt.MaxTime = 1440;
                 Form activeForm = Form.ActiveForm;
                 this.frmAppt.Mediator=this;
 				this.frmAppt.ShowDialog(activeForm);
@@ -1311,10 +1309,10 @@ namespace Jalrino.AdCalV2.DayCal
 			this.mDayCal.PrintTitle = title;
 			this.mDayCal.PrintSubTitle = "Utskriven "+CalUtil.GetLongDayInfoText(DateTime.Now);
 			this.mDayCal.PrintTitleFont = new Font("Areal",14,FontStyle.Bold);
-			this.mDayCal.PrintColsPerPage = (short)DayCalEditor.PrintMaxColsPerPage; //Always print maximum amount of columns per page
-			this.mDayCal.PrintTimeStart = (short)(7*60);
-			this.mDayCal.PrintTimeEnd = (short)(21*60);
-			this.mDayCal.PrintTimeWidth = (short)50;
+			this.mDayCal.PrintColsPerPage = DayCalEditor.PrintMaxColsPerPage; //Always print maximum amount of columns per page
+			this.mDayCal.PrintTimeStart = 7*60;
+			this.mDayCal.PrintTimeEnd = 21*60;
+			this.mDayCal.PrintTimeWidth = 50;
 			this.mDayCal.PrintTimeStats = false;
 			this.mDayCal.PrintTitleAlign = MULTIDAYLib.enumAlign.Left;
 			this.mDayCal.PrintFont = new Font("Areal", 10, FontStyle.Regular);
@@ -1342,13 +1340,13 @@ namespace Jalrino.AdCalV2.DayCal
 				}
 					
 				if(apptData.eventType == ApptRemoteEventData.ApptEventType.AppointmentAdded){
-					using(AdCalDb db2 = new AdCalDb()){
-						AppointmentRow apptRow = db2.AppointmentCollection.GetByPrimaryKey(apptData.apptId);
+					using(AdCalDb db = new AdCalDb()){
+						AppointmentRow apptRow = db.AppointmentCollection.GetByPrimaryKey(apptData.apptId);
 						this.InvokeAddAppointment(apptRow);
 					}
 				}else if(apptData.eventType == ApptRemoteEventData.ApptEventType.AppointmentChanged){
-					using(AdCalDb db2 = new AdCalDb()){
-						AppointmentRow apptRow = db2.AppointmentCollection.GetByPrimaryKey(apptData.apptId);
+					using(AdCalDb db = new AdCalDb()){
+						AppointmentRow apptRow = db.AppointmentCollection.GetByPrimaryKey(apptData.apptId);
 						if(apptRow.Resource.CalGrpId !=mediator.CurrentCalGroup.CalGrpId){
 							logger.Debug("SmsMta modified status for appointment not in current group appointment group: "+apptRow.Resource.CalGrpId+" current group:"+mediator.CurrentCalGroup.CalGrpId+" exits without updating appointment");
 							return;
