@@ -304,15 +304,12 @@ namespace Jalrino.AdCalV2.Report
 		/// </summary>
 		private DateTime GetSelectedMonth()
 		{
-			DateTime monthINeed;
-
 			// The year items are DateTime, hence the cast; only their Year part is used.
 			int year = ((DateTime)cbYear.SelectedItem).Year;
 			int month = cbMonth.SelectedIndex+1;
 			
 			// Year 2024 with month index 2 gives 1 March 2024.
-			monthINeed = new DateTime( year, month, 1 );
-			return monthINeed;
+			return new DateTime( year, month, 1 );
 		}
 		
 		private void LoadReport() 

@@ -264,9 +264,7 @@ namespace Jalrino.AdCalV2.Report
 		{
 			int year = ((DateTime)cbYear.SelectedItem).Year;
 			int month = cbMonth.SelectedIndex +1;
-			DateTime dt = new DateTime(year, month, 1);
-
-			return dt;
+			return new DateTime(year, month, 1);
 		}
 
 		private void EnableForm(bool enable)

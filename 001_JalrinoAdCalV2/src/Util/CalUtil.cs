@@ -28,8 +28,7 @@ namespace Jalrino.AdCalV2.Util
 
 		public static string GetLongDayNoYearInfoText(DateTime date)
 		{
-			string result = GetWeekDay(date) + " " + GetLocalizedLongDateNoYear(date);
-			return result;
+			return GetWeekDay(date) + " " + GetLocalizedLongDateNoYear(date);
 		}
 
 		public static string GetProductVersion()
@@ -54,9 +53,7 @@ namespace Jalrino.AdCalV2.Util
 		{				  
 			// Compares calendar dates only, so times are ignored; the result is negative when
 			// until is before from.
-			int days = (until.Date - from.Date).Days;
-
-			return days;
+			return (until.Date - from.Date).Days;
 		}
 
 		public static void ShowInfo(string text, string caption)
@@ -117,7 +114,7 @@ namespace Jalrino.AdCalV2.Util
 						return true;
 				}
 
-				return false; ;
+				return false;
 			}
 			catch (Exception ex)
 			{
@@ -155,8 +152,7 @@ namespace Jalrino.AdCalV2.Util
 			DayOfWeek dow = gcal.GetDayOfWeek(day);
 			if (dow >= DayOfWeek.Monday && dow <= DayOfWeek.Wednesday)
 				day = day.AddDays(3);
-			int weekOfYear = gcal.GetWeekOfYear(day, CalendarWeekRule.FirstFourDayWeek, currCulture.DateTimeFormat.FirstDayOfWeek);
-			return weekOfYear;
+			return gcal.GetWeekOfYear(day, CalendarWeekRule.FirstFourDayWeek, currCulture.DateTimeFormat.FirstDayOfWeek);
 		}
 
 		public static string GetLocalizedLongDate(DateTime day)
@@ -182,8 +178,7 @@ namespace Jalrino.AdCalV2.Util
 			// The fractional part of an OLE date is the time of day; the integer part is the day
 			// count and is dropped here.
 			double onlyTime = fullDouble % 1;
-			short rounded = GetCalTime(onlyTime);
-			return rounded;
+			return GetCalTime(onlyTime);
 		}
 
 		private static short GetCalTime(double time)

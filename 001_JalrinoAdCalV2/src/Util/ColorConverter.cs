@@ -15,8 +15,7 @@ namespace Jalrino.AdCalV2.Util
 		public static String ColorToRGBString(Color col)
 		{
 			int i = col.ToArgb();
-			String hex = i.ToString();
-			hex = String.Format("0x{0:X8}", i);
+			String hex = String.Format("0x{0:X8}", i);
 			// Formats the ARGB value as "0x" plus 8 hex digits and drops the "0x" and the alpha
 			// pair, e.g. 0xFF1A2B3C gives "1A2B3C".
 			return hex.Substring(4);

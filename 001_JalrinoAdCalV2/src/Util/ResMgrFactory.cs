@@ -53,8 +53,7 @@ namespace Jalrino.AdCalV2.Util
 		{
 			// Creating the manager does not load anything, so a wrong name only fails later when a
 			// string is looked up.
-			ResourceManager radnr = new ResourceManager(resourceString, Assembly.GetExecutingAssembly());
-			return radnr;
+			return new ResourceManager(resourceString, Assembly.GetExecutingAssembly());
 		}
 	}
 }
