@@ -73,7 +73,7 @@ namespace Jalrino.AdCalV2.MainGui
 			
 			// One column or fewer means the info note, or nothing, is showing. The six result
 			// columns are rebuilt only then, so they stay in place while results stay in range.
-			if(((ListView)lvCollection).Columns.Count <= 1) {
+			if(lvCollection.Columns.Count <= 1) {
                 lvCollection.ClearColumns();
                 lvCollection.AddColumn(searchColStartTime);
                 lvCollection.AddColumn(searchColResource);
@@ -97,7 +97,7 @@ namespace Jalrino.AdCalV2.MainGui
             item.SubItems.Add(apptRow.BookedCustomer.HomePhone);
             item.SubItems.Add(apptRow.Treatment.Description);
             
-            ((ListView)lvCollection).Items.Add(item);
+            lvCollection.Items.Add(item);
             if(selectRow) {
                 item.Selected = true;
                 item.Focused = true;

@@ -381,16 +381,16 @@ namespace Jalrino.AdCalV2.MainGui {
 			toolBar.SuspendLayout();
 
 			// Buttons
-			newApptBtn   = new CommandBarButton(imageList1.Images[NewApptBtnIconIndex], toolBtnNewAppt, (EventHandler)null, Keys.None);
-			newNoteBtn   = new CommandBarButton(imageList1.Images[NewNoteBtnIconIndex], toolBtnNewNote, (EventHandler)null, Keys.None);
-			openBtn      = new CommandBarButton(imageList1.Images[OpenBtnIconIndex], toolBtnOpen, (EventHandler)null, Keys.None);
-			openCustBtn  = new CommandBarButton(imageList1.Images[OpenCustBtnIconIndex], toolBtnShowCust, (EventHandler)null, Keys.None);
-			openResBtn   = new CommandBarButton(imageList1.Images[OpenResBtnIconIndex], toolBtnShowRes, (EventHandler)null, Keys.None);
-			deleteBtn    = new CommandBarButton(imageList1.Images[DeleteBtnIconIndex], toolBtnDelete, (EventHandler)null, Keys.None);
-			printBtn     = new CommandBarButton(imageList1.Images[PrintBtnIconIndex], toolBtnPrint, (EventHandler)null, Keys.None);
+			newApptBtn   = new CommandBarButton(imageList1.Images[NewApptBtnIconIndex], toolBtnNewAppt, null, Keys.None);
+			newNoteBtn   = new CommandBarButton(imageList1.Images[NewNoteBtnIconIndex], toolBtnNewNote, null, Keys.None);
+			openBtn      = new CommandBarButton(imageList1.Images[OpenBtnIconIndex], toolBtnOpen, null, Keys.None);
+			openCustBtn  = new CommandBarButton(imageList1.Images[OpenCustBtnIconIndex], toolBtnShowCust, null, Keys.None);
+			openResBtn   = new CommandBarButton(imageList1.Images[OpenResBtnIconIndex], toolBtnShowRes, null, Keys.None);
+			deleteBtn    = new CommandBarButton(imageList1.Images[DeleteBtnIconIndex], toolBtnDelete, null, Keys.None);
+			printBtn     = new CommandBarButton(imageList1.Images[PrintBtnIconIndex], toolBtnPrint, null, Keys.None);
 			//Search button and field
-			searchBtn     = new CommandBarButton(imageList1.Images[SearchApptBtnIconIndex], toolBtnApptSearch, (EventHandler)null, Keys.None);
-			clearSearchBtn = new CommandBarButton(imageList1.Images[ClearSearchApptBtnIconIndex], toolBtnClearSearch, (EventHandler)null, Keys.None);
+			searchBtn     = new CommandBarButton(imageList1.Images[SearchApptBtnIconIndex], toolBtnApptSearch, null, Keys.None);
+			clearSearchBtn = new CommandBarButton(imageList1.Images[ClearSearchApptBtnIconIndex], toolBtnClearSearch, null, Keys.None);
            
 			// Appending item button;
 			toolBar.Items.Add(newApptBtn);

@@ -224,7 +224,7 @@ namespace Jalrino.AdCalV2.Report
 			XmlDocument doc = CreateDocument(totalMessage, month, year);
 			foreach(ReportEntry entry in entries) 
 			{
-				entry.Percent = (float)entry.SmsCount / (float)(totalMessage);
+				entry.Percent = (float)entry.SmsCount / totalMessage;
 				AddEntry(entry, doc.DocumentElement, doc);
 			}
 			return doc;
