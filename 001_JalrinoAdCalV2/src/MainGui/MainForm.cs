@@ -45,7 +45,7 @@ namespace Jalrino.AdCalV2.MainGui {
 		private static string CouldNotStartCalendarMsg = ResUtil.GetResourceString("CouldNotStartCalendarMsg", ResMgrFactory.GetResMgr(ResMgrFactory.MainGui));
 		private static string CouldNotStartCalendarMsgCaption = ResUtil.GetResourceString("CouldNotStartCalendarMsgCaption", ResMgrFactory.GetResMgr(ResMgrFactory.MainGui));
 		private static string LicenseValidationFailedMsg = ResUtil.GetResourceString("LicenseValidationFailedMsg", ResMgrFactory.GetResMgr(ResMgrFactory.MainGui));
-		private static string _appGuid = "AdCal.exe";
+		private static string _appMutexName = "AdCal.exe";
 
 		private const int paddingSize = 2;
 
@@ -925,7 +925,7 @@ namespace Jalrino.AdCalV2.MainGui {
 		static void Main() {
 			try {
 				// Establish only one instance of Calendar
-				using (Mutex mtx = new Mutex(false, _appGuid)) {
+				using (Mutex mtx = new Mutex(false, _appMutexName)) {
 					// WaitOne with a zero timeout returns at once. If another process already owns
 					// the named mutex, this instance leaves without showing anything. The mutex
 					// stays owned for the whole using block, which covers the entire run of the
