@@ -1721,9 +1721,9 @@ namespace Jalrino.AdCalV2.MainGui {
 
         #region Appointment search
             private void SetSearchButtonState() {
-            bool button = !SearchFieldIsEmpty();
-            this.searchBtn.IsEnabled = button;
-            this.clearSearchBtn.IsEnabled = button;
+            bool hasSearchText = !SearchFieldIsEmpty();
+            this.searchBtn.IsEnabled = hasSearchText;
+            this.clearSearchBtn.IsEnabled = hasSearchText;
         }
 
 		private void searchBtn_Click(object sender, EventArgs e) {
