@@ -45,7 +45,7 @@ namespace Jalrino.AdCalV2.MainGui {
 		private static string CouldNotStartCalendarMsg = ResUtil.GetResourceString("CouldNotStartCalendarMsg", ResMgrFactory.GetResMgr(ResMgrFactory.MainGui));
 		private static string CouldNotStartCalendarMsgCaption = ResUtil.GetResourceString("CouldNotStartCalendarMsgCaption", ResMgrFactory.GetResMgr(ResMgrFactory.MainGui));
 		private static string LicenseValidationFailedMsg = ResUtil.GetResourceString("LicenseValidationFailedMsg", ResMgrFactory.GetResMgr(ResMgrFactory.MainGui));
-		private static string _appGuid = "AdCal.exe";
+		private static string _appMutexName = "AdCal.exe";
 
 		private const int paddingSize = 2;
 
@@ -381,16 +381,16 @@ namespace Jalrino.AdCalV2.MainGui {
 			toolBar.SuspendLayout();
 
 			// Buttons
-			newApptBtn   = new CommandBarButton(imageList1.Images[NewApptBtnIconIndex], toolBtnNewAppt, (EventHandler)null, Keys.None);
-			newNoteBtn   = new CommandBarButton(imageList1.Images[NewNoteBtnIconIndex], toolBtnNewNote, (EventHandler)null, Keys.None);
-			openBtn      = new CommandBarButton(imageList1.Images[OpenBtnIconIndex], toolBtnOpen, (EventHandler)null, Keys.None);
-			openCustBtn  = new CommandBarButton(imageList1.Images[OpenCustBtnIconIndex], toolBtnShowCust, (EventHandler)null, Keys.None);
-			openResBtn   = new CommandBarButton(imageList1.Images[OpenResBtnIconIndex], toolBtnShowRes, (EventHandler)null, Keys.None);
-			deleteBtn    = new CommandBarButton(imageList1.Images[DeleteBtnIconIndex], toolBtnDelete, (EventHandler)null, Keys.None);
-			printBtn     = new CommandBarButton(imageList1.Images[PrintBtnIconIndex], toolBtnPrint, (EventHandler)null, Keys.None);
+			newApptBtn   = new CommandBarButton(imageList1.Images[NewApptBtnIconIndex], toolBtnNewAppt, null, Keys.None);
+			newNoteBtn   = new CommandBarButton(imageList1.Images[NewNoteBtnIconIndex], toolBtnNewNote, null, Keys.None);
+			openBtn      = new CommandBarButton(imageList1.Images[OpenBtnIconIndex], toolBtnOpen, null, Keys.None);
+			openCustBtn  = new CommandBarButton(imageList1.Images[OpenCustBtnIconIndex], toolBtnShowCust, null, Keys.None);
+			openResBtn   = new CommandBarButton(imageList1.Images[OpenResBtnIconIndex], toolBtnShowRes, null, Keys.None);
+			deleteBtn    = new CommandBarButton(imageList1.Images[DeleteBtnIconIndex], toolBtnDelete, null, Keys.None);
+			printBtn     = new CommandBarButton(imageList1.Images[PrintBtnIconIndex], toolBtnPrint, null, Keys.None);
 			//Search button and field
-			searchBtn     = new CommandBarButton(imageList1.Images[SearchApptBtnIconIndex], toolBtnApptSearch, (EventHandler)null, Keys.None);
-			clearSearchBtn = new CommandBarButton(imageList1.Images[ClearSearchApptBtnIconIndex], toolBtnClearSearch, (EventHandler)null, Keys.None);
+			searchBtn     = new CommandBarButton(imageList1.Images[SearchApptBtnIconIndex], toolBtnApptSearch, null, Keys.None);
+			clearSearchBtn = new CommandBarButton(imageList1.Images[ClearSearchApptBtnIconIndex], toolBtnClearSearch, null, Keys.None);
            
 			// Appending item button;
 			toolBar.Items.Add(newApptBtn);
@@ -925,7 +925,7 @@ namespace Jalrino.AdCalV2.MainGui {
 		static void Main() {
 			try {
 				// Establish only one instance of Calendar
-				using (Mutex mtx = new Mutex(false, _appGuid)) {
+				using (Mutex mtx = new Mutex(false, _appMutexName)) {
 					// WaitOne with a zero timeout returns at once. If another process already owns
 					// the named mutex, this instance leaves without showing anything. The mutex
 					// stays owned for the whole using block, which covers the entire run of the
@@ -1721,9 +1721,9 @@ namespace Jalrino.AdCalV2.MainGui {
 
         #region Appointment search
             private void SetSearchButtonState() {
-            bool button = !SearchFieldIsEmpty();
-            this.searchBtn.IsEnabled = button;
-            this.clearSearchBtn.IsEnabled = button;
+            bool hasSearchText = !SearchFieldIsEmpty();
+            this.searchBtn.IsEnabled = hasSearchText;
+            this.clearSearchBtn.IsEnabled = hasSearchText;
         }
 
 		private void searchBtn_Click(object sender, EventArgs e) {

@@ -224,7 +224,7 @@ namespace Jalrino.AdCalV2.Report
 			XmlDocument doc = CreateDocument(totalMessage, month, year);
 			foreach(ReportEntry entry in entries) 
 			{
-				entry.Percent = (float)entry.SmsCount / (float)(totalMessage);
+				entry.Percent = (float)entry.SmsCount / totalMessage;
 				AddEntry(entry, doc.DocumentElement, doc);
 			}
 			return doc;
@@ -264,9 +264,7 @@ namespace Jalrino.AdCalV2.Report
 		{
 			int year = ((DateTime)cbYear.SelectedItem).Year;
 			int month = cbMonth.SelectedIndex +1;
-			DateTime dt = new DateTime(year, month, 1);
-
-			return dt;
+			return new DateTime(year, month, 1);
 		}
 
 		private void EnableForm(bool enable)
