@@ -307,8 +307,7 @@ namespace Jalrino.AdCalV2.Db
         /// </summary>
         private short ConvertToCalTime(DateTime date)
         {
-            double num = date.ToOADate();
-            return GetCalTime(num % 1.0);
+            return GetCalTime(date.ToOADate() % 1.0);
         }
 
         public short GetCalStartTime()

@@ -77,8 +77,7 @@ namespace Jalrino.AdCalV2.Db {
 	
 			adapter.Fill(dataSet);
 
-			DataTable table = dataSet.Tables["Table"];
-			return table;
+			return dataSet.Tables["Table"];
 		}
 
 		public DataTable GetAsDataTable(string columnSql, string whereSql, string orderBySql)

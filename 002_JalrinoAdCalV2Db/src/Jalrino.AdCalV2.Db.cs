@@ -53,9 +53,7 @@ public class SettingsCollection : SettingsCollection_Base
     {        
         string where = "SettingName='" + EscapeLiteral(propertyName) + "'";
 
-        DataTable dataTable = GetAsDataTable(where, null);
-
-        return dataTable;
+        return GetAsDataTable(where, null);
 
     }
 

@@ -58,8 +58,7 @@ namespace Jalrino.AdCalV2.Db
                 strTime = strTime.Insert(replaceInd, ":");
 
                 System.TimeSpan ts = DateTime.Parse(strTime, format).TimeOfDay;
-                DateTime dt = Day.Add(ts);
-                return dt;
+                return Day.Add(ts);
             }
             catch (Exception e)
             {
