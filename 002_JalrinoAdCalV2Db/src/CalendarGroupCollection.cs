@@ -49,21 +49,21 @@ namespace Jalrino.AdCalV2.Db {
 		public CalendarGroupRow[] GetAllWithDefault(string defaultText, string noneAvailableText){
 			// Id zero marks the leading choice as no real group, e.g. three groups give four rows
 			// with this one at index 0.
-			CalendarGroupRow noneMat = new CalendarGroupRow();
-			noneMat.CalGrpId = 0;
+			CalendarGroupRow noneGrp = new CalendarGroupRow();
+			noneGrp.CalGrpId = 0;
 
 			CalendarGroupRow[] inner = GetAsArray("","Description ASC");
 
 			if ( inner.Length > 0 ){
-				noneMat.Description = defaultText;
+				noneGrp.Description = defaultText;
 			}else{
-				noneMat.Description = noneAvailableText;
+				noneGrp.Description = noneAvailableText;
 			}	// end if
 
 			CalendarGroupRow[] rows = new CalendarGroupRow[ inner.Length+1 ];
 			System.Array.Copy(inner,0,rows,1,inner.Length);
 
-			rows.SetValue(noneMat,0);
+			rows.SetValue(noneGrp,0);
 			return rows;
 		}	// end function 
 		

@@ -262,19 +262,19 @@ namespace Jalrino.AdCalV2.Db
         public WorkScheduleRow[] GetResourcesDaySchedule(ResourceRow[] resRows, DateTime day)
         {
             StringBuilder resIdList = new StringBuilder();
-            bool datasource = false;
+            bool resFound = false;
             string seperator = "";
 
             foreach (ResourceRow res in resRows)
             {
                 resIdList.Append(seperator + res.ResId);
                 seperator = ",";
-                datasource = true;
+                resFound = true;
             }
 
             string daysql = Util.GetDateWhereStmt(StartTimeColumnName, day);
 
-            if (datasource)
+            if (resFound)
             {
                 daysql = daysql + " AND ResId in (" + resIdList.ToString() + ")";
                 return GetAsArray(daysql, null);
