@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using VarList = System.Collections.Generic.List<System.Object>;
 using LorroDor;
 using System.Text;
 
