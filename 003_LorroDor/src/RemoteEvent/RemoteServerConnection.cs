@@ -118,20 +118,20 @@ namespace LorroDor.RemoteEvent
 
 		public void BeginRecieve( BufferRecievedHandler brHandler ) 
 		{
-			ReadState ss = new ReadState();
+			ReadState state = new ReadState();
 	
-			ss.buffer = new byte[BUF_SIZE];
-			ss.srvConn = this;
-			ss.EOF = false;
-			ss.offset = 0;
-			ss.packetSize = -1;
-			ss.handler = brHandler;
+			state.buffer = new byte[BUF_SIZE];
+			state.srvConn = this;
+			state.EOF = false;
+			state.offset = 0;
+			state.packetSize = -1;
+			state.handler = brHandler;
 
 			try 
 			{
 				lock(socket)
 				{
-					socket.BeginReceive(ss.buffer, ss.offset, ss.buffer.Length, SocketFlags.None, new AsyncCallback(RecieveDataCallback), ss);
+					socket.BeginReceive(state.buffer, state.offset, state.buffer.Length, SocketFlags.None, new AsyncCallback(RecieveDataCallback), state);
 				}
 			}
 			catch(ObjectDisposedException ode) 
@@ -148,90 +148,90 @@ namespace LorroDor.RemoteEvent
 
 		public static void RecieveDataCallback(IAsyncResult ar) 
 		{
-			ReadState h = (ReadState)ar.AsyncState;
+			ReadState state = (ReadState)ar.AsyncState;
 
 			int recBytes = 0;
 			try 
 			{
-				recBytes = h.srvConn.socket.EndReceive(ar);
+				recBytes = state.srvConn.socket.EndReceive(ar);
 			}
 			catch(ObjectDisposedException ode) 
 			{
 				logger.Info("Socket closed", ode);
-				h.srvConn.Disconnect();
+				state.srvConn.Disconnect();
 				return;
 			}
 			catch(SocketException se) 
 			{
 				logger.Error("SocketException while invoking EndReceive()", se);
-				h.srvConn.Disconnect();
+				state.srvConn.Disconnect();
 				return;
 			}
 			catch(Exception ex) 
 			{
 				logger.Error(ex.Message, ex);
-				h.srvConn.Disconnect();
+				state.srvConn.Disconnect();
 				return;
 			}
 			if(recBytes == 0) 
 			{
-				h.srvConn.Disconnect();
+				state.srvConn.Disconnect();
 				return;
 			}
 
-			if(h.packetSize == -1)
-				h.packetSize = getPacketSize(h.buffer, 0);
+			if(state.packetSize == -1)
+				state.packetSize = getPacketSize(state.buffer, 0);
 
-			h.offset += recBytes;
+			state.offset += recBytes;
 
 			ArrayList pkts = new ArrayList();
 
-			int lastOffset = readPackets(h.buffer, 0, h.offset, pkts);
+			int lastOffset = readPackets(state.buffer, 0, state.offset, pkts);
 
 			if( pkts.Count > 0 ) 
 			{
 				foreach(byte[] b in pkts) 
 				{
 					BufferRecievedEventArgs rce = new BufferRecievedEventArgs(b);
-					h.handler(h.srvConn,rce);
+					state.handler(state.srvConn,rce);
 				}
 
 				if(lastOffset > 0)
 				{
-					moveBytes(h.buffer, lastOffset);
-					h.offset -= lastOffset;
+					moveBytes(state.buffer, lastOffset);
+					state.offset -= lastOffset;
 				} 
 				else 
 				{
-					Array.Clear(h.buffer,0,h.buffer.Length);
-					h.offset = 0;
+					Array.Clear(state.buffer,0,state.buffer.Length);
+					state.offset = 0;
 				}
 
-				h.packetSize = -1;
+				state.packetSize = -1;
 			} 
 			else 
 			{
-				byte[] newBuf = new byte[h.buffer.Length + BUF_SIZE];
-				h.buffer.CopyTo(newBuf,0);
-				h.buffer = newBuf;
+				byte[] newBuf = new byte[state.buffer.Length + BUF_SIZE];
+				state.buffer.CopyTo(newBuf,0);
+				state.buffer = newBuf;
 			}
 
 			try 
 			{
-				lock(h.srvConn.socket)
+				lock(state.srvConn.socket)
 				{
-					h.srvConn.socket.BeginReceive(h.buffer,h.offset, h.buffer.Length - h.offset, SocketFlags.None, new AsyncCallback(RecieveDataCallback), h);
+					state.srvConn.socket.BeginReceive(state.buffer,state.offset, state.buffer.Length - state.offset, SocketFlags.None, new AsyncCallback(RecieveDataCallback), state);
 				}
 			}
 			catch(ObjectDisposedException ode) 
 			{
 				logger.Info("Client socket closed", ode);
-				h.srvConn.Disconnect();
+				state.srvConn.Disconnect();
 			}
 			catch(SocketException se) 
 			{
 				logger.Info("SocketException while invoking BeginRecieve()", se);
-				h.srvConn.Disconnect();
+				state.srvConn.Disconnect();
 			}
 		}
 
