@@ -97,8 +97,7 @@ namespace LorroDor
 
 		public static RegSetting getRegSetting(RegSetting key)
 		{
-			RegSetting set = new RegSetting(key.path, key.key, getString(key), key.verify, key.hive);
-			return set;
+			return new RegSetting(key.path, key.key, getString(key), key.verify, key.hive);
 		}
 		
 		public static void setRegSetting(RegSetting key)

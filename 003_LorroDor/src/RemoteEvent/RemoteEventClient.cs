@@ -153,10 +153,7 @@ namespace LorroDor.RemoteEvent
 
 		public void SendPingPacket()
 		{
-			byte[] buffer;
-
-			byte[] dummy = new byte[5];
-			buffer = dummy;
+			byte[] buffer = new byte[5];
 
 			BitConverter.GetBytes(buffer.Length).CopyTo(buffer,0);
 
@@ -217,9 +214,7 @@ namespace LorroDor.RemoteEvent
 				formatter.Binder = new EventTypeBinder();
 
 				MemoryStream ms = new MemoryStream(buf, 4, buf.Length-4);
-				object o = formatter.Deserialize(ms);
-
-				RemoteEventEventArgs sre = (RemoteEventEventArgs) o;
+				RemoteEventEventArgs sre = (RemoteEventEventArgs) formatter.Deserialize(ms);
 
 				if(remEvHandlers != null)
 					remEvHandlers(this,sre);
