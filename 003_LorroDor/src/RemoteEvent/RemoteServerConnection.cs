@@ -246,7 +246,7 @@ namespace LorroDor.RemoteEvent
 			{
 				if(offset+i >= buf.Length) 
 				{
-					buf[i] = (byte)0;
+					buf[i] = 0;
 				}
 				else
 				{
