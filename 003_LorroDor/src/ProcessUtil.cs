@@ -7,8 +7,8 @@ namespace LorroDor
 		private ProcessUtil() {}
 
 		public static int GetCalendarProcessCount() {
-			Process[] lprcProcesses = Process.GetProcessesByName("AdCal");
-			return lprcProcesses.Length;
+			Process[] processes = Process.GetProcessesByName("AdCal");
+			return processes.Length;
 		}
 	}
 }
