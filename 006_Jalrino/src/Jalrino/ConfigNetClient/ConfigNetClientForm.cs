@@ -260,10 +260,10 @@ namespace Jalrino.ConfigNetClient
 			}
 
 			
-			FileStream pidFile = null;
+			FileStream logStream = null;
 			try 
 			{
-				pidFile = file.Open(System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite);
+				logStream = file.Open(System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite);
 			} 
 			catch (Exception)
 			{
@@ -272,8 +272,8 @@ namespace Jalrino.ConfigNetClient
 			}
 			finally
 			{
-				if (pidFile != null)
-					pidFile.Close();			
+				if (logStream != null)
+					logStream.Close();			
 			}
 		
 
