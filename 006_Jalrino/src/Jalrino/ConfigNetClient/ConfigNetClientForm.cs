@@ -281,17 +281,17 @@ namespace Jalrino.ConfigNetClient
 			string level = Settings.getString(CalendarSettings.APP_LOG_TRESHOLD);
 			bool logToDebug = Settings.getBool(CalendarSettings.APP_LOG_TO_DEBUG);
 
-			PatternLayout fileLayout_ = new PatternLayout ("%d [%t] %-5p %c [%x] <%X{auth}> - %m%n");
+			PatternLayout layout = new PatternLayout ("%d [%t] %-5p %c [%x] <%X{auth}> - %m%n");
 			
 			if (logToDebug)
 			{
-				ConsoleAppender consAppender = new ConsoleAppender (fileLayout_);
+				ConsoleAppender consAppender = new ConsoleAppender (layout);
 				consAppender.Threshold = log4net.Core.Level.Debug;
 				BasicConfigurator.Configure (consAppender);
 			}
 
 			RollingFileAppender rollingFileAppender = new RollingFileAppender();
-			rollingFileAppender.Layout = fileLayout_;
+			rollingFileAppender.Layout = layout;
 			rollingFileAppender.File = logFile;
 			rollingFileAppender.RollingStyle = RollingFileAppender.RollingMode.Composite;
 			rollingFileAppender.Threshold = LogManager.GetRepository().LevelMap[level];
