@@ -1,5 +1,3 @@
-using System;
-
 internal class _XceedVersionInfo
 {
   /// <summary>
