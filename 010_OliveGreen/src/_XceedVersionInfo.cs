@@ -5,8 +5,4 @@ internal class _XceedVersionInfo
   /// </summary>
   public const string BaseVersion = "2.0";
   public const string Version = "2.0.102.0";
-
-  public _XceedVersionInfo()
-  {
-  }
 }
