@@ -1,7 +1,6 @@
 namespace MULTIDAYLib {
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
-    using System.Runtime.InteropServices.ComTypes;
     
     
     /// <summary>
