@@ -1,6 +1,5 @@
 namespace YEARLib
 {
-    using System;
     using System.Runtime.InteropServices;
 
     /// <summary>
