@@ -29,7 +29,7 @@ namespace YEARLib
 			// FindConnectionPoint needs that ID to find the matching event source.
 			Guid guid = new Guid(new byte[] { 229, 40, 0x20, 0x8d, 0x38, 0x5f, 0xd5, 0x11, 0xa8, 0x5e, 0, 0x80, 200, 0xdf, 200, 0x81 });
 			m_ConnectionPointContainer.FindConnectionPoint(ref guid, out pCP);
-            this.m_ConnectionPoint = (UCOMIConnectionPoint) pCP;
+            this.m_ConnectionPoint = pCP;
             this.m_aEventSinkHelpers = new ArrayList();
         }
 
