@@ -5,11 +5,10 @@ namespace YEARLib {
 
     /// <summary>
     /// Dispatch-only interface: every call goes through IDispatch by DispId, so the DispId values,
-    /// not member order or names, must match the control's type library. Flags 4112 mark it hidden
-    /// and dispatchable.
+    /// not member order or names, must match the control's type library.
     /// </summary>
     [ComImport()]
-    [TypeLibType(((short)(4112)))]
+    [TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDispatchable)]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [Guid("8D2028E4-5F38-11D5-A85E-0080C8DFC881")]
     public interface _DYear {
@@ -136,18 +135,18 @@ namespace YEARLib {
         void set_DayTextColor(short nMonth, short nDay, [ComAliasName("stdole.OLE_COLOR")] uint p2);
 
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall), SpecialName]
-        [DispId(59), TypeLibFunc(((short)(0x40)))]
+        [DispId(59), TypeLibFunc(TypeLibFuncFlags.FHidden)]
         [return: ComAliasName("stdole.OLE_COLOR")]
         uint get_DayColor(short nMonth, short nDay);
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall), SpecialName]
-        [DispId(59), TypeLibFunc(((short)(0x40)))]
+        [DispId(59), TypeLibFunc(TypeLibFuncFlags.FHidden)]
         void set_DayColor(short nMonth, short nDay, [ComAliasName("stdole.OLE_COLOR")] uint p2);
 
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall), SpecialName]
-        [DispId(60), TypeLibFunc(((short)(0x40)))]
+        [DispId(60), TypeLibFunc(TypeLibFuncFlags.FHidden)]
         short get_DayFont(short nMonth, short nDay);
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall), SpecialName]
-        [DispId(60), TypeLibFunc(((short)(0x40)))]
+        [DispId(60), TypeLibFunc(TypeLibFuncFlags.FHidden)]
         void set_DayFont(short nMonth, short nDay, short p2);
 
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall), SpecialName]
@@ -195,7 +194,7 @@ namespace YEARLib {
     /// </summary>
     [ComImport()]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-    [TypeLibType(((short)(4096)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable)]
     [Guid("8D2028E5-5F38-11D5-A85E-0080C8DFC881")]
     public interface _DYearEvents {
 
@@ -326,12 +325,11 @@ namespace YEARLib {
 
     /// <summary>
     /// Creatable coclass wrapper. Instances are created from this Guid, and method calls are
-    /// forwarded by the runtime to the COM object. TypeLibType 6 sets the can-create and licensed
-    /// flags.
+    /// forwarded by the runtime to the COM object.
     /// </summary>
     [ComImport()]
     [ClassInterface(ClassInterfaceType.None)]
-    [TypeLibType(((short)(6)))]
+    [TypeLibType(TypeLibTypeFlags.FCanCreate | TypeLibTypeFlags.FLicensed)]
     [Guid("8D2028E6-5F38-11D5-A85E-0080C8DFC881")]
     [ComSourceInterfaces("YEARLib._DYearEvents\0\0")]
     public class ctYearClass : _DYear, ctYear, _DYearEvents_Event
@@ -463,18 +461,18 @@ namespace YEARLib {
         public virtual extern void set_DayTextColor(short nMonth, short nDay, [ComAliasName("stdole.OLE_COLOR")] uint p2);
 
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall), SpecialName]
-        [DispId(59), TypeLibFunc(((short)(0x40)))]
+        [DispId(59), TypeLibFunc(TypeLibFuncFlags.FHidden)]
         [return: ComAliasName("stdole.OLE_COLOR")]
         public virtual extern uint get_DayColor(short nMonth, short nDay);
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall), SpecialName]
-        [DispId(59), TypeLibFunc(((short)(0x40)))]
+        [DispId(59), TypeLibFunc(TypeLibFuncFlags.FHidden)]
         public virtual extern void set_DayColor(short nMonth, short nDay, [ComAliasName("stdole.OLE_COLOR")] uint p2);
 
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall), SpecialName]
-        [DispId(60), TypeLibFunc(((short)(0x40)))]
+        [DispId(60), TypeLibFunc(TypeLibFuncFlags.FHidden)]
         public virtual extern short get_DayFont(short nMonth, short nDay);
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall), SpecialName]
-        [DispId(60), TypeLibFunc(((short)(0x40)))]
+        [DispId(60), TypeLibFunc(TypeLibFuncFlags.FHidden)]
         public virtual extern void set_DayFont(short nMonth, short nDay, short p2);
 
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall), SpecialName]
