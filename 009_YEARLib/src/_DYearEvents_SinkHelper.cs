@@ -42,11 +42,11 @@ namespace YEARLib
 			}
 		}
 
-		public void PrePrint(short a, short b)
+		public void PrePrint(short nPaperSize, short nOrientation)
 		{
 			if(m_PrePrintDelegate != null)
 			{
-				m_PrePrintDelegate(a, b);
+				m_PrePrintDelegate(nPaperSize, nOrientation);
 			}
 			else
 			{
@@ -54,11 +54,11 @@ namespace YEARLib
 			}
 		}
 
-		public void DateChange(short a, short b, short c, short d)
+		public void DateChange(short nDOW, short nDay, short nMonth, short nYear)
 		{
 			if(m_DateChangeDelegate != null)
 			{
-				m_DateChangeDelegate(a, b, c, d);
+				m_DateChangeDelegate(nDOW, nDay, nMonth, nYear);
 			}
 			else
 			{
@@ -67,14 +67,14 @@ namespace YEARLib
 		}
 
 		/// <summary>
-		/// The key code is passed by ref, so a handler that changes a is writing back through the
+		/// The key code is passed by ref, so a handler that changes KeyCode is writing back through the
 		/// same reference the caller passed in.
 		/// </summary>
-		public void KeyUp(ref short a, short b)
+		public void KeyUp(ref short KeyCode, short Shift)
 		{
 			if(m_KeyUpDelegate != null)
 			{
-				m_KeyUpDelegate(ref a, b);
+				m_KeyUpDelegate(ref KeyCode, Shift);
 			}
 			else
 			{
@@ -83,13 +83,13 @@ namespace YEARLib
 		}
 
 		/// <summary>
-		/// Same by-ref rule as KeyUp: a value a handler assigns to a reaches the caller.
+		/// Same by-ref rule as KeyUp: a value a handler assigns to KeyAscii reaches the caller.
 		/// </summary>
-		public void KeyPress(ref short a)
+		public void KeyPress(ref short KeyAscii)
 		{
 			if(m_KeyPressDelegate != null)
 			{
-				m_KeyPressDelegate(ref a);
+				m_KeyPressDelegate(ref KeyAscii);
 			}
 			else
 			{
@@ -97,11 +97,11 @@ namespace YEARLib
 			}
 		}
 
-		public void KeyDown(ref short a, short b)
+		public void KeyDown(ref short KeyCode, short Shift)
 		{
 			if(m_KeyDownDelegate != null)
 			{
-				m_KeyDownDelegate(ref a, b);
+				m_KeyDownDelegate(ref KeyCode, Shift);
 			}
 			else
 			{
@@ -109,11 +109,11 @@ namespace YEARLib
 			}
 		}
 
-		public void MouseUp(short a, short b, int c, int d)
+		public void MouseUp(short Button, short Shift, int x, int y)
 		{
 			if(m_MouseUpDelegate != null)
 			{
-				m_MouseUpDelegate(a, b, c, d);
+				m_MouseUpDelegate(Button, Shift, x, y);
 			}
 			else
 			{
@@ -121,11 +121,11 @@ namespace YEARLib
 			}
 		}
 
-		public void MouseMove(short a, short b, int c, int d)
+		public void MouseMove(short Button, short Shift, int x, int y)
 		{
 			if(m_MouseMoveDelegate != null)
 			{
-				m_MouseMoveDelegate(a, b, c, d);
+				m_MouseMoveDelegate(Button, Shift, x, y);
 			}
 			else
 			{
@@ -133,11 +133,11 @@ namespace YEARLib
 			}
 		}
 
-		public void MouseDown(short a, short b, int c, int d)
+		public void MouseDown(short Button, short Shift, int x, int y)
 		{
 			if(m_MouseDownDelegate != null)
 			{
-				m_MouseDownDelegate(a, b, c, d);
+				m_MouseDownDelegate(Button, Shift, x, y);
 			}
 			else
 			{
