@@ -174,9 +174,9 @@ namespace FirebirdInstaller
                 }
 
                 //set sa password
-                int err1 = RunSilent(gsecExePath, GetArguments(user, pass));
+                int exitCode = RunSilent(gsecExePath, GetArguments(user, pass));
 
-                if (err1 > 0)
+                if (exitCode > 0)
                 {
                     string err = "Failed to change Firebird SYSDBA password.";
                     EventLog.WriteEntry(ServiceName, err, EventLogEntryType.Error);
