@@ -76,25 +76,25 @@ namespace Jalrino.RemoteEventServer {
 			// Create the layout
 			PatternLayout layout = new PatternLayout("%d [%t] %-5p %c [%x] <%X{auth}> - %m%n");
 			// Create the appender
-			RollingFileAppender appender1 = new RollingFileAppender();
-			appender1.Layout = layout;
-			appender1.File = logFile;
-			appender1.RollingStyle = RollingFileAppender.RollingMode.Composite;
-			appender1.Threshold = LogManager.GetRepository().LevelMap[treshold];
-			if(appender1.Threshold == null) {
-				appender1.Threshold = log4net.Core.Level.Warn;
+			RollingFileAppender appender = new RollingFileAppender();
+			appender.Layout = layout;
+			appender.File = logFile;
+			appender.RollingStyle = RollingFileAppender.RollingMode.Composite;
+			appender.Threshold = LogManager.GetRepository().LevelMap[treshold];
+			if(appender.Threshold == null) {
+				appender.Threshold = log4net.Core.Level.Warn;
 			}
-			appender1.AppendToFile = true;
-			appender1.MaximumFileSize = "1MB";
-			appender1.MaxSizeRollBackups = 20;
-			appender1.StaticLogFileName = true;
-			appender1.ActivateOptions();
+			appender.AppendToFile = true;
+			appender.MaximumFileSize = "1MB";
+			appender.MaxSizeRollBackups = 20;
+			appender.StaticLogFileName = true;
+			appender.ActivateOptions();
 			// Configure log4net
-			BasicConfigurator.Configure(appender1);
+			BasicConfigurator.Configure(appender);
             
 			logger.Info("");
 			logger.Info("Log initialized");
-			logger.Info("Threshold: " + appender1.Threshold.ToString());
+			logger.Info("Threshold: " + appender.Threshold.ToString());
 			logger.Info("");
 		}
 	}
