@@ -32,11 +32,11 @@ start_cups() {
 
 sysdba_password() { (. /etc/firebird/3.0/SYSDBA.password; echo "$ISC_PASSWORD"); }
 
+# one server only: a server still starting doesn't listen yet, so its process is looked for, not the port
+# (a second one waits for the first and takes its place when that is stopped, so the service never stops)
 start_firebird() {
-  if ! (exec 3<>/dev/tcp/127.0.0.1/3050) 2>/dev/null; then
-    (/usr/sbin/firebird >/dev/null 2>&1 &)
-    for _ in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/3050) 2>/dev/null && break; sleep 0.2; done
-  fi
+  pgrep -x firebird >/dev/null || (/usr/sbin/firebird >/dev/null 2>&1 &)
+  for _ in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/3050) 2>/dev/null && break; sleep 0.2; done
 }
 
 # create_database FILE: a new database from the shipped schema (an old one of that name is dropped)
