@@ -1,14 +1,20 @@
 using System;
 using System.Collections;
+using System.Diagnostics;
 using System.IO;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Jalrino.AdCalV2.Backup;
 using Jalrino.AdCalV2.Db;
 using Jalrino.AdCalV2.Util;
 using Jalrino.RemoteEventServer;
+using log4net.Appender;
+using log4net.Config;
+using log4net.Core;
+using log4net.Repository.Hierarchy;
 using LorroDor;
 using Microsoft.Win32;
 using Xunit;
@@ -26,6 +32,8 @@ namespace AdCal.Tests
 		private readonly int port;
 		private readonly object[] oldRegistration;
 		private readonly string root = Environment.GetEnvironmentVariable("ADCAL_TEST_ROOT") ?? Path.GetTempPath();
+		// what the calendar logs (ServerController's starts and stops among it), shown where a service check fails
+		private readonly MemoryAppender log = new MemoryAppender();
 
 		public ManualBackupTest(RemoteEventServerFixture server)
 		{
@@ -37,7 +45,14 @@ namespace AdCal.Tests
 				oldRegistration = key == null ? null : new object[] { key.GetValue("ImagePath"), key.GetValue("PidFile"), key.GetValue("Port") };
 			Register("RemoteEventService", "mono-service -l:" + lockFile + " -d:" + Path.GetDirectoryName(exe) + " " + Path.GetFileName(exe), lockFile, port);
 			Register("FirebirdServerDefaultInstance", "/usr/sbin/firebird", null, 3050);
-			Assert.True(ServerController.GetInstance().StartRemoteEventService());
+			BasicConfigurator.Configure(log);
+			// a server started here backs up at once, and a stop waits for that backup: let it end first
+			bool running = Listening(port);
+			if (!running)
+				LorroDor.Settings.setValue(CalendarSettings.DB_FB_BACKUP_LAST_RUN, "");
+			Assert.True(ServerController.GetInstance().StartRemoteEventService(), Logged());
+			if (!running)
+				RemoteEventServerFixture.WaitForBackupRecorded();
 		}
 
 		private static void Register(string name, string command, string pidFile, int port)
@@ -54,6 +69,7 @@ namespace AdCal.Tests
 
 		public void Dispose()
 		{
+			((Hierarchy)log4net.LogManager.GetRepository()).Root.RemoveAppender(log);
 			ServerController.GetInstance().StopRemoteEventService();
 			Registry.LocalMachine.DeleteSubKeyTree(Services + "RemoteEventService");
 			if (oldRegistration != null)
@@ -114,6 +130,17 @@ namespace AdCal.Tests
 			f.BeginInvoke((MethodInvoker)delegate { found.PerformClick(); });
 		}
 
+		private string Logged()
+		{
+			StringBuilder text = new StringBuilder();
+			foreach (LoggingEvent e in log.GetEvents())
+			{
+				if (e.Level >= Level.Warn || e.LoggerName.EndsWith("ServerController"))
+					text.Append("\n").Append(e.RenderedMessage).Append(e.ExceptionObject == null ? "" : ": " + e.ExceptionObject.Message);
+			}
+			return text.Append("\nfirebird processes: ").Append(Process.GetProcessesByName("firebird").Length).ToString();
+		}
+
 		private static bool Listening(int port)
 		{
 			try
@@ -155,8 +182,8 @@ namespace AdCal.Tests
 				restored = new ManualBackup(null).ImportBackup();
 			RemoteEventServerFixture.WaitForBackupRecorded();	// by the restarted server
 
+			Assert.True(restored, Logged());
 			Assert.Equal(new string[] { "Restore database", "Database restored" }, captions.ToArray());
-			Assert.True(restored);
 			using (AdCalDb db = new AdCalDb())
 			{
 				Assert.NotNull(db.AppointmentCollection.GetByPrimaryKey(kept.AppId));
@@ -218,7 +245,7 @@ namespace AdCal.Tests
 				Assert.False(new ManualBackup(null).ImportBackup());
 			RemoteEventServerFixture.WaitForBackupRecorded();	// by the restarted server
 			Assert.Equal("Restore database", captions[0]);
-			Assert.True(Listening(port));
+			Assert.True(Listening(port), Logged());
 			string[] safety = Directory.GetFiles(safetyDir, "*.fbk");
 			Array.Sort(safety);
 			new Jalrino.Backup.FirebirdDbBackupImport().ImportFromLocation(safety[safety.Length - 1]);
