@@ -318,11 +318,13 @@ namespace AdCal.Tests
 		{
 			CustomerRow stored = SaveCustomer("Mrg" + DbData.Text(8) + " Old", 0);
 			stored.Email = "kept@example.org";
+			stored.NoSpamBool = stored.NoAdvertisingBool = true;
 			using (AdCalDb db = new AdCalDb())
 			{
 				db.CustomerCollection.Save(stored);
 			}
-			string path = TempFile("Mobile,Name,Adr1\r\n" + stored.MobilePhone + "," + stored.NameProperCase + " New,Storgatan 2\r\n");
+			// the file gives no opt-outs, and a spreadsheet's empty row is no customer
+			string path = TempFile("Mobile,Name,Adr1\r\n" + stored.MobilePhone + "," + stored.NameProperCase + " New,Storgatan 2\r\n, ,\r\n");
 			Assert.Equal(1, Import(path, new ArrayList()));
 			using (AdCalDb db = new AdCalDb())
 			{
@@ -331,6 +333,8 @@ namespace AdCal.Tests
 				Assert.Equal(stored.NameProperCase + " New", read.NameProperCase);
 				Assert.Equal("Storgatan 2", read.HomeAdr1);
 				Assert.Equal("kept@example.org", read.Email);
+				Assert.True(read.NoSpamBool);
+				Assert.True(read.NoAdvertisingBool);
 			}
 		}
 

@@ -43,7 +43,7 @@ namespace Jalrino.AdCalV2.Db
 
 		/// <summary>
 		/// Makes this row the stored customer's: it takes the CustId, and keeps its own values
-		/// except where it has none.
+		/// except where it has none (an opt-out below 0).
 		/// </summary>
 		public void Merge(CustomerRow existing)
 		{
@@ -69,6 +69,14 @@ namespace Jalrino.AdCalV2.Db
 			if (ResIdRef == 0)
 			{
 				ResIdRef = existing.ResIdRef;
+			}
+			if (NoAdvertising < 0)
+			{
+				NoAdvertising = existing.NoAdvertising;
+			}
+			if (NoSpam < 0)
+			{
+				NoSpam = existing.NoSpam;
 			}
 		}
 

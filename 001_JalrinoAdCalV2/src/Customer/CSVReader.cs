@@ -74,6 +74,8 @@ namespace Jalrino.AdCalV2.Customer
 
 		private CustomerRow ReadLine(string line)	{
 			CustomerRow row = new CustomerRow();
+			// -1: no opt-out given in the line (see WriteToDatabase)
+			row.NoAdvertising = row.NoSpam = -1;
 			string[] values = line.Split(new char[] { ',' }, MaxColumns);
 
 			// A line with fewer fields than the header has gets null for the missing columns, and
@@ -254,8 +256,8 @@ namespace Jalrino.AdCalV2.Customer
 				}
 
 				while ((line = reader.ReadLine()) != null) {
-					// An empty line, such as a blank last line, holds no customer.
-					if (line.Length == 0)	{
+					// An empty line, such as a blank last line or a spreadsheet's row of commas, holds no customer.
+					if (line.Replace(",", "").Trim().Length == 0)	{
 						continue;
 					}
 					CustomerRow row = ReadLine(line);
@@ -307,6 +309,9 @@ namespace Jalrino.AdCalV2.Customer
 					// we found a matching record (at least 1)
 					row.Merge(rows[0]);
 				}
+				// a new customer has the opt-outs that the line gives, else none
+				row.NoAdvertising = Math.Max(row.NoAdvertising, (short)0);
+				row.NoSpam = Math.Max(row.NoSpam, (short)0);
 
 				// save the record (either existing import or new)
 				db.CustomerCollection.Save(row);
