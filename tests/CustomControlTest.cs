@@ -39,6 +39,25 @@ namespace AdCal.Tests
 					GridView.Rows[row].Selected = true;
 				}
 			}
+
+			/// <summary>
+			/// Types keys into the open cell editor as the user would: each key is pressed, inserted
+			/// at the caret unless handled, and let go.
+			/// </summary>
+			public void Type(string keys)
+			{
+				TextBox editor = (TextBox)GridView.EditingControl;
+				foreach (char c in keys)
+				{
+					KeyPressEventArgs e = new KeyPressEventArgs(c);
+					Ui.Call(editor, "OnKeyPress", e);
+					if (!e.Handled && editor.TextLength - editor.SelectionLength < editor.MaxLength)
+					{
+						editor.SelectedText = c.ToString();
+					}
+					Ui.Call(editor, "OnKeyUp", new KeyEventArgs(Char.IsDigit(c) ? Keys.D0 + (c - '0') : Keys.Oem1));
+				}
+			}
 		}
 
 		[Fact]
@@ -224,6 +243,26 @@ namespace AdCal.Tests
 			Assert.Equal(new DateTime(2026, 1, 8, 8, 0, 0), days[3].StartTime);
 			Assert.Equal("Trettondedag jul", days[4].HolidayDesc);
 			Assert.False(days[0].IsModified);
+		}
+
+		[Fact]
+		public void ATimeTypedWithItsColonIsTakenAsTheColonTheCellAddsItself()
+		{
+			WorkScheduleRow day = new WorkScheduleRow();
+			day.StartTime = new DateTime(2026, 1, 5, 8, 0, 0);
+			ScheduleGrid grid = new ScheduleGrid();
+			grid.AddTimeColumn("StartTimeAsString", "Start");
+			using (Form form = new Form())
+			{
+				form.Controls.Add(grid);
+				form.Show();
+				grid.SetDataBinding(new WorkScheduleRow[] { day }, "");
+				Cell cell = grid.DataRows[0].Cells["StartTimeAsString"];
+				cell.EnterEdit();
+				grid.Type("16:30");
+				cell.LeaveEdit(true);
+			}
+			Assert.Equal(new DateTime(2026, 1, 5, 16, 30, 0), day.StartTime);
 		}
 	}
 }

@@ -163,7 +163,10 @@ namespace LorroDor.CustomControl
 
 		private void timeEditor_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			if (IsTimeCell(CurrentCell) && !Char.IsControl(e.KeyChar) && !Char.IsDigit(e.KeyChar) && e.KeyChar != ':')
+			TextBox editor = (TextBox)sender;
+			// a typed colon is taken where the text has none yet (after two digits the cell has added it)
+			bool colonTaken = e.KeyChar == ':' && editor.Text.Remove(editor.SelectionStart, editor.SelectionLength).IndexOf(':') < 0;
+			if (IsTimeCell(CurrentCell) && !Char.IsControl(e.KeyChar) && !Char.IsDigit(e.KeyChar) && !colonTaken)
 			{
 				e.Handled = true;
 			}
