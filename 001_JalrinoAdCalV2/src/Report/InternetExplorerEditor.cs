@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
@@ -86,7 +87,7 @@ namespace Jalrino.AdCalV2.Report
 		}
 
 		/// <summary>
-		/// Prints the text of the page, with the table cells at tab stops.
+		/// Prints the text of the page, with the table cells in columns.
 		/// </summary>
 		private void PrintText()
 		{
@@ -104,20 +105,90 @@ namespace Jalrino.AdCalV2.Report
 		private void doc_PrintPage(object sender, PrintPageEventArgs e)
 		{
 			using (Font font = new Font("Arial", 9))
-			using (StringFormat format = new StringFormat())
 			{
-				format.SetTabStops(0, new float[] { 110 });
 				float lineHeight = font.GetHeight(e.Graphics);
+				// Mono draws the text in points, but gives the margins in hundredths of an inch
+				float width = e.MarginBounds.Right * 72 / 100f - e.MarginBounds.Left;
+				float[] columns = ColumnWidths(e.Graphics, font, width);
 				float y = e.MarginBounds.Top;
 				while (printLine < printLines.Length && y + lineHeight <= e.MarginBounds.Bottom)
 				{
-					e.Graphics.DrawString(printLines[printLine], font, Brushes.Black,
-						e.MarginBounds.Left, y, format);
-					y += lineHeight;
+					string[] cells = printLines[printLine].Split('\t');
+					float x = e.MarginBounds.Left;
+					int rowLines = 1;
+					for (int i = 0; i < cells.Length; i++)
+					{
+						// a line outside the tables, such as a heading, has the whole width
+						float column = cells.Length == 1 ? width : columns[i];
+						string[] lines = Wrap(e.Graphics, font, cells[i], column - font.Size);
+						for (int j = 0; j < lines.Length; j++)
+						{
+							e.Graphics.DrawString(lines[j], font, Brushes.Black, x, y + j * lineHeight);
+						}
+						rowLines = Math.Max(rowLines, lines.Length);
+						x += column;
+					}
+					y += rowLines * lineHeight;
 					printLine++;
 				}
 				e.HasMorePages = printLine < printLines.Length;
 			}
+		}
+
+		/// <summary>
+		/// The widths of the table columns (a table row's cells each end in a tab): equal shares of the
+		/// width, at most 110, each widened to its longest word and a gap of the font's size; the last
+		/// column has what is left.
+		/// </summary>
+		private float[] ColumnWidths(Graphics g, Font font, float width)
+		{
+			float[] widths = new float[1];
+			foreach (string line in printLines)
+			{
+				string[] cells = line.Split('\t');
+				if (cells.Length > widths.Length)
+				{
+					Array.Resize(ref widths, cells.Length);
+				}
+				for (int i = 0; cells.Length > 1 && i < cells.Length; i++)
+				{
+					foreach (string word in cells[i].Split(' '))
+					{
+						widths[i] = Math.Max(widths[i], g.MeasureString(word, font).Width + font.Size);
+					}
+				}
+			}
+			int count = widths.Length - 1;
+			float left = width;
+			for (int i = 0; i < count; i++)
+			{
+				widths[i] = i < count - 1 ? Math.Max(widths[i], Math.Min(110, width / count)) : left;
+				left -= widths[i];
+			}
+			return widths;
+		}
+
+		/// <summary>
+		/// The text in lines no wider than width, broken between words (a longer word stays whole).
+		/// </summary>
+		private static string[] Wrap(Graphics g, Font font, string text, float width)
+		{
+			ArrayList lines = new ArrayList();
+			string line = "";
+			foreach (string word in text.Split(' '))
+			{
+				if (line.Length > 0 && g.MeasureString(line + " " + word, font).Width > width)
+				{
+					lines.Add(line);
+					line = word;
+				}
+				else
+				{
+					line = line.Length > 0 ? line + " " + word : word;
+				}
+			}
+			lines.Add(line);
+			return (string[])lines.ToArray(typeof(string));
 		}
 	}
 }
