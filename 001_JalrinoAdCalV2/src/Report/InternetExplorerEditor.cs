@@ -19,6 +19,7 @@ namespace Jalrino.AdCalV2.Report
 		private string url;
 		private string[] printLines;
 		private int printLine;
+		private float[] printColumns;
 
 		public InternetExplorerEditor()
 		{
@@ -93,6 +94,7 @@ namespace Jalrino.AdCalV2.Report
 		{
 			printLines = PageLines();
 			printLine = 0;
+			printColumns = null;
 
 			using (PrintDocument doc = new PrintDocument())
 			{
@@ -109,7 +111,11 @@ namespace Jalrino.AdCalV2.Report
 				float lineHeight = font.GetHeight(e.Graphics);
 				// Mono draws the text in points, but gives the margins in hundredths of an inch
 				float width = e.MarginBounds.Right * 72 / 100f - e.MarginBounds.Left;
-				float[] columns = ColumnWidths(e.Graphics, font, width);
+				if (printColumns == null)
+				{
+					// the same on every page
+					printColumns = ColumnWidths(e.Graphics, font, width);
+				}
 				float y = e.MarginBounds.Top;
 				while (printLine < printLines.Length && y + lineHeight <= e.MarginBounds.Bottom)
 				{
@@ -119,7 +125,7 @@ namespace Jalrino.AdCalV2.Report
 					for (int i = 0; i < cells.Length; i++)
 					{
 						// a line outside the tables, such as a heading, has the whole width
-						float column = cells.Length == 1 ? width : columns[i];
+						float column = cells.Length == 1 ? width : printColumns[i];
 						string[] lines = Wrap(e.Graphics, font, cells[i], column - font.Size);
 						for (int j = 0; j < lines.Length; j++)
 						{
