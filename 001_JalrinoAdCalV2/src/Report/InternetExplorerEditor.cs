@@ -109,7 +109,7 @@ namespace Jalrino.AdCalV2.Report
 			using (Font font = new Font("Arial", 9))
 			{
 				float lineHeight = font.GetHeight(e.Graphics);
-				// Mono draws the text in points, but gives the margins in hundredths of an inch
+				// Mono draws the text in points, but gives the margins (here and below) in hundredths of an inch
 				float width = e.MarginBounds.Right * 72 / 100f - e.MarginBounds.Left;
 				if (printColumns == null)
 				{
@@ -117,22 +117,31 @@ namespace Jalrino.AdCalV2.Report
 					printColumns = ColumnWidths(e.Graphics, font, width);
 				}
 				float y = e.MarginBounds.Top;
-				while (printLine < printLines.Length && y + lineHeight <= e.MarginBounds.Bottom)
+				while (printLine < printLines.Length)
 				{
 					string[] cells = printLines[printLine].Split('\t');
-					float x = e.MarginBounds.Left;
+					// a line outside the tables, such as a heading, has the whole width
+					float[] columns = cells.Length == 1 ? new float[] { width } : printColumns;
+					string[][] lines = new string[cells.Length][];
 					int rowLines = 1;
 					for (int i = 0; i < cells.Length; i++)
 					{
-						// a line outside the tables, such as a heading, has the whole width
-						float column = cells.Length == 1 ? width : printColumns[i];
-						string[] lines = Wrap(e.Graphics, font, cells[i], column - font.Size);
-						for (int j = 0; j < lines.Length; j++)
+						lines[i] = Wrap(e.Graphics, font, cells[i], columns[i] - font.Size);
+						rowLines = Math.Max(rowLines, lines[i].Length);
+					}
+					// a row that doesn't fit above the bottom margin goes whole on the next page
+					if (y > e.MarginBounds.Top && y + rowLines * lineHeight > e.MarginBounds.Bottom * 72 / 100f)
+					{
+						break;
+					}
+					float x = e.MarginBounds.Left;
+					for (int i = 0; i < cells.Length; i++)
+					{
+						for (int j = 0; j < lines[i].Length; j++)
 						{
-							e.Graphics.DrawString(lines[j], font, Brushes.Black, x, y + j * lineHeight);
+							e.Graphics.DrawString(lines[i][j], font, Brushes.Black, x, y + j * lineHeight);
 						}
-						rowLines = Math.Max(rowLines, lines.Length);
-						x += column;
+						x += columns[i];
 					}
 					y += rowLines * lineHeight;
 					printLine++;
